@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NotificationScript : MonoBehaviour {
+
+	public int id;
+	public bool isShowed;
+	
+}
