@@ -30,7 +30,7 @@ public partial class UIManager : MonoBehaviour {
             }
 
             foreach (CardClass card in player.collection) {
-                if (card.amulet != CardClass.Amulets.none) {
+                if (card.amulet != CardClass.Amulet.None) {
                     numberAmulets++;
                     GameObject button = (GameObject)Instantiate(this.amuletButton, Vector3.zero, Quaternion.identity);
                     button.transform.SetParent(myAmulets_Panel.transform.Find("Background_Image/Panel"));
@@ -257,13 +257,13 @@ public partial class UIManager : MonoBehaviour {
                     item.transform.Find("Image").GetComponent<Image>().sprite = card.sprite;
                     item.transform.Find("Image/Text").GetComponent<Text>().text = card.nom;
                     item.SetActive(true);
-                }else if(card.amulet != CardClass.Amulets.none) {
+                }else if(card.amulet != CardClass.Amulet.None) {
                     GameObject item = (GameObject)Instantiate(itemAmulet, itemAmulet.transform.position, Quaternion.identity);
                     item.transform.SetParent(crossroadsCollectionPanel.transform.Find("Panel_Amulet/Content_Panel").transform);
                     item.transform.Find("Image").GetComponent<Image>().sprite = card.sprite;
                     item.transform.Find("Image/Text").GetComponent<Text>().text = card.nom;
                     item.SetActive(true);
-                } else if(card.callygraphy != CardClass.Calligraphies.none) {
+                } else if(card.callygraphy != CardClass.Callygraphy.None) {
                     GameObject item = (GameObject)Instantiate(itemCalligraphy, itemCalligraphy.transform.position, Quaternion.identity);
                     item.transform.SetParent(crossroadsCollectionPanel.transform.Find("Panel_Calligraphy/Content_Panel").transform);
                     item.transform.Find("Image").GetComponent<Image>().sprite = card.sprite;

@@ -5,6 +5,260 @@ using SmartLocalization;
 
 public partial class UIManager : MonoBehaviour
 {
+	/////////////////////////////////////// Main part //////////////////////////////////////
+	public static UIManager uim;
+
+	// The traveller whose turn it is.
+	public GameObject currentPlayer;
+	public CardClass saveRepasToggle;
+	public int indexCoin;
+	public bool firstNeutralMove;
+	public List<CharacterClass> saveCharacter = new List<CharacterClass>();
+	public List<CardClass> saveEchoppeToggle = new List<CardClass>();
+
+	public GameObject map_Panel;
+	public GameObject portraitJoueur_Panel;
+	public GameObject collection_Panel;
+	public GameObject achievements_Panel;
+	public GameObject characterPouvoir_Panel;
+	public GameObject menu_Panel;
+	public GameObject askName_Panel;
+	public GameObject restrictionsPanel;
+	public GameObject repasResumePanel;
+	public GameObject startgame_Panel;
+	public GameObject annaibito_Panel;
+	public GameObject canvas_UI;
+	public GameObject introduction_Panel;
+
+	public GameObject sceneChoixPersonnage;
+	public GameObject sceneShop;
+	public GameObject sceneTemple;
+	public GameObject sceneRelais;
+	public GameObject sceneRencontre;
+	public GameObject sceneCalligraphy;
+	public GameObject sceneLegendaryShop;
+	public GameObject sceneAmulet;
+
+	public GameObject buyCalligraphyButton;
+	public GameObject buyLegendaryItemButton;
+	public GameObject buyAmuletButton;
+	public GameObject amuletPlayerButton;
+	public GameObject repasAlreadyeatenButton;
+
+	public GameObject coinPrefab_Plus;
+	public GameObject coinPrefab_Minus;
+	public GameObject victoryPointPrefab;
+
+	public GameObject guideFirstInn_Panel;
+	public GameObject guideIntro_Panel;
+	public GameObject guideBeforeStartGame_Panel;
+	public GameObject guideTravelersChoice_Panel;
+	public GameObject guideTravelerZenEmonChoice_Panel;
+	public GameObject guideTravelerSasayakkoChoice_Panel;
+	public GameObject guideSpriteZenEmon;
+	public GameObject guideSpriteSasayakko;
+	public GameObject youChoose_feedback;
+	public GameObject tuto2players;
+	public GameObject helpTuto_Temple;
+	public GameObject helpTuto_SourceChaude;
+	public GameObject helpTuto_Ferme;
+	public GameObject helpTuto_Rencontre;
+	public GameObject helpTuto_Relais;
+	public GameObject helpTuto_Riziere;
+	public GameObject helpTuto_Montagne;
+	public GameObject helpTuto_Mer;
+
+	PlayerClass playerClass;
+	CharacterClass characterClassSetVoyageurPanel;
+	GameObject currentPlayerVoyageurSelection;
+	GameObject med;
+	GameObject stationPoint;
+	GameObject stationStartPoint;
+	GameObject sp;
+	GameObject pinfos;
+	GameObject coinLaunched2;
+	GameObject coinLaunched3;
+	GameObject moneybox;
+	string selectedCalligraphy;
+	string selectedLegendaryItem;
+	string selectedAmulets;
+
+	void Awake()
+	{
+		uim = this;
+	}
+
+	/// <summary>
+	/// The "LaunchTravelerChoice" callback: the traveller-selection scene opens and deals two
+	/// travellers to the next human who has none, or shows the lineup once every human has chosen.
+	/// </summary>
+	public void ShowVoyageurPanel_New()
+	{
+		sceneChoixPersonnage.SetActive(true);
+		if (PlayerPrefs.GetInt("isTutorial") == 1)
+		{
+			guideTravelersChoice_Panel.SetActive(true);
+		}
+		bool humainSansVoyageur = false;
+		foreach (GameObject playerGO in PlayerManager.pmscript.players)
+		{
+			PlayerClass pc = playerGO.GetComponent<PlayerClass>();
+			if (!pc.isIA && !pc.isNeutre && pc.personnage == null)
+			{
+				humainSansVoyageur = true;
+			}
+		}
+		if (humainSansVoyageur)
+		{
+			SetVoyageurPanel_New();
+		}
+		else
+		{
+			SetVoyageurIAPanel_New();
+		}
+	}
+
+	/// <summary>
+	/// The pick in the selection scene: 0 takes the traveller dealt on the left (ChoixGauche), 1 the
+	/// one on the right (ChoixDroite). The player gets it with its starting coins, the dealt pair is
+	/// emptied, and the next human is dealt, or the computer players get theirs.
+	/// </summary>
+	public void ValiderChoixPersonnage(int index)
+	{
+		PlayerClass pc = currentPlayerVoyageurSelection.GetComponent<PlayerClass>();
+		PlayerManager.pmscript.ChoseCharacterPlayer(pc, saveCharacter[index].nom.ToString());
+		SetMeshCharacter(currentPlayerVoyageurSelection);
+		saveCharacter.Clear();
+		youChoose_feedback.SetActive(false);
+		ShowVoyageurPanel_New();
+	}
+
+	/// <summary>
+	/// The lineup's button: the travellers are taken, the selection scene closes and the first day
+	/// starts.
+	/// </summary>
+	public void LancerPartie()
+	{
+		foreach (CharacterClass c in saveCharacter)
+		{
+			GameManager.gm.voyageurs.Remove(c);
+		}
+		saveCharacter.Clear();
+		sceneChoixPersonnage.SetActive(false);
+		CloseStartGamePanel();
+		CameraNewControlsScript.ccs.MoveToPathJourney(PlayerManager.pmscript.idJourney);
+	}
+
+	/// <summary>
+	/// The player's traveller mesh under the player object, replacing the one it had.
+	/// </summary>
+	public void SetMeshCharacter(GameObject player)
+	{
+		PlayerClass pc = player.GetComponent<PlayerClass>();
+		foreach (Transform child in player.transform)
+		{
+			if (child.name == "Mesh_Personnage")
+			{
+				Destroy(child.gameObject);
+			}
+		}
+		GameObject mesh = Instantiate(pc.personnage.prefab, player.transform.position, player.transform.rotation) as GameObject;
+		mesh.name = "Mesh_Personnage";
+		mesh.transform.SetParent(player.transform);
+		mesh.transform.localPosition = Vector3.zero;
+	}
+
+	/// <summary>
+	/// The common part of the power panel: the traveller's power text.
+	/// </summary>
+	public void SetCharacterPanel(PlayerClass p)
+	{
+		characterPouvoir_Panel.transform.Find("Panel/Pouvoir_Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(p.personnage.pouvoirDescription);
+	}
+
+	/// <summary>
+	/// The current player's portrait, coins and points in the HUD.
+	/// </summary>
+	public void SetPortraitJoueur()
+	{
+		if (!currentPlayer)
+		{
+			return;
+		}
+		PlayerClass pc = currentPlayer.GetComponent<PlayerClass>();
+		portraitJoueur_Panel.transform.Find("Portrait").GetComponent<Image>().sprite = pc.personnage.portrait;
+		portraitJoueur_Panel.transform.Find("Pieces/Text").GetComponent<Text>().text = "" + pc.piece;
+		portraitJoueur_Panel.transform.Find("Points/Text").GetComponent<Text>().text = "" + pc.pointDeVictoire;
+	}
+
+	/// <summary>
+	/// The end of the current player's action: the turn passes on.
+	/// </summary>
+	public void MaskActionPanel()
+	{
+		GameManager.gm.FinDeTour();
+	}
+
+	public void CleanRepasTable()
+	{
+		throw new System.NotImplementedException("The meal choice at the inn comes with issue 5 (station effects and scoring).");
+	}
+
+	public void SelectRepasRelais(GameObject slot)
+	{
+		throw new System.NotImplementedException("The meal choice at the inn comes with issue 5 (station effects and scoring).");
+	}
+
+	/// <summary>
+	/// After leaving an inn online: at the last inn, with every traveller there, the game is over;
+	/// otherwise the turn passes on.
+	/// </summary>
+	public void IfGameOver()
+	{
+		bool finDePartie = true;
+		foreach (GameObject playerGO in PlayerManager.pmscript.players)
+		{
+			StationClass s = playerGO.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>();
+			if (s.type != StationClass.Stations.Relais || PlayerManager.pmscript.ProchainRelais(s.id) != int.MaxValue)
+			{
+				finDePartie = false;
+			}
+		}
+		if (finDePartie)
+		{
+			GameManager.gm.FinDePartie();
+		}
+		else
+		{
+			CloseActionPanel();
+		}
+	}
+
+	/// <summary>
+	/// Fills and shows the collection panel of the player of that info panel ("Player<N>_Infos"),
+	/// which becomes the open one.
+	/// </summary>
+	public void SetCollectionPanel(string infosPanelName)
+	{
+		PlayerClass p = null;
+		foreach (GameObject playerGO in PlayerManager.pmscript.players)
+		{
+			if (playerGO.name + "_Infos" == infosPanelName)
+			{
+				p = playerGO.GetComponent<PlayerClass>();
+			}
+			GameObject.Find(playerGO.name + "_Infos").GetComponent<PlayerInfosScript>().isOpen = playerGO.name + "_Infos" == infosPanelName;
+		}
+		InitalizeCollectionPanel();
+		collection_Panel.transform.Find("Background_Image/Top_Panel/Pouvoir_Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(p.personnage.pouvoirDescription);
+		collection_Panel.transform.Find("Background_Image/Left_Panel/Coin_Image/Text").GetComponent<Text>().text = "" + p.piece;
+		collection_Panel.transform.Find("Background_Image/Left_Panel/Temple_Image/Text").GetComponent<Text>().text = "" + p.offrandeTemple;
+		collection_Panel.transform.Find("Background_Image/Left_Panel/Point_Image/Text").GetComponent<Text>().text = "" + p.pointDeVictoire;
+		collection_Panel.transform.Find("Background_Image/Left_Panel/Voyageur_Image/Text").GetComponent<Text>().text = p.personnage.nom.ToString();
+		collection_Panel.SetActive(true);
+	}
+	/////////////////////////////////////// End of the main part //////////////////////////////////////
+
     /////////////////////////////////////// OnlineGame //////////////////////////////////////
     public void SetVoyageurPanel_Online(string charac1, string charac2)
     {

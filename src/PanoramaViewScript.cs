@@ -1,0 +1,171 @@
+using UnityEngine;
+
+/// <summary>
+/// The panorama views: rice field (3 parts), mountain (4), sea (5) and the cherry tree. A view
+/// shows as many of its parts (its children) as the level asked. A visit with rewards gives the
+/// current player the next part of the panorama, worth its number in points; the first traveller
+/// to complete a panorama gets 3 more. The cherry tree gives a cherry-tree card.
+/// </summary>
+public class PanoramaViewScript : MonoBehaviour
+{
+	public GameObject panoramaRiziere;
+	public GameObject panoramaMontagne;
+	public GameObject panoramaMer;
+	public GameObject panoramaCerisier;
+
+	public string panoramaShowed;
+	public int niveauShowed;
+
+	private const int bonusPanoramaComplet = 3;
+
+	/// <summary>
+	/// panorama is "Riziere", "Montagne", "Mer", or the station's name ("Panorama Mer" …), or
+	/// "Cerisier". The level the player reaches is the player's own level plus one; the level
+	/// passed is not relied on (the arrival passes the level to reach, the Health amulet's replay
+	/// the current one).
+	/// </summary>
+	public void LaunchAnimation(string panorama, int level)
+	{
+		string nom = NomPanorama(panorama);
+		PlayerClass player = UIManager.uim.currentPlayer.GetComponent<PlayerClass>();
+		if (nom == "Cerisier")
+		{
+			if (!player.isNeutre && GameManager.gm.cerisier.Count > 0)
+			{
+				CardClass carteCerisier = GameManager.gm.cerisier[0];
+				GameManager.gm.cerisier.RemoveAt(0);
+				PlayerManager.pmscript.AddCardToCollection(player, carteCerisier);
+			}
+			ShowPanorama(nom, 1);
+			return;
+		}
+		int niveau = NiveauPanorama(player, nom);
+		int niveauMax = NiveauMax(nom);
+		if (!player.isNeutre && niveau < niveauMax)
+		{
+			niveau++;
+			SetNiveauPanorama(player, nom, niveau);
+			PlayerManager.pmscript.AddNonCollectionPoints(player, niveau);
+			if (niveau == niveauMax && !AutreJoueurAComplete(player, nom, niveauMax))
+			{
+				PlayerManager.pmscript.AddNonCollectionPoints(player, bonusPanoramaComplet);
+			}
+		}
+		ShowPanorama(nom, niveau);
+	}
+
+	public void LaunchAnimationWithoutRewards(string panorama, int level)
+	{
+		ShowPanorama(NomPanorama(panorama), level);
+	}
+
+	void ShowPanorama(string nom, int niveau)
+	{
+		panoramaShowed = nom;
+		niveauShowed = niveau;
+		panoramaRiziere.SetActive(nom == "Riziere");
+		panoramaMontagne.SetActive(nom == "Montagne");
+		panoramaMer.SetActive(nom == "Mer");
+		panoramaCerisier.SetActive(nom == "Cerisier");
+		GameObject vue = VuePanorama(nom);
+		if (vue)
+		{
+			for (int i = 0; i < vue.transform.childCount; i++)
+			{
+				vue.transform.GetChild(i).gameObject.SetActive(i < niveau);
+			}
+		}
+		if (CameraNewControlsScript.ccs && CameraNewControlsScript.ccs.cameraPanoramas)
+		{
+			CameraPanoramaScript cameraPanorama = CameraNewControlsScript.ccs.cameraPanoramas.GetComponent<CameraPanoramaScript>();
+			if (cameraPanorama)
+			{
+				cameraPanorama.panoramaShowed = nom;
+				cameraPanorama.SetCameraLimit();
+			}
+		}
+	}
+
+	static string NomPanorama(string panorama)
+	{
+		if (panorama.StartsWith("Panorama "))
+		{
+			return panorama.Substring("Panorama ".Length);
+		}
+		return panorama;
+	}
+
+	GameObject VuePanorama(string nom)
+	{
+		switch (nom)
+		{
+		case "Riziere":
+			return panoramaRiziere;
+		case "Montagne":
+			return panoramaMontagne;
+		case "Mer":
+			return panoramaMer;
+		case "Cerisier":
+			return panoramaCerisier;
+		}
+		return null;
+	}
+
+	static int NiveauMax(string nom)
+	{
+		switch (nom)
+		{
+		case "Riziere":
+			return 3;
+		case "Montagne":
+			return 4;
+		case "Mer":
+			return 5;
+		}
+		return 0;
+	}
+
+	static int NiveauPanorama(PlayerClass player, string nom)
+	{
+		switch (nom)
+		{
+		case "Riziere":
+			return player.niveauPanoramaRiziere;
+		case "Montagne":
+			return player.niveauPanoramaMontagne;
+		case "Mer":
+			return player.niveauPanoramaMer;
+		}
+		return 0;
+	}
+
+	static void SetNiveauPanorama(PlayerClass player, string nom, int niveau)
+	{
+		switch (nom)
+		{
+		case "Riziere":
+			player.niveauPanoramaRiziere = niveau;
+			break;
+		case "Montagne":
+			player.niveauPanoramaMontagne = niveau;
+			break;
+		case "Mer":
+			player.niveauPanoramaMer = niveau;
+			break;
+		}
+	}
+
+	// Levels only rise, so another traveller at the top level completed the panorama first.
+	static bool AutreJoueurAComplete(PlayerClass player, string nom, int niveauMax)
+	{
+		foreach (GameObject p in PlayerManager.pmscript.players)
+		{
+			PlayerClass autre = p.GetComponent<PlayerClass>();
+			if (autre != player && NiveauPanorama(autre, nom) == niveauMax)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+}

@@ -1,0 +1,477 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The travellers of the game: their seats, the traveller each plays, their moves along the road
+/// and who moves next, their coins and the rankings.
+/// </summary>
+public class PlayerManager : Photon.PunBehaviour
+{
+	public static PlayerManager pmscript;
+
+	public List<GameObject> players = new List<GameObject>();
+	public int howManyPlayers;
+	public int howManyIAPlayers;
+	public int idJourney = 1;
+	public bool isNewTurn;
+	public bool skipAnimAI;
+	public string[] pseudosplayers = new string[6];
+	public List<GameObject> resultats = new List<GameObject>();
+
+	// Seconds a pawn takes to walk to its station.
+	const float dureeDeplacement = 1.5f;
+
+	// The current traveller has made its move of this turn.
+	bool deplacementFait;
+
+	void Awake()
+	{
+		pmscript = this;
+	}
+
+	/// <summary>
+	/// The new turn of the traveller who moves next: it may move once.
+	/// </summary>
+	public void NouveauTour()
+	{
+		deplacementFait = false;
+	}
+
+	public bool DeplacementFait()
+	{
+		return deplacementFait;
+	}
+
+	public CharacterClass RandomCharacter()
+	{
+		return GameManager.gm.voyageurs[UnityEngine.Random.Range(0, GameManager.gm.voyageurs.Count)];
+	}
+
+	public CharacterClass FindCharacter(CharacterClass.CharacterName n)
+	{
+		foreach (CharacterClass c in GameManager.gm.allvoyageurs)
+		{
+			if (c.nom == n)
+			{
+				return c;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Gives the player the traveller of that name and its starting coins; the traveller leaves the
+	/// dealing pool.
+	/// </summary>
+	public void ChoseCharacterPlayer(PlayerClass pc, string characterName)
+	{
+		foreach (CharacterClass c in GameManager.gm.allvoyageurs)
+		{
+			if (c.nom.ToString() == characterName)
+			{
+				pc.personnage = c;
+				pc.piece = c.pieces;
+				GameManager.gm.voyageurs.Remove(c);
+				Debug.Log(pc.name + " voyage avec " + characterName + " (" + c.pieces + " pièces).");
+				return;
+			}
+		}
+	}
+
+	public bool AllPlayersHaveCharacter()
+	{
+		foreach (GameObject g in players)
+		{
+			if (!g.GetComponent<PlayerClass>().personnage)
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
+	public GameObject FindPlayerWithId(int id)
+	{
+		foreach (GameObject g in players)
+		{
+			if (g.GetComponent<PlayerClass>().id == id)
+			{
+				return g;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Who moves next: the traveller furthest behind on the road. On a shared station the one who
+	/// arrived last moves first: at an inn the lowest ordreRelais (the arrival order counted down
+	/// from the number of players), elsewhere the one marked isLastArrived.
+	/// </summary>
+	public GameObject WhoIsFirst()
+	{
+		GameObject first = null;
+		PlayerClass fc = null;
+		foreach (GameObject g in players)
+		{
+			PlayerClass c = g.GetComponent<PlayerClass>();
+			if (first == null)
+			{
+				first = g;
+				fc = c;
+				continue;
+			}
+			StationClass s = c.stationActuelle.GetComponent<StationClass>();
+			StationClass fs = fc.stationActuelle.GetComponent<StationClass>();
+			bool avant = false;
+			if (s.id < fs.id)
+			{
+				avant = true;
+			}
+			else if (s.id == fs.id)
+			{
+				if (s.type == StationClass.Stations.Relais)
+				{
+					avant = c.ordreRelais < fc.ordreRelais;
+				}
+				else
+				{
+					avant = c.isLastArrived && !fc.isLastArrived;
+				}
+			}
+			if (avant)
+			{
+				first = g;
+				fc = c;
+			}
+		}
+		return first;
+	}
+
+	/// <summary>
+	/// The id of the first inn after this station id: a day ends there, and no move goes past it.
+	/// </summary>
+	public int ProchainRelais(int idStation)
+	{
+		int prochain = int.MaxValue;
+		foreach (GameObject st in PlateauManager.pm.stations)
+		{
+			StationClass s = st.GetComponent<StationClass>();
+			if (s.type == StationClass.Stations.Relais && s.id > idStation && s.id < prochain)
+			{
+				prochain = s.id;
+			}
+		}
+		return prochain;
+	}
+
+	/// <summary>
+	/// The current traveller moves to the station if the board allows it: a station ahead, not past
+	/// the next inn, with a free slot (or a full one with the Friendship amulet), a coin for a temple
+	/// or a shop, and a panorama not yet complete. On true the traveller already stands on the
+	/// station (stationActuelle, occupants, isLastArrived, the station ids) and its pawn starts
+	/// walking there; its arrival opens the station.
+	/// </summary>
+	public bool DeplacerJoueurSurStation(GameObject station)
+	{
+		GameObject joueur = UIManager.uim.currentPlayer;
+		if (!joueur || deplacementFait)
+		{
+			return false;
+		}
+		PlayerClass pc = joueur.GetComponent<PlayerClass>();
+		StationClass cible = station.GetComponent<StationClass>();
+		StationClass actuelle = pc.stationActuelle.GetComponent<StationClass>();
+
+		if (cible.id <= actuelle.id || cible.id > ProchainRelais(actuelle.id))
+		{
+			return false;
+		}
+		bool avecAmitie = false;
+		if (cible.occupants.Count >= cible.emplacements)
+		{
+			if (!pc.isFriendshipAmuletActivated)
+			{
+				return false;
+			}
+			avecAmitie = true;
+		}
+		if ((cible.type == StationClass.Stations.Temple || cible.type == StationClass.Stations.Echoppe) && pc.piece == 0 && !pc.isNeutre)
+		{
+			return false;
+		}
+		if (cible.type == StationClass.Stations.Panorama && PanoramaComplet(pc, cible))
+		{
+			if (PlayerPrefs.GetInt("PlayWithCrossroads") == 0 && !pc.isNeutre)
+			{
+				return false;
+			}
+			if (PlayerPrefs.GetInt("PlayWithCrossroads") == 1 && GameManager.gm.cerisier.Count == 0)
+			{
+				return false;
+			}
+		}
+
+		deplacementFait = true;
+		if (avecAmitie)
+		{
+			UIManager.uim.FriendshipAmuletAction(pc);
+		}
+
+		UIManager.uim.LeaveMedaillonOnMap(actuelle, idJourney, joueur);
+		actuelle.occupants.Remove(joueur);
+		pc.idPreviousStationOccupied = actuelle.id;
+		pc.targetFromMove = pc.stationActuelle.transform;
+		pc.targetToMove = station;
+
+		pc.stationActuelle = station;
+		pc.idStationOccupied = cible.id;
+		cible.occupants.Add(joueur);
+		if (cible.type == StationClass.Stations.Relais)
+		{
+			// Counted down: the first to arrive gets howManyPlayers, the last of them 1.
+			pc.ordreRelais = howManyPlayers - cible.occupants.Count + 1;
+			int voyageursArrives = 0;
+			foreach (GameObject o in cible.occupants)
+			{
+				if (!o.GetComponent<PlayerClass>().isNeutre)
+				{
+					voyageursArrives++;
+				}
+			}
+			pc.isLastArrived = !pc.isNeutre && voyageursArrives == howManyPlayers;
+		}
+		else
+		{
+			pc.isLastArrived = cible.occupants.Count >= cible.emplacements;
+		}
+		UIManager.uim.MoveMedaillonOnMap(cible, idJourney, joueur);
+
+		pc.isMoving = true;
+		Debug.Log(joueur.name + " (" + pc.personnage.nom + ") va de la station " + actuelle.id + " à la station " + cible.id + " (" + cible.type + ").");
+		StartCoroutine(MarcherVersStation(joueur, station));
+		UIManager.uim.RefreshPlayersInfos();
+		return true;
+	}
+
+	bool PanoramaComplet(PlayerClass pc, StationClass s)
+	{
+		return (s.nom == "Panorama Riziere" && pc.niveauPanoramaRiziere == 3)
+			|| (s.nom == "Panorama Montagne" && pc.niveauPanoramaMontagne == 4)
+			|| (s.nom == "Panorama Mer" && pc.niveauPanoramaMer == 5);
+	}
+
+	// The pawn walks to its station over the frames; on arrival the station opens.
+	IEnumerator MarcherVersStation(GameObject joueur, GameObject station)
+	{
+		PlayerClass pc = joueur.GetComponent<PlayerClass>();
+		Vector3 depart = joueur.transform.position;
+		Vector3 arrivee = station.transform.position;
+		float t = 0f;
+		while (t < dureeDeplacement)
+		{
+			t += Time.deltaTime;
+			joueur.transform.position = Vector3.Lerp(depart, arrivee, Mathf.Clamp01(t / dureeDeplacement));
+			yield return null;
+		}
+		joueur.transform.position = arrivee;
+		pc.isMoving = false;
+		ArriverSurStation(joueur, station.GetComponent<StationClass>());
+	}
+
+	/// <summary>
+	/// The arrival opens the station's scene through CameraNewControlsScript. The farm and the hot
+	/// spring have no scene: the zoom on the building ends the turn (started at once by a tap on the
+	/// board, or here for the other moves). The neutral traveller only moves: its turn ends on
+	/// arrival.
+	/// </summary>
+	void ArriverSurStation(GameObject joueur, StationClass s)
+	{
+		PlayerClass pc = joueur.GetComponent<PlayerClass>();
+		CameraNewControlsScript ccs = CameraNewControlsScript.ccs;
+		UIManager.uim.RefreshPlayersInfos();
+		if (pc.isNeutre)
+		{
+			UIManager.uim.CloseActionPanel();
+			return;
+		}
+		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 1 || s.annexeCrossroadsChosen)
+		{
+			throw new NotImplementedException("The Crossroads stations and annexes come with issue 8 (Crossroads).");
+		}
+		switch (s.type)
+		{
+			case StationClass.Stations.Echoppe:
+				ccs.LaunchClassicShop();
+				break;
+			case StationClass.Stations.Temple:
+				ccs.LaunchClassicTemple();
+				break;
+			case StationClass.Stations.Rencontre:
+				ccs.LaunchClassicEncounter();
+				break;
+			case StationClass.Stations.Relais:
+				List<CardClass> repas = s.ExecuterActionStation(joueur);
+				ccs.StartCoroutine(ccs.LaunchRelaisTransition());
+				UIManager.uim.SetRelaisMenu(repas);
+				break;
+			case StationClass.Stations.Panorama:
+				ccs.StartCoroutine(ccs.LaunchCameraPanoramaTransition(s.nom, NiveauPanorama(pc, s) + 1));
+				break;
+			case StationClass.Stations.Ferme:
+			case StationClass.Stations.SourceChaude:
+				if (!ccs.isInStationEffect)
+				{
+					ccs.isInStationEffect = true;
+					ccs.StartCoroutine(ccs.ZoomCameraToBatimentCoroutine());
+				}
+				break;
+		}
+	}
+
+	int NiveauPanorama(PlayerClass pc, StationClass s)
+	{
+		switch (s.nom)
+		{
+			case "Panorama Riziere":
+				return pc.niveauPanoramaRiziere;
+			case "Panorama Montagne":
+				return pc.niveauPanoramaMontagne;
+			case "Panorama Mer":
+				return pc.niveauPanoramaMer;
+		}
+		return 0;
+	}
+
+	public void AddCoins(PlayerClass p, int n)
+	{
+		p.piece += n;
+		UIManager.uim.CreateCoinNotification(p, n);
+		UIManager.uim.RefreshPlayersInfos();
+	}
+
+	public void AddNonCollectionPoints(PlayerClass p, int n)
+	{
+		p.pointDeVictoireNonCollection += n;
+		p.pointDeVictoire += n;
+		UIManager.uim.RefreshPlayersInfos();
+	}
+
+	public void AddCoinsToTemple(PlayerClass p, int n)
+	{
+		throw new NotImplementedException("The temple offerings and their scoring come with issue 5 (station effects and scoring).");
+	}
+
+	public void AddCardToCollection(PlayerClass p, CardClass c)
+	{
+		throw new NotImplementedException("Card scoring comes with issue 5 (station effects and scoring).");
+	}
+
+	public List<CardClass> FindASouvenirSet(PlayerClass p, int setIndex)
+	{
+		throw new NotImplementedException("The souvenir sets come with issue 5 (station effects and scoring).");
+	}
+
+	/// <summary>
+	/// Counts each player's encounters, souvenirs, hot springs and meal coins from the collection.
+	/// </summary>
+	public void RefreshHowManyCardTypeForPlayers()
+	{
+		foreach (GameObject g in players)
+		{
+			PlayerClass p = g.GetComponent<PlayerClass>();
+			p.howmanyRencontres = 0;
+			p.howmanySouvenirs = 0;
+			p.howmanySourcesChaudes = 0;
+			p.howmanyCoinRepas = 0;
+			foreach (CardClass c in p.collection)
+			{
+				switch (c.categorie)
+				{
+					case CardClass.Categories.Rencontre:
+						p.howmanyRencontres++;
+						break;
+					case CardClass.Categories.Echoppe:
+						p.howmanySouvenirs++;
+						break;
+					case CardClass.Categories.SourceChaude:
+						p.howmanySourcesChaudes++;
+						break;
+					case CardClass.Categories.Relais:
+						p.howmanyCoinRepas += c.cout;
+						break;
+				}
+			}
+		}
+	}
+
+	// The players, best first by the value; equal values keep the seat order.
+	List<GameObject> Classement(Func<PlayerClass, int> valeur)
+	{
+		List<GameObject> classement = new List<GameObject>(players);
+		classement.Sort((a, b) =>
+		{
+			int comparaison = valeur(b.GetComponent<PlayerClass>()).CompareTo(valeur(a.GetComponent<PlayerClass>()));
+			return comparaison != 0 ? comparaison : players.IndexOf(a).CompareTo(players.IndexOf(b));
+		});
+		return classement;
+	}
+
+	public List<GameObject> ClassementPointsDeVictoire()
+	{
+		return Classement(p => p.pointDeVictoire);
+	}
+
+	public List<GameObject> ClassementTemple()
+	{
+		return Classement(p => p.offrandeTemple);
+	}
+
+	public List<GameObject> ClassementRiziere()
+	{
+		return Classement(p => p.niveauPanoramaRiziere);
+	}
+
+	public List<GameObject> ClassementMontagne()
+	{
+		return Classement(p => p.niveauPanoramaMontagne);
+	}
+
+	public List<GameObject> ClassementMer()
+	{
+		return Classement(p => p.niveauPanoramaMer);
+	}
+
+	public List<GameObject> ClassementRencontre()
+	{
+		return Classement(p => p.howmanyRencontres);
+	}
+
+	public List<GameObject> ClassementShop()
+	{
+		return Classement(p => p.howmanySouvenirs);
+	}
+
+	public List<GameObject> ClassementSourceChaude()
+	{
+		return Classement(p => p.howmanySourcesChaudes);
+	}
+
+	public List<GameObject> ClassementRelais()
+	{
+		return Classement(p => p.howmanyCoinRepas);
+	}
+
+	[PunRPC]
+	void ForcedSetPlayerCoins(int playerId, int coins)
+	{
+		FindPlayerWithId(playerId).GetComponent<PlayerClass>().piece = coins;
+	}
+
+	[PunRPC]
+	void DeplacerJoueurSurStation_Online(int stationId)
+	{
+		throw new NotImplementedException("Replaying a move from another device comes with issue 9 (online RPC receivers).");
+	}
+}
