@@ -82,10 +82,15 @@ public class CardClass : MonoBehaviour
 	public bool isPurchasedThisTurn;
 
 	/// <summary>
-	/// The shop purchase: the player pays the card and adds it to the collection.
+	/// The shop purchase: the player pays the card and adds it to the collection, where it scores by
+	/// set. The shop's powers (ZenEmon, Sasayakko) adjust the coins around this call.
 	/// </summary>
 	public void AcheterSouvenir(PlayerClass p, CardClass c)
 	{
-		throw new NotImplementedException("The souvenir purchase and its scoring come with issue 5 (station effects and scoring).");
+		p.piece -= c.cout;
+		PlayerManager.pmscript.AddCardToCollection(p, c);
 	}
+
+	// Points of a hot spring (2 or 3), or of a card scored by its own value.
+	public int pointDeVictoire;
 }

@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -18,16 +18,46 @@ public class DatabaseServerAPI : MonoBehaviour
 
 	public void AddFriend(string name)
 	{
-		throw new NotImplementedException("Issue 9 (online play over the Photon stand-in): AddFriend keeps the friend and asks Photon for the friend list.");
+		List<string> friends = LoadFriends();
+		if (!friends.Contains(name))
+		{
+			friends.Add(name);
+			SaveFriends(friends);
+		}
+		GetFriendlist();
 	}
 
 	public void DeleteFriend(string name)
 	{
-		throw new NotImplementedException("Issue 9 (online play over the Photon stand-in): DeleteFriend removes the friend and asks Photon for the friend list.");
+		List<string> friends = LoadFriends();
+		friends.Remove(name);
+		SaveFriends(friends);
+		GetFriendlist();
 	}
 
+	// Asks Photon for the friends' states, in the order kept. Their avatars are kept by the game's
+	// server, which is not here: each friend shows the first avatar.
 	public void GetFriendlist()
 	{
-		throw new NotImplementedException("Issue 9 (online play over the Photon stand-in): GetFriendlist asks Photon for the friends' states and fills GameManagerMenuScript.friendListAvatars.");
+		string[] friends = LoadFriends().ToArray();
+		GameManagerMenuScript.gm.friendListAvatars = new int[friends.Length];
+		PhotonNetwork.FindFriends(friends);
+	}
+
+	// The friend names, one a line, in PlayerPrefs "FriendList".
+	List<string> LoadFriends()
+	{
+		string stored = PlayerPrefs.GetString("FriendList");
+		if (stored == string.Empty)
+		{
+			return new List<string>();
+		}
+		return new List<string>(stored.Split('\n'));
+	}
+
+	void SaveFriends(List<string> friends)
+	{
+		PlayerPrefs.SetString("FriendList", string.Join("\n", friends));
+		PlayerPrefs.Save();
 	}
 }

@@ -242,15 +242,8 @@ public class GameManager : Photon.PunBehaviour
 	{
 		isGameOver = true;
 		Debug.Log("Fin de la partie au dernier relais.");
+		PlayerManager.pmscript.AttribuerAccomplissements();
 		UIManager.uim.OpenLeaderboardAchievement();
-		foreach (GameObject g in PlayerManager.pmscript.ClassementPointsDeVictoire())
-		{
-			PlayerClass pc = g.GetComponent<PlayerClass>();
-			if (!pc.isNeutre)
-			{
-				Debug.Log(g.name + " (" + pc.personnage.nom + ") : " + pc.pointDeVictoire + " points, " + pc.piece + " pièces.");
-			}
-		}
 	}
 
 	/// <summary>

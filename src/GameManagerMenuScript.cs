@@ -1,5 +1,5 @@
-using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The menu scene's manager: the connection to the Photon server and its lobby, the lobby's
@@ -26,6 +26,8 @@ public class GameManagerMenuScript : MonoBehaviour
 	{
 		if (!PhotonNetwork.connected)
 		{
+			// Friends find the player, and the room it makes, by its name.
+			PhotonNetwork.playerName = PlayerPrefs.GetString("PlayerName");
 			PhotonNetwork.ConnectUsingSettings(gameVersion);
 		}
 		else if (!PhotonNetwork.insideLobby && !PhotonNetwork.inRoom)
@@ -44,9 +46,28 @@ public class GameManagerMenuScript : MonoBehaviour
 		return PhotonNetwork.countOfRooms;
 	}
 
+	/// <summary>
+	/// Joins the room stored in "FriendRoom" when "isJoining" is set, else makes a room named after
+	/// the player for "nbJoueurs" players; the game starts once in the room (OnJoinedRoom).
+	/// </summary>
 	public void LaunchMultiOnlineGame()
 	{
-		throw new NotImplementedException("Issue 9 (online play over the Photon stand-in): LaunchMultiOnlineGame joins or makes the room and starts the online game.");
+		if (PlayerPrefs.GetInt("isJoining") == 1)
+		{
+			PhotonNetwork.JoinRoom(PlayerPrefs.GetString("FriendRoom"));
+		}
+		else
+		{
+			RoomOptions roomOptions = new RoomOptions();
+			roomOptions.MaxPlayers = (byte)PlayerPrefs.GetInt("nbJoueurs");
+			PhotonNetwork.CreateRoom(PhotonNetwork.playerName, roomOptions, TypedLobby.Default);
+		}
+	}
+
+	// Photon: in the room, the online game starts in the main scene.
+	void OnJoinedRoom()
+	{
+		SceneManager.LoadScene("main");
 	}
 
 	public void ShowSucceedConnectionPanel()

@@ -68,6 +68,7 @@ public class ItemPrefabScript : MonoBehaviour {
 	}
 
 	public void EndOfPick(){
+		AddItemToCollection ();
 		SetEnabled (false);
 		transform.position = startPosition.position;
 	}

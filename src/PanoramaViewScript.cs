@@ -16,8 +16,6 @@ public class PanoramaViewScript : MonoBehaviour
 	public string panoramaShowed;
 	public int niveauShowed;
 
-	private const int bonusPanoramaComplet = 3;
-
 	/// <summary>
 	/// panorama is "Riziere", "Montagne", "Mer", or the station's name ("Panorama Mer" …), or
 	/// "Cerisier". The level the player reaches is the player's own level plus one; the level
@@ -39,17 +37,10 @@ public class PanoramaViewScript : MonoBehaviour
 			ShowPanorama(nom, 1);
 			return;
 		}
-		int niveau = NiveauPanorama(player, nom);
-		int niveauMax = NiveauMax(nom);
-		if (!player.isNeutre && niveau < niveauMax)
+		int niveau = PlayerManager.NiveauDuPanorama(player, nom);
+		if (!player.isNeutre)
 		{
-			niveau++;
-			SetNiveauPanorama(player, nom, niveau);
-			PlayerManager.pmscript.AddNonCollectionPoints(player, niveau);
-			if (niveau == niveauMax && !AutreJoueurAComplete(player, nom, niveauMax))
-			{
-				PlayerManager.pmscript.AddNonCollectionPoints(player, bonusPanoramaComplet);
-			}
+			niveau = PlayerManager.pmscript.AjouterPartiePanorama(player, nom);
 		}
 		ShowPanorama(nom, niveau);
 	}
@@ -109,63 +100,5 @@ public class PanoramaViewScript : MonoBehaviour
 			return panoramaCerisier;
 		}
 		return null;
-	}
-
-	static int NiveauMax(string nom)
-	{
-		switch (nom)
-		{
-		case "Riziere":
-			return 3;
-		case "Montagne":
-			return 4;
-		case "Mer":
-			return 5;
-		}
-		return 0;
-	}
-
-	static int NiveauPanorama(PlayerClass player, string nom)
-	{
-		switch (nom)
-		{
-		case "Riziere":
-			return player.niveauPanoramaRiziere;
-		case "Montagne":
-			return player.niveauPanoramaMontagne;
-		case "Mer":
-			return player.niveauPanoramaMer;
-		}
-		return 0;
-	}
-
-	static void SetNiveauPanorama(PlayerClass player, string nom, int niveau)
-	{
-		switch (nom)
-		{
-		case "Riziere":
-			player.niveauPanoramaRiziere = niveau;
-			break;
-		case "Montagne":
-			player.niveauPanoramaMontagne = niveau;
-			break;
-		case "Mer":
-			player.niveauPanoramaMer = niveau;
-			break;
-		}
-	}
-
-	// Levels only rise, so another traveller at the top level completed the panorama first.
-	static bool AutreJoueurAComplete(PlayerClass player, string nom, int niveauMax)
-	{
-		foreach (GameObject p in PlayerManager.pmscript.players)
-		{
-			PlayerClass autre = p.GetComponent<PlayerClass>();
-			if (autre != player && NiveauPanorama(autre, nom) == niveauMax)
-			{
-				return true;
-			}
-		}
-		return false;
 	}
 }

@@ -249,7 +249,7 @@ public class PlayerManager : Photon.PunBehaviour
 		UIManager.uim.MoveMedaillonOnMap(cible, idJourney, joueur);
 
 		pc.isMoving = true;
-		Debug.Log(joueur.name + " (" + pc.personnage.nom + ") va de la station " + actuelle.id + " à la station " + cible.id + " (" + cible.type + ").");
+		Debug.Log(joueur.name + " (" + (pc.isNeutre ? "neutre" : pc.personnage.nom.ToString()) + ") va de la station " + actuelle.id + " à la station " + cible.id + " (" + cible.type + ").");
 		StartCoroutine(MarcherVersStation(joueur, station));
 		UIManager.uim.RefreshPlayersInfos();
 		return true;
@@ -321,6 +321,7 @@ public class PlayerManager : Photon.PunBehaviour
 				break;
 			case StationClass.Stations.Ferme:
 			case StationClass.Stations.SourceChaude:
+				s.ExecuterActionStation(joueur);
 				if (!ccs.isInStationEffect)
 				{
 					ccs.isInStationEffect = true;
@@ -354,23 +355,52 @@ public class PlayerManager : Photon.PunBehaviour
 	public void AddNonCollectionPoints(PlayerClass p, int n)
 	{
 		p.pointDeVictoireNonCollection += n;
-		p.pointDeVictoire += n;
+		CalculerPointsDeVictoire(p);
 		UIManager.uim.RefreshPlayersInfos();
 	}
 
+	/// <summary>
+	/// A gift to the temple from the player's purse: one point a coin.
+	/// </summary>
 	public void AddCoinsToTemple(PlayerClass p, int n)
 	{
-		throw new NotImplementedException("The temple offerings and their scoring come with issue 5 (station effects and scoring).");
+		p.piece -= n;
+		OffrirAuTemple(p, n);
 	}
 
+	/// <summary>
+	/// The card joins the collection, which scores it.
+	/// </summary>
 	public void AddCardToCollection(PlayerClass p, CardClass c)
 	{
-		throw new NotImplementedException("Card scoring comes with issue 5 (station effects and scoring).");
+		p.collection.Add(c);
+		CalculerPointsDeVictoire(p);
+		UIManager.uim.CreateCardNotification(p, c);
+		UIManager.uim.RefreshPlayersInfos();
 	}
 
+	/// <summary>
+	/// The player's souvenirs of set setIndex (from 1): the n-th souvenir of a family, in the order
+	/// of the collection, belongs to set n, so a set holds one card of a family at most.
+	/// </summary>
 	public List<CardClass> FindASouvenirSet(PlayerClass p, int setIndex)
 	{
-		throw new NotImplementedException("The souvenir sets come with issue 5 (station effects and scoring).");
+		List<CardClass> set = new List<CardClass>();
+		Dictionary<CardClass.Familles, int> parFamille = new Dictionary<CardClass.Familles, int>();
+		foreach (CardClass c in p.collection)
+		{
+			if (EstUnSouvenir(c))
+			{
+				int n;
+				parFamille.TryGetValue(c.famille, out n);
+				parFamille[c.famille] = n + 1;
+				if (n + 1 == setIndex)
+				{
+					set.Add(c);
+				}
+			}
+		}
+		return set;
 	}
 
 	/// <summary>
@@ -461,6 +491,246 @@ public class PlayerManager : Photon.PunBehaviour
 	public List<GameObject> ClassementRelais()
 	{
 		return Classement(p => p.howmanyCoinRepas);
+	}
+
+	// A family souvenir of the shops (a Shokunin's gift included); it scores by set.
+	static bool EstUnSouvenir(CardClass c)
+	{
+		return c.categorie == CardClass.Categories.Echoppe && c.famille != CardClass.Familles.None && !c.isLegendary;
+	}
+
+	/// <summary>
+	/// The player's score: the cards of the collection (the souvenirs by set: 1, 3, 5 and 7 for the
+	/// 1st to 4th card of a set; a meal 6; a Samurai 3; an achievement 3; a hot spring and the other
+	/// cards their own points) and the points won outside it. The family counts follow.
+	/// </summary>
+	public void CalculerPointsDeVictoire(PlayerClass p)
+	{
+		int points = 0;
+		for (int i = 1; ; i++)
+		{
+			int n = FindASouvenirSet(p, i).Count;
+			if (n == 0)
+			{
+				break;
+			}
+			points += n * n;
+		}
+		p.ind_accessoire = 0;
+		p.ind_culture = 0;
+		p.ind_nourriture = 0;
+		p.ind_vetement = 0;
+		foreach (CardClass c in p.collection)
+		{
+			if (EstUnSouvenir(c))
+			{
+				switch (c.famille)
+				{
+					case CardClass.Familles.Accessoire:
+						p.ind_accessoire++;
+						break;
+					case CardClass.Familles.Culture:
+						p.ind_culture++;
+						break;
+					case CardClass.Familles.Nourriture:
+						p.ind_nourriture++;
+						break;
+					case CardClass.Familles.Vetement:
+						p.ind_vetement++;
+						break;
+				}
+			}
+			else
+			{
+				points += PointsDeLaCarte(c);
+			}
+		}
+		p.pointDeVictoire = points + p.pointDeVictoireNonCollection;
+	}
+
+	public static int PointsDeLaCarte(CardClass c)
+	{
+		switch (c.categorie)
+		{
+			case CardClass.Categories.Relais:
+				return 6;
+			case CardClass.Categories.Accomplissement:
+				return 3;
+			case CardClass.Categories.Rencontre:
+				return c.rencontreNom == CardClass.Rencontres.Samurai ? 3 : 0;
+		}
+		return c.pointDeVictoire;
+	}
+
+	// Coins given to the temple, one point each; the Miko's coin comes from the bank.
+	void OffrirAuTemple(PlayerClass p, int n)
+	{
+		p.offrandeTemple += n;
+		p.pointDeVictoireNonCollection += n;
+		CalculerPointsDeVictoire(p);
+		UIManager.uim.CreateTempleNotification(p, n);
+		UIManager.uim.RefreshPlayersInfos();
+	}
+
+	/// <summary>
+	/// The encounter card joins the collection and gives its gain: Annaibito the next part of its
+	/// panorama, Shokunin its souvenir, Samurai its points (as a card), Kuge 3 coins, Miko a coin
+	/// from the bank to the temple.
+	/// </summary>
+	public void AppliquerRencontre(PlayerClass p, CardClass c)
+	{
+		AddCardToCollection(p, c);
+		switch (c.rencontreNom)
+		{
+			case CardClass.Rencontres.Annaibito:
+				AjouterPartiePanorama(p, c.panorama.ToString());
+				break;
+			case CardClass.Rencontres.Shokunin:
+				GameManager.gm.souvenirs.Remove(c.shokuninItem);
+				AddCardToCollection(p, c.shokuninItem);
+				break;
+			case CardClass.Rencontres.Kuge:
+				AddCoins(p, 3);
+				break;
+			case CardClass.Rencontres.Miko:
+				OffrirAuTemple(p, 1);
+				break;
+		}
+	}
+
+	public static int NiveauMaxPanorama(string panorama)
+	{
+		switch (panorama)
+		{
+			case "Riziere":
+				return 3;
+			case "Montagne":
+				return 4;
+			case "Mer":
+				return 5;
+		}
+		return 0;
+	}
+
+	public static int NiveauDuPanorama(PlayerClass p, string panorama)
+	{
+		switch (panorama)
+		{
+			case "Riziere":
+				return p.niveauPanoramaRiziere;
+			case "Montagne":
+				return p.niveauPanoramaMontagne;
+			case "Mer":
+				return p.niveauPanoramaMer;
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// The next part of the panorama ("Riziere", "Montagne", "Mer"), worth its number; the first
+	/// traveller to complete a panorama gets 3 more. A complete panorama gives nothing. Returns
+	/// the player's level.
+	/// </summary>
+	public int AjouterPartiePanorama(PlayerClass p, string panorama)
+	{
+		int niveau = NiveauDuPanorama(p, panorama);
+		int niveauMax = NiveauMaxPanorama(panorama);
+		if (niveau >= niveauMax)
+		{
+			return niveau;
+		}
+		niveau++;
+		switch (panorama)
+		{
+			case "Riziere":
+				p.niveauPanoramaRiziere = niveau;
+				break;
+			case "Montagne":
+				p.niveauPanoramaMontagne = niveau;
+				break;
+			case "Mer":
+				p.niveauPanoramaMer = niveau;
+				break;
+		}
+		int points = niveau;
+		if (niveau == niveauMax)
+		{
+			bool premier = true;
+			foreach (GameObject g in players)
+			{
+				PlayerClass autre = g.GetComponent<PlayerClass>();
+				// Levels only rise: another traveller at the top completed it first.
+				if (autre != p && NiveauDuPanorama(autre, panorama) == niveauMax)
+				{
+					premier = false;
+				}
+			}
+			if (premier)
+			{
+				points += 3;
+			}
+		}
+		AddNonCollectionPoints(p, points);
+		return niveau;
+	}
+
+	/// <summary>
+	/// The end of the journey: the temple's donors get 10, 7 and 4 by rank and 2 for the others;
+	/// the most meal coins, souvenirs, encounters and hot springs get 3 each. Equal players share
+	/// a rank.
+	/// </summary>
+	public void AttribuerAccomplissements()
+	{
+		RefreshHowManyCardTypeForPlayers();
+		int[] pointsTemple = { 10, 7, 4 };
+		foreach (GameObject g in players)
+		{
+			PlayerClass p = g.GetComponent<PlayerClass>();
+			if (p.isNeutre || p.offrandeTemple == 0)
+			{
+				continue;
+			}
+			int rang = 0;
+			foreach (GameObject autre in players)
+			{
+				PlayerClass a = autre.GetComponent<PlayerClass>();
+				if (!a.isNeutre && a.offrandeTemple > p.offrandeTemple)
+				{
+					rang++;
+				}
+			}
+			p.pointDeVictoireNonCollection += rang < pointsTemple.Length ? pointsTemple[rang] : 2;
+		}
+		AttribuerAccomplissement(p => p.howmanyCoinRepas);
+		AttribuerAccomplissement(p => p.howmanySouvenirs);
+		AttribuerAccomplissement(p => p.howmanyRencontres);
+		AttribuerAccomplissement(p => p.howmanySourcesChaudes);
+		foreach (GameObject g in players)
+		{
+			CalculerPointsDeVictoire(g.GetComponent<PlayerClass>());
+		}
+		UIManager.uim.RefreshPlayersInfos();
+	}
+
+	void AttribuerAccomplissement(Func<PlayerClass, int> valeur)
+	{
+		int meilleur = 0;
+		foreach (GameObject g in players)
+		{
+			PlayerClass p = g.GetComponent<PlayerClass>();
+			if (!p.isNeutre && valeur(p) > meilleur)
+			{
+				meilleur = valeur(p);
+			}
+		}
+		foreach (GameObject g in players)
+		{
+			PlayerClass p = g.GetComponent<PlayerClass>();
+			if (!p.isNeutre && meilleur > 0 && valeur(p) == meilleur)
+			{
+				p.pointDeVictoireNonCollection += 3;
+			}
+		}
 	}
 
 	[PunRPC]

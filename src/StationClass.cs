@@ -118,10 +118,11 @@ public class StationClass : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The cards the station gives the arriving traveller: three souvenirs on the shop's stalls, the
-	/// encounter card, the meals of the inn (drawn by the first to arrive: one more than the
-	/// players; the others get the same meals back from GameManager.savedRepas, so the list is
-	/// empty for them).
+	/// The station's effect for the arriving traveller, and the cards it draws: three souvenirs on
+	/// the shop's stalls, the encounter card (its gain applied at once), the meals of the inn
+	/// (drawn by the first to arrive: one more than the players; the others get the same meals back
+	/// from GameManager.savedRepas, so the list is empty for them; Chuubei also meets someone), the
+	/// hot spring's card, and the farm's three coins thrown by the scene's ItemsGenerator.
 	/// </summary>
 	public List<CardClass> ExecuterActionStation(GameObject player)
 	{
@@ -138,6 +139,7 @@ public class StationClass : MonoBehaviour
 
 			case Stations.Rencontre:
 				cards.Add(Piocher(GameManager.gm.rencontres));
+				PlayerManager.pmscript.AppliquerRencontre(player.GetComponent<PlayerClass>(), cards[0]);
 				break;
 
 			case Stations.Relais:
@@ -149,6 +151,22 @@ public class StationClass : MonoBehaviour
 					}
 					GameManager.gm.savedRepas.AddRange(cards);
 				}
+				// Chuubei meets someone at every inn.
+				if (player.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Chuubei)
+				{
+					CardClass rencontre = Piocher(GameManager.gm.rencontres);
+					PlayerManager.pmscript.AppliquerRencontre(player.GetComponent<PlayerClass>(), rencontre);
+					UIManager.uim.SetChuubeiPanel(rencontre);
+				}
+				break;
+
+			case Stations.SourceChaude:
+				cards.Add(Piocher(GameManager.gm.sourceschaudes));
+				PlayerManager.pmscript.AddCardToCollection(player.GetComponent<PlayerClass>(), cards[0]);
+				break;
+
+			case Stations.Ferme:
+				GameObject.Find("ItemsGenerator").GetComponent<ItemsGeneratorScript>().ShootItems(3);
 				break;
 		}
 		return cards;

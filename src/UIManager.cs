@@ -169,10 +169,14 @@ public partial class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The common part of the power panel: the traveller's power text.
+	/// The common part of the power panel: the traveller's portrait, name, power icon and power
+	/// text.
 	/// </summary>
 	public void SetCharacterPanel(PlayerClass p)
 	{
+		characterPouvoir_Panel.transform.Find("Panel/Character_Portrait").GetComponent<Image>().sprite = p.personnage.portrait;
+		characterPouvoir_Panel.transform.Find("Panel/Character_Portrait/Text").GetComponent<Text>().text = p.personnage.nom.ToString();
+		characterPouvoir_Panel.transform.Find("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = p.personnage.pouvoirIcon;
 		characterPouvoir_Panel.transform.Find("Panel/Pouvoir_Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(p.personnage.pouvoirDescription);
 	}
 
@@ -199,14 +203,63 @@ public partial class UIManager : MonoBehaviour
 		GameManager.gm.FinDeTour();
 	}
 
+	/// <summary>
+	/// No meal of the inn's table is selected any more.
+	/// </summary>
 	public void CleanRepasTable()
 	{
-		throw new System.NotImplementedException("The meal choice at the inn comes with issue 5 (station effects and scoring).");
+		saveRepasToggle = null;
 	}
 
+	/// <summary>
+	/// A tap on a meal of the inn's table (a PositionRepas slot): the first selects it and shows its
+	/// points; a second on the same meal buys it. The traveller pays its price (a coin less for
+	/// Kinko, nothing for Satsuki), keeps the meal, which scores 6, and the meal leaves the table
+	/// and the inn's saved meals. One meal a traveller at an inn; a meal already eaten in the game,
+	/// or one too dear, is refused.
+	/// </summary>
 	public void SelectRepasRelais(GameObject slot)
 	{
-		throw new System.NotImplementedException("The meal choice at the inn comes with issue 5 (station effects and scoring).");
+		CardClass repas = slot.GetComponent<PositionRepasScript>().cardLinked;
+		PlayerClass pc = currentPlayer.GetComponent<PlayerClass>();
+		if (saveRepasToggle != repas)
+		{
+			saveRepasToggle = repas;
+			sceneRelais.transform.Find("CameraMenuRelais/Table/Personnage_Rencontre/Canvas/Dial_Panel/Window_Image/PointCounter").gameObject.SetActive(true);
+			return;
+		}
+		saveRepasToggle = null;
+		int prix = repas.cout;
+		if (pc.personnage.nom == CharacterClass.CharacterName.Kinko)
+		{
+			prix = System.Math.Max(0, prix - 1);
+		}
+		else if (pc.personnage.nom == CharacterClass.CharacterName.Satsuki)
+		{
+			prix = 0;
+		}
+		bool dejaMange = repasPrisPar == currentPlayer && relaisDuRepasPris == pc.stationActuelle;
+		foreach (CardClass c in pc.collection)
+		{
+			if (c.categorie == CardClass.Categories.Relais && c.nom == repas.nom)
+			{
+				dejaMange = true;
+			}
+		}
+		if (dejaMange || prix > pc.piece)
+		{
+			return;
+		}
+		pc.piece -= prix;
+		PlayerManager.pmscript.AddCardToCollection(pc, repas);
+		GameManager.gm.savedRepas.Remove(repas);
+		foreach (Transform visuel in slot.transform)
+		{
+			Destroy(visuel.gameObject);
+		}
+		slot.GetComponent<BoxCollider>().enabled = false;
+		repasPrisPar = currentPlayer;
+		relaisDuRepasPris = pc.stationActuelle;
 	}
 
 	/// <summary>
@@ -249,13 +302,82 @@ public partial class UIManager : MonoBehaviour
 			}
 			GameObject.Find(playerGO.name + "_Infos").GetComponent<PlayerInfosScript>().isOpen = playerGO.name + "_Infos" == infosPanelName;
 		}
+		// Shown first: InitalizeCollectionPanel clears the active cards only.
+		collection_Panel.SetActive(true);
 		InitalizeCollectionPanel();
 		collection_Panel.transform.Find("Background_Image/Top_Panel/Pouvoir_Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(p.personnage.pouvoirDescription);
 		collection_Panel.transform.Find("Background_Image/Left_Panel/Coin_Image/Text").GetComponent<Text>().text = "" + p.piece;
 		collection_Panel.transform.Find("Background_Image/Left_Panel/Temple_Image/Text").GetComponent<Text>().text = "" + p.offrandeTemple;
 		collection_Panel.transform.Find("Background_Image/Left_Panel/Point_Image/Text").GetComponent<Text>().text = "" + p.pointDeVictoire;
 		collection_Panel.transform.Find("Background_Image/Left_Panel/Voyageur_Image/Text").GetComponent<Text>().text = p.personnage.nom.ToString();
-		collection_Panel.SetActive(true);
+
+		// The panoramas' counters show the points of the parts (1, 3, 6, 10, 15), which
+		// CameraNewControlsScript.LaunchPan reads back as the level.
+		Transform contenu = collection_Panel.transform.Find("Background_Image/Content_Panel");
+		string[] panoramas = { "Riziere", "Montagne", "Mer" };
+		foreach (string panorama in panoramas)
+		{
+			int niveau = PlayerManager.NiveauDuPanorama(p, panorama);
+			contenu.Find("Panorama_Panel/" + panorama + "_Panel/Icon/Image/Text").GetComponent<Text>().text = "" + niveau * (niveau + 1) / 2;
+		}
+
+		// The cards: souvenirs, encounters and hot springs in their panels with their points, the
+		// meals on their labels.
+		int souvenirs = 0;
+		int rencontres = 0;
+		int sources = 0;
+		int repas = 0;
+		int pointsRencontres = 0;
+		int pointsSources = 0;
+		foreach (CardClass c in p.collection)
+		{
+			switch (c.categorie)
+			{
+				case CardClass.Categories.Echoppe:
+					souvenirs++;
+					MontrerCarteCollection(contenu.Find("Souvenir_Panel/Carte" + souvenirs), c);
+					break;
+				case CardClass.Categories.Rencontre:
+					rencontres++;
+					pointsRencontres += PlayerManager.PointsDeLaCarte(c);
+					MontrerCarteCollection(contenu.Find("Rencontre_Panel/Carte" + rencontres), c);
+					break;
+				case CardClass.Categories.SourceChaude:
+					sources++;
+					pointsSources += PlayerManager.PointsDeLaCarte(c);
+					MontrerCarteCollection(contenu.Find("SourceChaude_Panel/Carte" + sources), c);
+					break;
+				case CardClass.Categories.Relais:
+					if (repas < 4)
+					{
+						contenu.Find("Repas_Panel/RepasRelais_Panel/Card_Label" + repas + "_Repas/Nom").GetComponent<Text>().text = c.nom;
+						contenu.Find("Repas_Panel/RepasRelais_Panel/Card_Label" + repas + "_Repas/Coin").GetComponent<Image>().color = Color.white;
+					}
+					repas++;
+					break;
+			}
+		}
+		int pointsSouvenirs = 0;
+		for (int i = 1, n = PlayerManager.pmscript.FindASouvenirSet(p, 1).Count; n > 0; i++, n = PlayerManager.pmscript.FindASouvenirSet(p, i).Count)
+		{
+			pointsSouvenirs += n * n;
+		}
+		contenu.Find("Souvenir_Panel/Icon/Image/Text").GetComponent<Text>().text = "" + pointsSouvenirs;
+		contenu.Find("Rencontre_Panel/Icon/Image/Text").GetComponent<Text>().text = "" + pointsRencontres;
+		contenu.Find("SourceChaude_Panel/Icon/Image/Text").GetComponent<Text>().text = "" + pointsSources;
+		contenu.Find("Repas_Panel/Icon/Image/Text").GetComponent<Text>().text = "" + repas * 6;
+	}
+
+	// The traveller who bought a meal last, and at which inn: one meal a traveller at an inn.
+	GameObject repasPrisPar;
+	GameObject relaisDuRepasPris;
+
+	// A card of the collection panel shows the card's collection icon.
+	void MontrerCarteCollection(Transform carte, CardClass c)
+	{
+		Image image = carte.GetComponent<Image>();
+		image.sprite = c.iconCollection ? c.iconCollection : c.sprite;
+		image.enabled = true;
 	}
 	/////////////////////////////////////// End of the main part //////////////////////////////////////
 
