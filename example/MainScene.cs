@@ -179,6 +179,34 @@ namespace Example
 			EngineHost.MakePlaceholder(pool);
 			pool.AddComponent<ObjectsPoolScript>();
 
+			BuildSceneContent(uim, cnc);
+
+			// The farm throws its coins from here.
+			GameObject generator = new GameObject("ItemsGenerator");
+			ItemsGeneratorScript items = generator.AddComponent<ItemsGeneratorScript>();
+			items.items = new GameObject[3];
+			items.timeBetweenItems = 0.2f;
+			for (int i = 0; i < items.items.Length; i++)
+			{
+				GameObject coin = new GameObject("Coin" + (i + 1));
+				coin.tag = "Item";
+				coin.transform.SetParent(generator.transform);
+				coin.AddComponent<Rigidbody>();
+				ItemPrefabScript item = coin.AddComponent<ItemPrefabScript>();
+				item.iType = ItemPrefabScript.ItemType.Coin;
+				item.timeBeforeNotPicked = 2f;
+				coin.SetActive(false);
+				items.items[i] = coin;
+			}
+
+			new GameObject("SaveManager").AddComponent<SaveManager>();
+			new GameObject("PlayerPrefsScript").AddComponent<PlayerPrefsScript>();
+			new GameObject("Gestures").AddComponent<GesturesScript>();
+		}
+
+		// What the UI canvases and the station scenes hold that the game reads or a player taps.
+		static void BuildSceneContent(UIManager uim, CameraNewControlsScript cnc)
+		{
 			// The station scenes are one set of objects, which both managers refer to.
 			uim.sceneRelais = cnc.sceneRelais;
 			uim.sceneShop = cnc.sceneShop;
@@ -265,28 +293,6 @@ namespace Example
 			{
 				hidden.SetActive(false);
 			}
-
-			// The farm throws its coins from here.
-			GameObject generator = new GameObject("ItemsGenerator");
-			ItemsGeneratorScript items = generator.AddComponent<ItemsGeneratorScript>();
-			items.items = new GameObject[3];
-			items.timeBetweenItems = 0.2f;
-			for (int i = 0; i < items.items.Length; i++)
-			{
-				GameObject coin = new GameObject("Coin" + (i + 1));
-				coin.tag = "Item";
-				coin.transform.SetParent(generator.transform);
-				coin.AddComponent<Rigidbody>();
-				ItemPrefabScript item = coin.AddComponent<ItemPrefabScript>();
-				item.iType = ItemPrefabScript.ItemType.Coin;
-				item.timeBeforeNotPicked = 2f;
-				coin.SetActive(false);
-				items.items[i] = coin;
-			}
-
-			new GameObject("SaveManager").AddComponent<SaveManager>();
-			new GameObject("PlayerPrefsScript").AddComponent<PlayerPrefsScript>();
-			new GameObject("Gestures").AddComponent<GesturesScript>();
 		}
 
 		static void BuildTravellers(GameManager gm, GameObject prefab)

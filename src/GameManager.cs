@@ -232,7 +232,6 @@ public class GameManager : Photon.PunBehaviour
 			PlayerClass pc = g.GetComponent<PlayerClass>();
 			pc.ordre = pm.howManyPlayers - pc.ordreRelais + 1;
 		}
-		UIManager.uim.currentPlayer = null;
 		pm.idJourney++;
 		PlateauManager.pm.SetStationsJourney();
 		CameraNewControlsScript.ccs.MoveToPathJourney(pm.idJourney);

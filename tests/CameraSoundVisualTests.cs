@@ -108,7 +108,7 @@ public class CameraSoundVisualTests : EngineScene, IDisposable
 		SoundParticleScript burstSound = burst.AddComponent<SoundParticleScript>();
 		burstSound.OnBirthSoundtab = Clips("boom1", "boom2").ToArray();
 
-		// births with their own clip, deaths with a random clip while nothing else sounds
+		// deaths: a random clip, unless the last one still sounds
 		GameObject drops = new GameObject("Gouttes");
 		ParticleSystem dropParticles = drops.AddComponent<ParticleSystem>();
 		AudioSource dropSource = drops.AddComponent<AudioSource>();
@@ -118,6 +118,7 @@ public class CameraSoundVisualTests : EngineScene, IDisposable
 		dropSound.OnBirthSoundtab = new AudioClip[0];
 		dropSound.OnDeathSound = Clip("death", 1f);
 
+		// births: their own clip each time the count rises
 		GameObject sparks = new GameObject("Etincelles");
 		ParticleSystem sparkParticles = sparks.AddComponent<ParticleSystem>();
 		AudioSource sparkSource = sparks.AddComponent<AudioSource>();
@@ -136,7 +137,7 @@ public class CameraSoundVisualTests : EngineScene, IDisposable
 
 		Assert.Equal(2, burstSource.playedClips.Count);
 		Assert.All(burstSource.playedClips, c => Assert.StartsWith("boom", c.name));
-		// deaths at the 1st and 2nd steps: the second one comes while the first clip still plays
+		// two deaths (to 0, then to 2): the second comes while the first clip still sounds
 		Assert.Single(dropSource.playedClips);
 		Assert.Contains(dropSource.playedClips[0], random.sounds);
 		Assert.Equal(new[] { "spark", "spark", "spark" }, sparkSource.playedClips.Select(c => c.name));
@@ -784,18 +785,21 @@ public class CameraSoundVisualTests : EngineScene, IDisposable
 		return MainScene.Station(stationId).transform.Find("Batiment/Maison").GetComponent<MeshFilter>().mesh.colors[0].a;
 	}
 
+	// Every building white, as the scene has them.
+	static void WhiteBuildings()
+	{
+		foreach (GameObject station in PlateauManager.pm.stations)
+		{
+			Mesh mesh = Make<MeshFilter>("Maison", station.transform.Find("Batiment")).mesh;
+			mesh.vertices = new Vector3[2];
+			mesh.colors = new[] { new Color(0.8f, 0.2f, 0.1f, 0f), new Color(0.1f, 0.5f, 0.3f, 0f) };
+		}
+	}
+
 	[Fact]
 	public void TheDaysStationsAreColouredAndThePreviousDayTurnsWhite()
 	{
-		StartHumanGame(sceneContent: () =>
-		{
-			foreach (GameObject station in PlateauManager.pm.stations)
-			{
-				Mesh mesh = Make<MeshFilter>("Maison", station.transform.Find("Batiment")).mesh;
-				mesh.vertices = new Vector3[2];
-				mesh.colors = new[] { new Color(0.8f, 0.2f, 0.1f, 0f), new Color(0.1f, 0.5f, 0.3f, 0f) };
-			}
-		});
+		StartHumanGame(sceneContent: WhiteBuildings);
 
 		Assert.Equal(1f, BuildingAlpha(0));
 		Assert.Equal(1f, BuildingAlpha(5));
@@ -823,6 +827,33 @@ public class CameraSoundVisualTests : EngineScene, IDisposable
 		Assert.Equal(1f, BuildingAlpha(20));
 		Assert.Equal(1f, BuildingAlpha(27));
 		Assert.Equal(0f, BuildingAlpha(30));
+	}
+
+	[Fact]
+	public void TheTutorialsTravellingColoursTheDayStationByStation()
+	{
+		StartHumanGame(sceneContent: () =>
+		{
+			PlayerPrefs.SetInt("isTutorial", 1);
+			WhiteBuildings();
+		});
+		CameraNewControlsScript board = Board();
+		Assert.Equal(0f, BuildingAlpha(0));
+
+		// 24 seconds over the day's 15 stations, after a second's pause; the road creeps along
+		board.LaunchTutoTravelling();
+		EngineHost.RunSeconds(5f);
+		Assert.True(board.cameraTravelling);
+		Assert.Equal(1f, BuildingAlpha(2));
+		Assert.Equal(0f, BuildingAlpha(4));
+		Assert.Equal(0.05f, board.pathPosition, 2);
+		EngineHost.RunSeconds(20f);
+		Assert.False(board.cameraTravelling);
+		Assert.Equal(1f, BuildingAlpha(14));
+		Assert.Equal(0f, BuildingAlpha(15));
+		float end = board.pathPosition;
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(end, board.pathPosition);
 	}
 
 	[Fact]

@@ -19,7 +19,6 @@ public class LocalGameTests : EngineScene, IDisposable
 	public new void Dispose()
 	{
 		Console.SetOut(console);
-		File.WriteAllText("/tmp/core/log-" + GetType().Name + "-" + Guid.NewGuid().ToString("N").Substring(0, 6) + ".txt", log.ToString());
 		base.Dispose();
 	}
 

@@ -29,6 +29,7 @@ public class StationEffectsTests : EngineScene, IDisposable
 	{
 		Assert.DoesNotContain("Error:", log.ToString());
 	}
+
 	static PlayerClass Current()
 	{
 		return MainScene.CurrentPlayer();
@@ -64,11 +65,18 @@ public class StationEffectsTests : EngineScene, IDisposable
 		return mover;
 	}
 
-	// The first card of that name goes on top of its pile.
-	static CardClass OnTop(List<CardClass> pile, string nom)
+	// The first card of the pile that fits leaves it.
+	static CardClass Take(List<CardClass> pile, Predicate<CardClass> which)
 	{
-		CardClass card = pile.Find(c => c.nom == nom);
+		CardClass card = pile.Find(which);
 		pile.Remove(card);
+		return card;
+	}
+
+	// The first card that fits goes on top of its pile.
+	static CardClass OnTop(List<CardClass> pile, Predicate<CardClass> which)
+	{
+		CardClass card = Take(pile, which);
 		pile.Insert(0, card);
 		return card;
 	}
@@ -99,9 +107,9 @@ public class StationEffectsTests : EngineScene, IDisposable
 		PlayerClass p = Current();
 		PlayerManager.pmscript.ChoseCharacterPlayer(p, "ZenEmon");
 		p.piece = 4;
-		CardClass netsuke = OnTop(GameManager.gm.souvenirs, "Netsuke");
-		CardClass peigne = OnTop(GameManager.gm.souvenirs, "Peigne");
-		CardClass kimono = OnTop(GameManager.gm.souvenirs, "Kimono");
+		CardClass netsuke = OnTop(GameManager.gm.souvenirs, c => c.nom == "Netsuke");
+		CardClass peigne = OnTop(GameManager.gm.souvenirs, c => c.nom == "Peigne");
+		CardClass kimono = OnTop(GameManager.gm.souvenirs, c => c.nom == "Kimono");
 		GoTo(1);
 		Assert.True(EngineHost.RunUntil(() => CameraNewControlsScript.ccs.sceneShop.activeSelf, 3f));
 		Assert.Equal(new[] { kimono, peigne, netsuke }, GameManager.gm.selectedCards);
@@ -189,9 +197,7 @@ public class StationEffectsTests : EngineScene, IDisposable
 		StartHumanGame(3);
 		PlayerClass p = Current();
 		int piece = p.piece;
-		CardClass card = GameManager.gm.rencontres.Find(c => c.rencontreNom == kind);
-		GameManager.gm.rencontres.Remove(card);
-		GameManager.gm.rencontres.Insert(0, card);
+		CardClass card = OnTop(GameManager.gm.rencontres, c => c.rencontreNom == kind);
 		GoTo(5);
 		Assert.True(EngineHost.RunUntil(() => CameraNewControlsScript.ccs.sceneRencontre.activeSelf, 3f));
 		Assert.True(CameraNewControlsScript.ccs.sceneRencontre.transform.Find("set_up_rencontres GFX/" + kind).gameObject.activeSelf);
@@ -336,9 +342,7 @@ public class StationEffectsTests : EngineScene, IDisposable
 
 		PlayerClass bather = Current();
 		Assert.NotSame(farmer, bather);
-		CardClass spring = GameManager.gm.sourceschaudes.Find(c => c.pointDeVictoire == 3);
-		GameManager.gm.sourceschaudes.Remove(spring);
-		GameManager.gm.sourceschaudes.Insert(0, spring);
+		CardClass spring = OnTop(GameManager.gm.sourceschaudes, c => c.pointDeVictoire == 3);
 		GoTo(6);
 		Assert.Equal(new[] { spring }, bather.collection);
 		Assert.DoesNotContain(spring, GameManager.gm.sourceschaudes);
@@ -346,13 +350,6 @@ public class StationEffectsTests : EngineScene, IDisposable
 		WaitForNextTurn();
 		Assert.NotSame(bather, Current());
 		NoErrorLogged();
-	}
-
-	static CardClass Take(List<CardClass> pile, Predicate<CardClass> which)
-	{
-		CardClass card = pile.Find(which);
-		pile.Remove(card);
-		return card;
 	}
 
 	[Fact]
