@@ -91,6 +91,34 @@ namespace Example
 		static readonly int[] sourceChaudeTable = { 2, 2, 2, 3, 3, 3 };
 		static readonly string[] accomplissementTable = { "Gourmet", "Collectionneur", "Bavard", "Baigneur" };
 
+		// The Crossroads decks, in play when Crossroads is bought and on.
+		static readonly (CardClass.Callygraphy callygraphy, string description)[] calligraphyTable =
+		{
+			(CardClass.Callygraphy.Harmony, "A calligraphy of harmony."),
+			(CardClass.Callygraphy.Patience, "A calligraphy of patience."),
+			(CardClass.Callygraphy.Respect, "A calligraphy of respect."),
+			(CardClass.Callygraphy.Wisdom, "A calligraphy of wisdom."),
+		};
+
+		static readonly (string nom, int cout, int points)[] legendaryTable =
+		{
+			("Luth", 1, 3), ("Casque", 2, 5), ("Sabre", 3, 7),
+		};
+
+		static readonly (CardClass.Amulet amulet, int cout, string description)[] amuletTable =
+		{
+			(CardClass.Amulet.Devotion, 1, "Your next purchase is given to the temple too."),
+			(CardClass.Amulet.Fortune, 1, "Throw the gaming room's die and win its coins."),
+			(CardClass.Amulet.Friendship, 1, "You may stop at a station already full."),
+			(CardClass.Amulet.Health, 2, "Leaving the station, you visit its other side too."),
+			(CardClass.Amulet.Hospitality, 2, "An amulet of hospitality."),
+			(CardClass.Amulet.Vitality, 2, "An amulet of vitality."),
+		};
+
+		// Cherry-tree and bathhouse cards by their points.
+		static readonly int[] cerisierTable = { 2, 2, 3, 3 };
+		static readonly int[] bathouseTable = { 3, 3, 4, 4 };
+
 		/// <summary>
 		/// What the menu sets for a local game: the number of travellers, how many of them the
 		/// computer plays, the route, tutorial and Crossroads off.
@@ -244,6 +272,12 @@ namespace Example
 			for (int i = 1; i <= 6; i++)
 			{
 				cnc.sceneRelais.transform.Find("CameraMenuRelais/Table/PositionRepas" + i).gameObject.tag = "PositionRepasRelais";
+			}
+
+			// The Crossroads collection's item templates, copied for each card shown.
+			foreach (string cartes in new string[] { "Panel_LegendaryShop", "Panel_Amulet", "Panel_Calligraphy" })
+			{
+				uim.crossroadsCollectionPanel.transform.Find(cartes + "/Content_Panel/Item");
 			}
 
 			// The collection panel's card places, emptied each time it opens.
@@ -410,6 +444,49 @@ namespace Example
 			gm.allcards.AddRange(gm.sourceschaudes);
 			gm.allcards.AddRange(gm.repas);
 			gm.allcards.AddRange(gm.accomplissements);
+
+			Transform crossroads = new GameObject("Crossroads").transform;
+			crossroads.SetParent(root.transform);
+			foreach (var t in calligraphyTable)
+			{
+				CardClass c = NewCrossroadsCard(gm, crossroads, CardClass.Categories.Rencontre, t.callygraphy.ToString(), 1, t.description);
+				c.callygraphy = t.callygraphy;
+				gm.calligraphies.Add(c);
+			}
+			foreach (var t in legendaryTable)
+			{
+				CardClass c = NewCrossroadsCard(gm, crossroads, CardClass.Categories.Echoppe, t.nom, t.cout, "A legendary souvenir.");
+				c.isLegendary = true;
+				c.pointDeVictoire = t.points;
+				gm.souvenirslegendaires.Add(c);
+			}
+			foreach (var t in amuletTable)
+			{
+				CardClass c = NewCrossroadsCard(gm, crossroads, CardClass.Categories.Temple, t.amulet.ToString(), t.cout, t.description);
+				c.amulet = t.amulet;
+				gm.amulets.Add(c);
+			}
+			foreach (int points in cerisierTable)
+			{
+				CardClass c = NewCrossroadsCard(gm, crossroads, CardClass.Categories.Panorama, "Cerisier " + points, 0, "A cherry tree.");
+				c.pointDeVictoire = points;
+				gm.cerisier.Add(c);
+			}
+			foreach (int points in bathouseTable)
+			{
+				CardClass c = NewCrossroadsCard(gm, crossroads, CardClass.Categories.SourceChaude, "Bathouse " + points, 0, "A bathhouse.");
+				c.pointDeVictoire = points;
+				gm.bathouses.Add(c);
+			}
+		}
+
+		// A Crossroads card, numbered after the cards of its category.
+		static CardClass NewCrossroadsCard(GameManager gm, Transform deck, CardClass.Categories categorie, string nom, int cout, string description)
+		{
+			CardClass c = NewCard(deck, categorie, gm.allcards.FindAll(a => a.categorie == categorie).Count, nom, cout);
+			c.description = description;
+			gm.allcards.Add(c);
+			return c;
 		}
 
 		// The road: inns at 0, 14, 27, 41 and 54, the other stations from the table; day d's group
@@ -459,6 +536,19 @@ namespace Example
 				s.emplacements = 1;
 				s.touchParticlesEffect = prefabNuage;
 				go.AddComponent<SphereCollider>();
+				// The Crossroads annex (reached by boat) of the panoramas, hot springs and farms,
+				// shown when Crossroads is on.
+				if (s.type == StationClass.Stations.Panorama || s.type == StationClass.Stations.SourceChaude || s.type == StationClass.Stations.Ferme)
+				{
+					GameObject annexe = new GameObject("Annexe_Crossroads");
+					annexe.transform.SetParent(go.transform);
+					annexe.transform.localPosition = new Vector3(1f, 0f, 1f);
+					annexe.AddComponent<CheckCrossroadsScript>();
+					GameObject bateau = new GameObject("Bateau");
+					bateau.tag = "Annexe";
+					bateau.transform.SetParent(annexe.transform);
+					bateau.AddComponent<SphereCollider>();
+				}
 				go.AddComponent<AudioSource>();
 				GameObject batiment = new GameObject("Batiment");
 				batiment.transform.SetParent(go.transform);

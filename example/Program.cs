@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Example
@@ -26,7 +27,16 @@ namespace Example
 				return 1;
 			}
 			UIManager.uim.LancerPartie();
-			bool over = EngineHost.RunUntil(() => GameManager.gm.isGameOver, 3600f);
+			Dictionary<PlayerClass, GameObject> stations = new Dictionary<PlayerClass, GameObject>();
+			foreach (GameObject g in PlayerManager.pmscript.players)
+			{
+				stations[g.GetComponent<PlayerClass>()] = g.GetComponent<PlayerClass>().stationActuelle;
+			}
+			bool over = EngineHost.RunUntil(() =>
+			{
+				PrintMove(stations);
+				return GameManager.gm.isGameOver;
+			}, 3600f);
 			if (!over)
 			{
 				Console.WriteLine("The game did not end within an hour of play.");
@@ -43,6 +53,19 @@ namespace Example
 				}
 			}
 			return 0;
+		}
+
+		// Read each frame: the current traveller standing on another station has made its move.
+		static void PrintMove(Dictionary<PlayerClass, GameObject> stations)
+		{
+			PlayerClass pc = MainScene.CurrentPlayer();
+			if (pc == null || stations[pc] == pc.stationActuelle)
+			{
+				return;
+			}
+			stations[pc] = pc.stationActuelle;
+			StationClass s = pc.stationActuelle.GetComponent<StationClass>();
+			Console.WriteLine("Move: " + pc.name + " (" + (pc.isNeutre ? "neutral traveller" : pc.personnage.nom.ToString()) + ") to station " + s.id + ", " + s.nom);
 		}
 	}
 }

@@ -47,7 +47,11 @@ public class CardClass : MonoBehaviour
 
 	public enum Callygraphy
 	{
-		None
+		None,
+		Harmony,
+		Patience,
+		Respect,
+		Wisdom
 	}
 
 	public enum Amulet

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -30,10 +29,17 @@ public class CharacterClass : MonoBehaviour
 	public string pouvoirDescription;
 
 	/// <summary>
-	/// Runs the traveller's power; src calls it only on entering the Crossroads encounter hub.
+	/// Runs the traveller's power; src calls it only for Umegae, on entering the Crossroads
+	/// encounter hub, once a turn: at every encounter she also gains one coin and one point.
 	/// </summary>
 	public void PouvoirCallMethod(PlayerClass p)
 	{
-		throw new NotImplementedException("The travellers' powers in the Crossroads hub come with issue 8 (Crossroads).");
+		switch (nom)
+		{
+			case CharacterName.Umegae:
+				PlayerManager.pmscript.AddCoins(p, 1);
+				PlayerManager.pmscript.AddNonCollectionPoints(p, 1);
+				break;
+		}
 	}
 }

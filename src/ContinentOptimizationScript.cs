@@ -12,6 +12,8 @@ public class ContinentOptimizationScript : MonoBehaviour {
 
     private MeshRenderer mesh;
 
+    private bool isRemapped;
+
     void Awake () {
         mesh = GetComponent<MeshRenderer>();
     }
@@ -44,25 +46,26 @@ public class ContinentOptimizationScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs every frame from Update and remaps journeeid when isAidoToTokyo is set.
+    /// Runs every frame from Update and remaps journeeid once when isAidoToTokyo is set.
     /// </summary>
     public void Initialize()
     {
-        if(GameManager.gm.isAidoToTokyo)
+        if(GameManager.gm.isAidoToTokyo && !isRemapped)
         {
+            isRemapped = true;
             if (journeeid == 1)
             {
                 journeeid = 4;
             }
-            if (journeeid == 2)
+            else if (journeeid == 2)
             {
                 journeeid = 3;
             }
-            if (journeeid == 3)
+            else if (journeeid == 3)
             {
                 journeeid = 2;
             }
-            if (journeeid == 4)
+            else if (journeeid == 4)
             {
                 journeeid = 1;
             }

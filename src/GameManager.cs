@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The game in the main scene: its kind (local or online, route, tutorial), the card decks and
@@ -63,11 +64,13 @@ public class GameManager : Photon.PunBehaviour
 		isAidoToTokyo = PlayerPrefs.GetInt("isAidoToTokyo") == 1;
 		if (onlineGame)
 		{
-			throw new NotImplementedException("Starting an online game comes with issue 9 (online play).");
+			DistribuerPartieEnLigne();
+			return;
 		}
 		if (PlayerPrefs.GetInt("isLoadingResumeGame") == 1)
 		{
-			throw new NotImplementedException("Resuming a saved game comes with issue 7 (saves).");
+			ReprendrePartie();
+			return;
 		}
 		NouvellePartie();
 	}
@@ -109,6 +112,14 @@ public class GameManager : Photon.PunBehaviour
 		sourceschaudes.Shuffle();
 		souvenirs.Shuffle();
 		repas.Shuffle();
+		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 1)
+		{
+			calligraphies.Shuffle();
+			souvenirslegendaires.Shuffle();
+			amulets.Shuffle();
+			cerisier.Shuffle();
+			bathouses.Shuffle();
+		}
 
 		PlateauManager.pm.SetPlateau();
 
@@ -151,12 +162,73 @@ public class GameManager : Photon.PunBehaviour
 	}
 
 	/// <summary>
+	/// The menu's continue button: the game SaveManager kept comes back (its seats, the board of
+	/// its day, the travellers where they stood, the decks) and its day goes on, the traveller
+	/// furthest behind first.
+	/// </summary>
+	void ReprendrePartie()
+	{
+		PlayerManager pm = PlayerManager.pmscript;
+		SaveManager.sm.LoadBoardInfos();
+		int seats = pm.howManyPlayers == 2 ? 3 : pm.howManyPlayers;
+		pm.players.Clear();
+		for (int i = 1; i <= 5; i++)
+		{
+			GameObject player = GameObject.Find("Player" + i);
+			player.SetActive(i <= seats);
+			if (i <= seats)
+			{
+				pm.players.Add(player);
+			}
+		}
+		PlateauManager.pm.SetPlateau();
+		SaveManager.sm.LoadGame();
+
+		relaisDepart = PlateauManager.pm.FindStationByID(0);
+		for (int jour = 1; jour < pm.idJourney; jour++)
+		{
+			relaisDepart = PlateauManager.pm.FindStationByID(pm.ProchainRelais(relaisDepart.GetComponent<StationClass>().id));
+		}
+		yourPlayerIdOnNetwork = pm.players[0].GetComponent<PlayerClass>().id;
+		foreach (GameObject g in pm.players)
+		{
+			PlayerClass pc = g.GetComponent<PlayerClass>();
+			pc.stationActuelle.GetComponent<StationClass>().occupants.Add(g);
+			pm.CalculerPointsDeVictoire(pc);
+			if (!pc.isIA && !pc.isNeutre)
+			{
+				yourPlayerIdOnNetwork = pc.id;
+			}
+		}
+		UIManager.uim.SetSizeMedaillonPlayer();
+		foreach (GameObject g in pm.players)
+		{
+			UIManager.uim.MoveMedaillonOnMap(g.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>(), pm.idJourney, g);
+		}
+		CameraNewControlsScript.ccs.MoveToPathJourney(pm.idJourney);
+	}
+
+	/// <summary>
 	/// Started by CameraNewControlsScript.MoveToPathJourney when a day starts: after the delay the
-	/// board is played and the traveller who moves first has the turn.
+	/// board is played and the traveller who moves first has the turn. Online only the master
+	/// starts it, and the day starts on every device.
 	/// </summary>
 	public IEnumerator WaitUntillaunchGame(float delay)
 	{
 		yield return new WaitForSeconds(delay);
+		if (onlineGame)
+		{
+			photonView.RPC("LancerJournee", PhotonTargets.All);
+		}
+		else
+		{
+			LancerJournee();
+		}
+	}
+
+	[PunRPC]
+	void LancerJournee()
+	{
 		gameLaunched = true;
 		CameraNewControlsScript.ccs.ShowMiniMap();
 		Debug.Log("Journée " + PlayerManager.pmscript.idJourney + ".");
@@ -174,11 +246,29 @@ public class GameManager : Photon.PunBehaviour
 		{
 			c.isPurchasedThisTurn = false;
 		}
-		isMyTurn = !pc.isIA;
+		if (onlineGame)
+		{
+			// Online the device of the player whose turn it is plays it (the neutral traveller's
+			// device by its online_id), against the turn timer.
+			isMyTurn = pc.id == yourPlayerIdOnNetwork || (pc.isNeutre && pc.online_id == yourPlayerIdOnNetwork);
+			if (isMyTurn)
+			{
+				TimerScript.tm.SetTurnTimer(minuteTimer, secondeTimer);
+			}
+		}
+		else
+		{
+			isMyTurn = !pc.isIA;
+		}
 		PlayerManager.pmscript.NouveauTour();
 		CameraNewControlsScript.ccs.isInStationEffect = false;
 		CameraNewControlsScript.ccs.MoveCameraToStation(pc.stationActuelle);
 		UIManager.uim.RefreshPlayersInfos();
+		// A local game is kept at each turn; the menu's continue button brings it back.
+		if (offlineGame)
+		{
+			SaveManager.sm.SaveGame();
+		}
 	}
 
 	/// <summary>
@@ -240,6 +330,10 @@ public class GameManager : Photon.PunBehaviour
 	public void FinDePartie()
 	{
 		isGameOver = true;
+		if (offlineGame)
+		{
+			SaveManager.sm.DeleteSave();
+		}
 		Debug.Log("Fin de la partie au dernier relais.");
 		PlayerManager.pmscript.AttribuerAccomplissements();
 		UIManager.uim.OpenLeaderboardAchievement();
@@ -266,9 +360,48 @@ public class GameManager : Photon.PunBehaviour
 		audioManager.transform.Find("Ambiance").GetComponent<AudioSource>().Play();
 	}
 
+	/// <summary>
+	/// Online: the decks' order (card ids, top first) goes to the other devices, which draw the
+	/// same cards from then on.
+	/// </summary>
 	public void UpdateCardsDecks()
 	{
-		throw new NotImplementedException("Sending the decks to the other devices comes with issue 9 (online play).");
+		photonView.RPC("SetCardsDecks", PhotonTargets.Others, IdsDesCartes(rencontres), IdsDesCartes(sourceschaudes), IdsDesCartes(souvenirs), IdsDesCartes(repas));
+	}
+
+	static int[] IdsDesCartes(List<CardClass> pioche)
+	{
+		int[] ids = new int[pioche.Count];
+		for (int i = 0; i < pioche.Count; i++)
+		{
+			ids[i] = pioche[i].id;
+		}
+		return ids;
+	}
+
+	[PunRPC]
+	void SetCardsDecks(int[] rencontresIds, int[] sourceschaudesIds, int[] souvenirsIds, int[] repasIds)
+	{
+		RemplirPioche(rencontres, CardClass.Categories.Rencontre, rencontresIds);
+		RemplirPioche(sourceschaudes, CardClass.Categories.SourceChaude, sourceschaudesIds);
+		RemplirPioche(souvenirs, CardClass.Categories.Echoppe, souvenirsIds);
+		RemplirPioche(repas, CardClass.Categories.Relais, repasIds);
+	}
+
+	// The pile becomes the cards of that category with these ids, in this order.
+	void RemplirPioche(List<CardClass> pioche, CardClass.Categories categorie, int[] ids)
+	{
+		pioche.Clear();
+		foreach (int id in ids)
+		{
+			foreach (CardClass c in allcards)
+			{
+				if (c.categorie == categorie && c.id == id)
+				{
+					pioche.Add(c);
+				}
+			}
+		}
 	}
 
 	[PunRPC]
@@ -295,9 +428,159 @@ public class GameManager : Photon.PunBehaviour
 		savedRepas.Clear();
 	}
 
+	// The device whose player had the turn ended it: the turn passes on here too.
 	[PunRPC]
 	void SendFinDeTourToPlayers()
 	{
-		throw new NotImplementedException("The end of turn sent by another device comes with issue 9 (online RPC receivers).");
+		FinDeTour();
+	}
+
+	// Online: set once the master has dealt the game.
+	bool partieEnLigneDistribuee;
+
+	/// <summary>
+	/// Online, on the master once the room is full: the room closes, the decks are shuffled and
+	/// sent to the other devices, the order at the first inn is drawn and two travellers are dealt
+	/// to each player; every device, this one too, then sets the game up from them.
+	/// </summary>
+	void DistribuerPartieEnLigne()
+	{
+		Room room = PhotonNetwork.room;
+		if (!PhotonNetwork.isMasterClient || partieEnLigneDistribuee || room.PlayerCount < room.MaxPlayers)
+		{
+			return;
+		}
+		partieEnLigneDistribuee = true;
+		room.IsOpen = false;
+
+		int joueurs = room.PlayerCount;
+		List<int> placement = new List<int>();
+		for (int i = 1; i <= (joueurs == 2 ? 3 : joueurs); i++)
+		{
+			placement.Add(i);
+		}
+		placement.Shuffle();
+
+		List<CharacterClass> pioche = new List<CharacterClass>(allvoyageurs);
+		pioche.Shuffle();
+		string[] distribues = new string[2 * joueurs];
+		for (int i = 0; i < distribues.Length; i++)
+		{
+			distribues[i] = pioche[i].nom.ToString();
+		}
+
+		rencontres.Shuffle();
+		sourceschaudes.Shuffle();
+		souvenirs.Shuffle();
+		repas.Shuffle();
+		UpdateCardsDecks();
+		photonView.RPC("NouvellePartieEnLigne", PhotonTargets.All, placement.ToArray(), distribues);
+	}
+
+	// Photon: another device joined the room.
+	public override void OnPhotonPlayerConnected(PhotonPlayer newPlayer)
+	{
+		if (onlineGame)
+		{
+			DistribuerPartieEnLigne();
+		}
+	}
+
+	/// <summary>
+	/// Online, on every device: the room's players by their actor number are the travellers 1 to n
+	/// (with 2 players the neutral traveller, moved from the master's device, is the 3rd), this
+	/// device's player is yourPlayerIdOnNetwork. placement holds the seats in their order at the
+	/// first inn (the last placed moves first); voyageursDistribues the two travellers dealt to
+	/// each seat, whose own pair this device shows.
+	/// </summary>
+	[PunRPC]
+	void NouvellePartieEnLigne(int[] placement, string[] voyageursDistribues)
+	{
+		PlayerManager pm = PlayerManager.pmscript;
+		PhotonPlayer[] joueursDeLaRoom = PhotonNetwork.playerList;
+		Array.Sort(joueursDeLaRoom, (a, b) => a.ID.CompareTo(b.ID));
+		pm.howManyPlayers = joueursDeLaRoom.Length;
+		pm.howManyIAPlayers = 0;
+		pm.idJourney = 1;
+		yourPlayerIdOnNetwork = Array.IndexOf(joueursDeLaRoom, PhotonNetwork.player) + 1;
+		int idMaitre = Array.FindIndex(joueursDeLaRoom, p => p.IsMasterClient) + 1;
+
+		pm.players.Clear();
+		for (int i = 1; i <= 5; i++)
+		{
+			GameObject player = GameObject.Find("Player" + i);
+			if (i > placement.Length)
+			{
+				player.SetActive(false);
+				continue;
+			}
+			PlayerClass pc = player.GetComponent<PlayerClass>();
+			pc.id = i;
+			pc.isNeutre = i > pm.howManyPlayers;
+			pc.isIA = false;
+			pc.couleur = pc.isNeutre ? new Color(0, 0, 0) : couleurs[i - 1];
+			if (pc.isNeutre)
+			{
+				pc.online_id = idMaitre;
+			}
+			pm.players.Add(player);
+		}
+
+		voyageurs.Clear();
+		voyageurs.AddRange(allvoyageurs);
+		PlateauManager.pm.SetPlateau();
+
+		relaisDepart = PlateauManager.pm.FindStationByID(0);
+		StationClass depart = relaisDepart.GetComponent<StationClass>();
+		for (int i = 0; i < placement.Length; i++)
+		{
+			GameObject player = pm.FindPlayerWithId(placement[i]);
+			PlayerClass pc = player.GetComponent<PlayerClass>();
+			pc.ordre = i + 1;
+			pc.ordreRelais = pm.howManyPlayers - pc.ordre + 1;
+			pc.stationActuelle = relaisDepart;
+			pc.idStationOccupied = depart.id;
+			depart.occupants.Add(player);
+			player.transform.position = relaisDepart.transform.position;
+			if (pc.isNeutre)
+			{
+				pc.personnage = voyageurneutre;
+				UIManager.uim.SetMeshCharacter(player);
+			}
+		}
+		pm.WhoIsFirst().GetComponent<PlayerClass>().isFirst = true;
+
+		UIManager.uim.SetMedaillonMap();
+		UIManager.uim.SetSizeMedaillonPlayer();
+		Debug.Log("Nouvelle partie en ligne : " + pm.howManyPlayers + " voyageurs, celui de cet appareil est le " + yourPlayerIdOnNetwork + ".");
+		UIManager.uim.sceneChoixPersonnage.SetActive(true);
+		int k = 2 * (yourPlayerIdOnNetwork - 1);
+		UIManager.uim.SetVoyageurPanel_Online(voyageursDistribues[k], voyageursDistribues[k + 1]);
+	}
+
+	/// <summary>
+	/// Online, on every device: that player takes that traveller (UIManager.ValiderChoixPersonnage
+	/// sends it). Once every traveller is taken the lineup shows and the first day starts.
+	/// </summary>
+	[PunRPC]
+	void ChoisirVoyageurEnLigne(int playerId, string characterName)
+	{
+		GameObject joueur = PlayerManager.pmscript.FindPlayerWithId(playerId);
+		PlayerManager.pmscript.ChoseCharacterPlayer(joueur.GetComponent<PlayerClass>(), characterName);
+		UIManager.uim.SetMeshCharacter(joueur);
+		if (PlayerManager.pmscript.AllPlayersHaveCharacter())
+		{
+			UIManager.uim.SetVoyageurIAPanel_New();
+			UIManager.uim.LancerPartie();
+		}
+	}
+
+	// Photon: the turn timer ran out on this device's traveller, who left the room: back to the menu.
+	public override void OnLeftRoom()
+	{
+		if (isKicked)
+		{
+			SceneManager.LoadScene("menu");
+		}
 	}
 }

@@ -290,15 +290,18 @@ public class PlayerManager : Photon.PunBehaviour
 	{
 		PlayerClass pc = joueur.GetComponent<PlayerClass>();
 		CameraNewControlsScript ccs = CameraNewControlsScript.ccs;
+		// The annex chosen by this move is used by this arrival only.
+		bool annexe = s.annexeCrossroadsChosen;
+		s.annexeCrossroadsChosen = false;
 		UIManager.uim.RefreshPlayersInfos();
 		if (pc.isNeutre)
 		{
 			UIManager.uim.CloseActionPanel();
 			return;
 		}
-		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 1 || s.annexeCrossroadsChosen)
+		if ((PlayerPrefs.GetInt("PlayWithCrossroads") == 1 || annexe) && ArriverCrossroads(pc, s, annexe))
 		{
-			throw new NotImplementedException("The Crossroads stations and annexes come with issue 8 (Crossroads).");
+			return;
 		}
 		switch (s.type)
 		{
@@ -329,6 +332,68 @@ public class PlayerManager : Photon.PunBehaviour
 				}
 				break;
 		}
+	}
+
+	/// <summary>
+	/// The Crossroads arrivals: a shop, temple or encounter opens its Crossroads choice scene, whose
+	/// buttons lead to the classic effect (CameraNewControlsScript.LaunchClassic*) or the Crossroads
+	/// one (LaunchCrossroads*); a panorama already complete, or the panorama's annex, opens the
+	/// cherry tree; the hot spring's annex is the bathhouse (one coin, the top bathhouse card) and
+	/// the farm's the gaming room (two coins, a throw of the gaming-room die for coins). False when
+	/// the station keeps its classic effect.
+	/// </summary>
+	bool ArriverCrossroads(PlayerClass pc, StationClass s, bool annexe)
+	{
+		CameraNewControlsScript ccs = CameraNewControlsScript.ccs;
+		switch (s.type)
+		{
+			case StationClass.Stations.Echoppe:
+				ccs.StartCoroutine(ccs.LaunchShopCrossroadsTransition());
+				return true;
+			case StationClass.Stations.Temple:
+				ccs.StartCoroutine(ccs.LaunchTempleCrossroadsTransition());
+				return true;
+			case StationClass.Stations.Rencontre:
+				ccs.StartCoroutine(ccs.LaunchEncounterCrossroadsTransition());
+				return true;
+			case StationClass.Stations.Panorama:
+				if (!annexe && !PanoramaComplet(pc, s))
+				{
+					return false;
+				}
+				ccs.StartCoroutine(ccs.LaunchCameraPanoramaTransition("Cerisier", 1));
+				return true;
+			case StationClass.Stations.SourceChaude:
+			case StationClass.Stations.Ferme:
+				if (!annexe)
+				{
+					return false;
+				}
+				if (s.type == StationClass.Stations.SourceChaude)
+				{
+					AddCoins(pc, -1);
+					CardClass bathouse = GameManager.gm.bathouses[0];
+					GameManager.gm.bathouses.RemoveAt(0);
+					AddCardToCollection(pc, bathouse);
+				}
+				else
+				{
+					AddCoins(pc, -2);
+					int[] de = GameManager.gm.gamingRoomDice;
+					int gain = de[UnityEngine.Random.Range(0, de.Length)];
+					if (gain > 0)
+					{
+						AddCoins(pc, gain);
+					}
+				}
+				if (!ccs.isInStationEffect)
+				{
+					ccs.isInStationEffect = true;
+					ccs.StartCoroutine(ccs.ZoomCameraToBatimentCoroutine());
+				}
+				return true;
+		}
+		return false;
 	}
 
 	int NiveauPanorama(PlayerClass pc, StationClass s)
@@ -374,6 +439,8 @@ public class PlayerManager : Photon.PunBehaviour
 	public void AddCardToCollection(PlayerClass p, CardClass c)
 	{
 		p.collection.Add(c);
+		// An amulet is not used in the turn it was bought (UIManager.UtiliserAmulette).
+		c.isPurchasedThisTurn = true;
 		CalculerPointsDeVictoire(p);
 		UIManager.uim.CreateCardNotification(p, c);
 		UIManager.uim.RefreshPlayersInfos();
@@ -739,9 +806,10 @@ public class PlayerManager : Photon.PunBehaviour
 		FindPlayerWithId(playerId).GetComponent<PlayerClass>().piece = coins;
 	}
 
+	// The device whose player has the turn moved it: the move is replayed here.
 	[PunRPC]
 	void DeplacerJoueurSurStation_Online(int stationId)
 	{
-		throw new NotImplementedException("Replaying a move from another device comes with issue 9 (online RPC receivers).");
+		DeplacerJoueurSurStation(PlateauManager.pm.FindStationByID(stationId));
 	}
 }

@@ -15,6 +15,8 @@ public class PlayerPrefsScript : MonoBehaviour
 	public string _friendRoom;
 	public int _accountAvatar;
 	public int _playWithCrossroads;
+	// The store's purchaser of the menu scene, which knows whether the expansion is bought.
+	public CompleteProject.Purchaser purchaser;
 
 	void Awake()
 	{
@@ -62,5 +64,19 @@ public class PlayerPrefsScript : MonoBehaviour
 	{
 		_accountAvatar = id;
 		PlayerPrefs.SetInt("AccountAvatar", id);
+	}
+
+	/// <summary>
+	/// The menu's Crossroads switch. Crossroads is bought in the app: it is turned on only when the
+	/// store says the expansion is bought; otherwise it stays off.
+	/// </summary>
+	public void Set_PlayWithCrossroads(int value)
+	{
+		if (value == 1 && !purchaser.CheckPurchase(CompleteProject.Purchaser.kCrossroadsExpansionNonConsumable))
+		{
+			value = 0;
+		}
+		_playWithCrossroads = value;
+		PlayerPrefs.SetInt("PlayWithCrossroads", value);
 	}
 }

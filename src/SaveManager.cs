@@ -395,12 +395,11 @@ public class SaveManager : MonoBehaviour {
         LoadDeck("rencontres_number", "rencontres_index", GameManager.gm.rencontres);
         LoadDeck("sources_number", "sources_index", GameManager.gm.sourceschaudes);
         LoadDeck("souvenirs_number", "souvenirs_index", GameManager.gm.souvenirs);
+        // The meals on the inn's table are out of the repas pile: they are looked up among its cards
+        // before the pile is cut down to its saved cards.
+        GameManager.gm.savedRepas.AddRange(GameManager.gm.repas);
         LoadDeck("repas_number", "repas_index", GameManager.gm.repas);
         LoadDeck("accomplissements_number", "accomplissements_index", GameManager.gm.accomplissements);
-        // repas has already been cut down to its saved cards. Appending it lets the savedRepas
-        // lookup also match cards from that loaded repas deck, along with what savedRepas already
-        // held.
-        GameManager.gm.savedRepas.AddRange(GameManager.gm.repas);
         LoadDeck("savedRepas_number", "savedrepas_index", GameManager.gm.savedRepas);
 
     }

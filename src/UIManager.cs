@@ -125,6 +125,13 @@ public partial class UIManager : MonoBehaviour
 	/// </summary>
 	public void ValiderChoixPersonnage(int index)
 	{
+		if (GameManager.gm.onlineGame)
+		{
+			// Online the device's player picks from the pair dealt to it; every device applies it.
+			GameManager.gm.photonView.RPC("ChoisirVoyageurEnLigne", PhotonTargets.All, GameManager.gm.yourPlayerIdOnNetwork, saveCharacter[index].nom.ToString());
+			saveCharacter.Clear();
+			return;
+		}
 		PlayerClass pc = currentPlayerVoyageurSelection.GetComponent<PlayerClass>();
 		PlayerManager.pmscript.ChoseCharacterPlayer(pc, saveCharacter[index].nom.ToString());
 		SetMeshCharacter(currentPlayerVoyageurSelection);

@@ -898,6 +898,18 @@ public class CameraSoundVisualTests : EngineScene, IDisposable
 	}
 
 	[Fact]
+	public void OnTheReversedRouteADayPieceIsRenumberedOnce()
+	{
+		StartHumanGame(3, reversedRoute: true);
+		ContinentOptimizationScript firstDay = new GameObject("Continent").AddComponent<ContinentOptimizationScript>();
+		firstDay.journee = new GameObject("Journee1");
+		firstDay.journeeid = 1;
+
+		EngineHost.RunFrames(3);
+		Assert.Equal(4, firstDay.journeeid);
+	}
+
+	[Fact]
 	public void OlderControllersMoveTheTravellerOnASecondTapOfTheSameStation()
 	{
 		StartHumanGame();

@@ -202,10 +202,8 @@ public class MenuAndTextsTests : EngineScene
 		MainScene.SetLocalGamePrefs(3, 2);
 		PlayerPrefs.SetInt("isTutorial", 1);
 		MainScene.Build();
-		UIManager uim = UIManager.uim;
-		uim.guideTravelersChoice_Panel.SetActive(false);
-		uim.guideTravelerZenEmonChoice_Panel.SetActive(false);
 		EngineHost.RunFrames(1);
+		UIManager uim = UIManager.uim;
 		Assert.Equal("ZenEmon Sasayakko", string.Join(" ", uim.saveCharacter.ConvertAll(c => c.nom.ToString())));
 		Assert.True(uim.guideTravelersChoice_Panel.activeSelf);
 		uim.ShowHelpSelectionPersoZenEmon();
@@ -218,12 +216,7 @@ public class MenuAndTextsTests : EngineScene
 		Assert.False(me.isIA);
 		Assert.Equal(CharacterClass.CharacterName.ZenEmon, me.personnage.nom);
 
-		// The guide's boxes, hidden in the scene until the guide speaks.
 		Transform guide = uim.guideFirstInn_Panel.transform;
-		foreach (string box in new string[] { "DialogueBox_EnterShop2", "DialogueBox_ValidateShop", "DialogueBox_InsideShop", "DialogueBox_BoughtItem", "DialogueBox_EndShop" })
-		{
-			guide.Find(box).gameObject.SetActive(false);
-		}
 		MainScene.Tap(MainScene.Station(2));
 		MainScene.Tap(MainScene.Station(2));
 		Assert.Equal(0, me.stationActuelle.GetComponent<StationClass>().id);

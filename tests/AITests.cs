@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Example;
+using UnityEngine;
+using Xunit;
+
+// The computer travellers play their turns in the example's main scene, and the start plays a game.
+public class AITests : EngineScene, IDisposable
+{
+	readonly TextWriter console = Console.Out;
+	readonly StringWriter log = new StringWriter();
+
+	public AITests()
+	{
+		Console.SetOut(log);
+	}
+
+	public new void Dispose()
+	{
+		Console.SetOut(console);
+		base.Dispose();
+	}
+
+	// Nothing the game ran threw (the loop logs what a message method or coroutine throws).
+	void NoErrorLogged()
+	{
+		Assert.DoesNotContain("Error:", log.ToString());
+	}
+
+	static PlayerClass Current()
+	{
+		return MainScene.CurrentPlayer();
+	}
+
+	static CardClass OnTop(List<CardClass> pile, string nom)
+	{
+		CardClass card = pile.Find(c => c.nom == nom);
+		pile.Remove(card);
+		pile.Insert(0, card);
+		return card;
+	}
+
+	[Fact]
+	public void AThriftyCollectorStopsAtTheShopBuysWhatScoresItsPriceAndPassesTheTurn()
+	{
+		MainScene.SetLocalGamePrefs(3, 3);
+		MainScene.Build();
+		EngineHost.RunFrames(1);
+		UIManager.uim.LancerPartie();
+		PlayerClass ai = PlayerManager.pmscript.WhoIsFirst().GetComponent<PlayerClass>();
+		PlayerManager.pmscript.ChoseCharacterPlayer(ai, "Umegae");
+		IAScript profils = ai.GetComponent<IAScript>();
+		profils.DeterminerProfils("Umegae");
+		profils.primaryProfil = IAScript.IAProfil.Souvenirs;
+		profils.economyProfil = IAScript.IAEconomie.Econome;
+		ai.piece = 4;
+		CardClass the = OnTop(GameManager.gm.souvenirs, "The");
+		CardClass peigne = OnTop(GameManager.gm.souvenirs, "Peigne");
+		CardClass kimono = OnTop(GameManager.gm.souvenirs, "Kimono");
+
+		Assert.True(EngineHost.RunUntil(() => ai.isMoving, 5f));
+		Assert.Same(MainScene.Station(1), ai.stationActuelle);
+		Assert.True(EngineHost.RunUntil(() => Current() != ai, 15f));
+
+		// Each souvenir starting a set scores 1: only the tea is worth its coin; then the comb
+		// joins its set for 3, and the kimono (5) is refused for want of coins.
+		Assert.Equal(new[] { the, peigne }, ai.collection);
+		Assert.Equal(1, ai.piece);
+		Assert.Equal(4, ai.pointDeVictoire);
+		Assert.Same(kimono, GameManager.gm.souvenirs[GameManager.gm.souvenirs.Count - 1]);
+		Assert.Empty(GameManager.gm.selectedCards);
+		Assert.NotSame(ai, Current());
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void AfterTheHumanMovesTheComputerTravellersPlayUntilItIsTheHumansTurnAgain()
+	{
+		MainScene.SetLocalGamePrefs(3, 2);
+		MainScene.Build();
+		EngineHost.RunFrames(1);
+		UIManager.uim.ValiderChoixPersonnage(0);
+		UIManager.uim.LancerPartie();
+		PlayerClass human = MainScene.Player(3);
+		Assert.True(EngineHost.RunUntil(() => Current() == human && !PlayerManager.pmscript.DeplacementFait() && !CameraNewControlsScript.ccs.isScripted, 60f));
+
+		// The human goes to the last free stop before the inn, the hot spring at 13 if it can.
+		int target = 13;
+		while (MainScene.Station(target).GetComponent<StationClass>().occupants.Count > 0)
+		{
+			target--;
+		}
+		MainScene.Tap(MainScene.Station(target));
+		MainScene.Tap(MainScene.Station(target));
+		Assert.Equal(target, human.idStationOccupied);
+
+		Assert.True(EngineHost.RunUntil(() => Current() != human, 10f));
+		Assert.True(EngineHost.RunUntil(() => Current() == human, 300f));
+		Assert.Equal(target, human.idStationOccupied);
+		foreach (int n in new[] { 1, 2 })
+		{
+			PlayerClass ai = MainScene.Player(n);
+			Assert.True(ai.idStationOccupied > target && ai.idStationOccupied <= 14);
+		}
+		Assert.False(PlayerManager.pmscript.DeplacementFait());
+		Assert.Equal(1, PlayerManager.pmscript.idJourney);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void TheStartPlaysAGameOfThreeComputerTravellersToTheEndAndPrintsTheRanking()
+	{
+		Assert.Equal(0, Program.Main(new string[0]));
+
+		Assert.True(GameManager.gm.isGameOver);
+		Assert.True(UIManager.uim.achievements_Panel.activeSelf);
+		string output = log.ToString();
+		int rank = 1;
+		foreach (GameObject g in PlayerManager.pmscript.ClassementPointsDeVictoire())
+		{
+			PlayerClass pc = g.GetComponent<PlayerClass>();
+			Assert.Same(MainScene.Station(54), pc.stationActuelle);
+			Assert.True(pc.pointDeVictoire > 0);
+			Assert.Contains(rank++ + ". " + g.name + " (" + pc.personnage.nom + "): " + pc.pointDeVictoire + " points", output);
+			// Every traveller stopped at each inn on its way.
+			foreach (int relais in MainScene.Relais)
+			{
+				if (relais > 0)
+				{
+					Assert.Contains("Move: " + g.name + " (" + pc.personnage.nom + ") to station " + relais + ", Relais", output);
+				}
+			}
+		}
+		NoErrorLogged();
+	}
+}

@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The online game in the example's main scene: its start from the room, the RPCs of the other
+// devices applied on this one, and the turn timer.
+public class OnlineGameTests : EngineScene, IDisposable
+{
+	readonly TextWriter console = Console.Out;
+	readonly StringWriter log = new StringWriter();
+
+	public OnlineGameTests()
+	{
+		Console.SetOut(log);
+	}
+
+	public new void Dispose()
+	{
+		Console.SetOut(console);
+		base.Dispose();
+	}
+
+	// Nothing the game ran threw (the loop logs what a message method or coroutine throws).
+	void NoErrorLogged()
+	{
+		Assert.DoesNotContain("Error:", log.ToString());
+	}
+
+	static void Connect(string playerName)
+	{
+		PhotonNetwork.playerName = playerName;
+		PhotonNetwork.ConnectUsingSettings("1.0");
+		EngineHost.RunFrames(1);
+	}
+
+	// The main scene of an online game for two, loaded once the device is in the room; its first
+	// frame starts the game.
+	static void BuildOnlineScene()
+	{
+		MainScene.SetLocalGamePrefs(2, 0);
+		PlayerPrefs.SetInt("isOnline", 1);
+		MainScene.Build();
+		// The turn's time, as the Inspector sets it.
+		GameManager.gm.minuteTimer = 0;
+		GameManager.gm.secondeTimer = 20;
+		EngineHost.RunFrames(1);
+	}
+
+	static PhotonNetwork.SentRpc Sent(string methodName)
+	{
+		return PhotonNetwork.sentRpcs.FindLast(r => r.methodName == methodName);
+	}
+
+	static int[] Ids(List<CardClass> pile)
+	{
+		return pile.ConvertAll(c => c.id).ToArray();
+	}
+
+	static PlayerClass Current()
+	{
+		return MainScene.CurrentPlayer();
+	}
+
+	// This device joins the room of the master, Hana, as the second player. The master deals
+	// (seats in their order at the first inn; Kinko, Kita to Hana, Chuubei, Umegae here), Hana
+	// takes Kinko, this device's player Umegae, and the master starts the first day.
+	static void StartAsSecondDevice(int[] placement)
+	{
+		Connect("Aki");
+		PhotonNetwork.AddRoomForTest("Hana", 1, 2);
+		PhotonNetwork.JoinRoom("Hana");
+		EngineHost.RunFrames(1);
+		BuildOnlineScene();
+		PhotonView master = GameManager.gm.photonView;
+		master.ReceiveRpcForTest("NouvellePartieEnLigne", placement, new[] { "Kinko", "Kita", "Chuubei", "Umegae" });
+		UIManager.uim.ValiderChoixPersonnage(1);
+		master.ReceiveRpcForTest("ChoisirVoyageurEnLigne", 1, "Kinko");
+		Assert.False(UIManager.uim.sceneChoixPersonnage.activeSelf);
+		master.ReceiveRpcForTest("LancerJournee");
+		Assert.True(EngineHost.RunUntil(() => !CameraNewControlsScript.ccs.isScripted, 10f));
+		Assert.Equal(CharacterClass.CharacterName.Umegae, MainScene.Player(2).personnage.nom);
+		Assert.Equal(CharacterClass.CharacterName.Kinko, MainScene.Player(1).personnage.nom);
+	}
+
+	[Fact]
+	public void TheMasterDealsOnceTheRoomIsFullAndTheOtherDeviceSetsUpTheSameGame()
+	{
+		// The master's device made the room for two and waits in the main scene.
+		Connect("Hana");
+		PhotonNetwork.CreateRoom("Hana", new RoomOptions { MaxPlayers = 2 }, TypedLobby.Default);
+		EngineHost.RunFrames(1);
+		BuildOnlineScene();
+		Assert.Empty(PlayerManager.pmscript.players);
+		PhotonNetwork.ConnectRemotePlayerForTest("Aki");
+		EngineHost.RunFrames(1);
+
+		Assert.False(PhotonNetwork.room.IsOpen);
+		Assert.Equal(1, GameManager.gm.yourPlayerIdOnNetwork);
+		Assert.Equal(3, PlayerManager.pmscript.players.Count);
+		Assert.True(MainScene.Player(3).isNeutre);
+		Assert.Equal(1, MainScene.Player(3).online_id);
+		string[] dealt = (string[])Sent("NouvellePartieEnLigne").parameters[1];
+		Assert.Equal(4, new HashSet<string>(dealt).Count);
+		Assert.Equal(new[] { dealt[0], dealt[1] }, UIManager.uim.saveCharacter.ConvertAll(c => c.nom.ToString()));
+		PhotonNetwork.SentRpc decks = Sent("SetCardsDecks");
+		Assert.Equal(PhotonTargets.Others, decks.target);
+		int[] souvenirs = Ids(GameManager.gm.souvenirs);
+		int[] repas = Ids(GameManager.gm.repas);
+		int[] ordres = PlayerManager.pmscript.players.ConvertAll(p => p.GetComponent<PlayerClass>().ordre).ToArray();
+		object[][] messages = { decks.parameters, Sent("NouvellePartieEnLigne").parameters };
+
+		// The other device, in the same room, gets the master's messages.
+		EngineHost.Reset();
+		iTween.Stop();
+		PhotonNetwork.ResetForTest();
+		Connect("Aki");
+		PhotonNetwork.AddRoomForTest("Hana", 1, 2);
+		PhotonNetwork.JoinRoom("Hana");
+		EngineHost.RunFrames(1);
+		BuildOnlineScene();
+		Assert.Empty(PlayerManager.pmscript.players);
+		GameManager.gm.photonView.ReceiveRpcForTest("SetCardsDecks", messages[0]);
+		GameManager.gm.photonView.ReceiveRpcForTest("NouvellePartieEnLigne", messages[1]);
+
+		Assert.Equal(2, GameManager.gm.yourPlayerIdOnNetwork);
+		Assert.Equal(souvenirs, Ids(GameManager.gm.souvenirs));
+		Assert.Equal(repas, Ids(GameManager.gm.repas));
+		Assert.Equal(ordres, PlayerManager.pmscript.players.ConvertAll(p => p.GetComponent<PlayerClass>().ordre).ToArray());
+		Assert.Equal(1, MainScene.Player(3).online_id);
+		Assert.Equal(new[] { dealt[2], dealt[3] }, UIManager.uim.saveCharacter.ConvertAll(c => c.nom.ToString()));
+		Assert.True(UIManager.uim.sceneChoixPersonnage.activeSelf);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void AMoveFromTheOtherDeviceIsReplayedItsCoinsForcedAndItsEndOfTurnPassesTheTurnHere()
+	{
+		// Hana was placed last at the inn: she moves first.
+		StartAsSecondDevice(new[] { 3, 2, 1 });
+		PlayerClass hana = MainScene.Player(1);
+		PlayerClass aki = MainScene.Player(2);
+		Assert.Same(hana, Current());
+		Assert.False(GameManager.gm.isMyTurn);
+		Assert.False(TimerScript.tm.startTurnTimer);
+
+		PhotonView players = PlayerManager.pmscript.photonView;
+		players.ReceiveRpcForTest("DeplacerJoueurSurStation_Online", 6);
+		Assert.Same(MainScene.Station(6), hana.stationActuelle);
+		Assert.Contains(hana.gameObject, MainScene.Station(6).GetComponent<StationClass>().occupants);
+		Assert.DoesNotContain(hana.gameObject, MainScene.Station(0).GetComponent<StationClass>().occupants);
+		Assert.True(EngineHost.RunUntil(() => !hana.isMoving, 5f));
+		Assert.Equal(MainScene.Station(6).transform.position, hana.transform.position);
+
+		players.ReceiveRpcForTest("ForcedSetPlayerCoins", 1, 9);
+		Assert.Equal(9, hana.piece);
+
+		GameManager.gm.photonView.ReceiveRpcForTest("SendFinDeTourToPlayers");
+		Assert.Same(aki, Current());
+		Assert.True(GameManager.gm.isMyTurn);
+		Assert.True(TimerScript.tm.startTurnTimer);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void TheInnsSavedMealsFollowTheOtherDevice()
+	{
+		StartAsSecondDevice(new[] { 3, 2, 1 });
+		GameManager.gm.photonView.ReceiveRpcForTest("UpdateRepasCards", new[] { 7, 2 });
+		Assert.Equal(new[] { 7, 2 }, Ids(GameManager.gm.savedRepas));
+		Assert.All(GameManager.gm.savedRepas, c => Assert.Equal(CardClass.Categories.Relais, c.categorie));
+
+		GameManager.gm.photonView.ReceiveRpcForTest("ResetSavedRepasCards");
+		Assert.Empty(GameManager.gm.savedRepas);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void TheTurnTimerRunsOutInAnOpenShopWhichClosesAndTheTurnPasses()
+	{
+		// This device's traveller was placed last: it moves first.
+		StartAsSecondDevice(new[] { 3, 1, 2 });
+		PlayerClass aki = MainScene.Player(2);
+		Assert.Same(aki, Current());
+		Assert.True(GameManager.gm.isMyTurn);
+		GameObject shop = MainScene.Station(1);
+		MainScene.Tap(shop);
+		MainScene.Tap(shop);
+		Assert.Equal(new object[] { 1 }, Sent("DeplacerJoueurSurStation_Online").parameters);
+		Assert.True(EngineHost.RunUntil(() => CameraNewControlsScript.ccs.sceneShop.activeSelf, 5f));
+
+		// The shop restarts the clock; its last seconds are red.
+		TimerScript timer = TimerScript.tm;
+		Assert.True(EngineHost.RunUntil(() => timer.timerText.text == "0:10", 12f));
+		Assert.NotEqual(Color.red, timer.timerText.color);
+		Assert.True(EngineHost.RunUntil(() => timer.timerText.text == "0:09", 2f));
+		Assert.Equal(Color.red, timer.timerText.color);
+
+		// At zero the shop closes, the decks go to the other device and the turn passes.
+		Assert.True(EngineHost.RunUntil(() => Current() != aki, 12f));
+		Assert.False(CameraNewControlsScript.ccs.sceneShop.activeSelf);
+		Assert.Same(MainScene.Player(1), Current());
+		Assert.False(GameManager.gm.isMyTurn);
+		Assert.Equal("0:00", timer.timerText.text);
+		Assert.NotEqual(Color.red, timer.timerText.color);
+		Assert.Equal(PhotonTargets.Others, Sent("SetCardsDecks").target);
+		// The master is told at once, the others when the shop has closed.
+		Assert.Equal(new[] { PhotonTargets.MasterClient, PhotonTargets.Others },
+			PhotonNetwork.sentRpcs.FindAll(r => r.methodName == "SendFinDeTourToPlayers").ConvertAll(r => r.target));
+		Assert.True(PhotonNetwork.inRoom);
+		Assert.False(GameManager.gm.isKicked);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void TheTravellerWhoDoesNotMoveBeforeTheTimerRunsOutLeavesTheRoom()
+	{
+		StartAsSecondDevice(new[] { 3, 1, 2 });
+		PlayerClass aki = MainScene.Player(2);
+		Assert.Same(aki, Current());
+		Room room = PhotonNetwork.room;
+
+		Assert.True(EngineHost.RunUntil(() => GameManager.gm.isKicked, 25f));
+		EngineHost.RunFrames(1);
+		Assert.False(PhotonNetwork.inRoom);
+		Assert.Equal(1, room.PlayerCount);
+		Assert.Same(MainScene.Station(0), aki.stationActuelle);
+		Assert.Equal("menu", SceneManager.GetActiveScene().name);
+		NoErrorLogged();
+	}
+}
