@@ -295,19 +295,18 @@ public class IAScript : MonoBehaviour
 		}
 	}
 
-	// The points the souvenir adds: the n-th of its family joins set n, where the 1st to 4th
-	// card score 1, 3, 5 and 7.
+	// The points the souvenir adds: it joins the first set without its family, where the 1st to
+	// 4th card score 1, 3, 5 and 7.
 	static int PointsDuSouvenir(PlayerClass pc, CardClass c)
 	{
-		int memeFamille = 0;
-		foreach (CardClass carte in pc.collection)
+		for (int n = 1; ; n++)
 		{
-			if (carte.categorie == CardClass.Categories.Echoppe && carte.famille == c.famille && !carte.isLegendary)
+			List<CardClass> set = PlayerManager.pmscript.FindASouvenirSet(pc, n);
+			if (!set.Exists(carte => carte.famille == c.famille))
 			{
-				memeFamille++;
+				return 2 * set.Count + 1;
 			}
 		}
-		return 2 * PlayerManager.pmscript.FindASouvenirSet(pc, memeFamille + 1).Count + 1;
 	}
 
 	int IndiceFamille(CardClass.Familles f)

@@ -442,8 +442,7 @@ public partial class UIManager : MonoBehaviour
                 med.transform.SetSiblingIndex(PlayerManager.pmscript.howManyPlayers - player.GetComponent<PlayerClass>().ordreRelais);
             }
 
-            // In the Aido game stationPoint is not set here and keeps whatever value it had
-            // before. The logo line below then acts on that earlier point.
+            // In the Aido game the logo line below acts on Relais_Start_Point, where the token went.
             if (!GameManager.gm.isAidoToTokyo)
             {
                 switch (PlayerManager.pmscript.idJourney)
@@ -492,6 +491,10 @@ public partial class UIManager : MonoBehaviour
                         }
                         break;
                 }
+            }
+            else
+            {
+                stationPoint = map_Panel.transform.Find("Points_Panel/Relais_Start_Point").gameObject;
             }
             // This sets an absolute position, so it clears any earlier relative shifts. With 2
             // occupants the logo goes to y = 60.

@@ -85,9 +85,12 @@ public class AITests : EngineScene, IDisposable
 		PlayerClass human = MainScene.Player(3);
 		Assert.True(EngineHost.RunUntil(() => Current() == human && !PlayerManager.pmscript.DeplacementFait() && !CameraNewControlsScript.ccs.isScripted, 60f));
 
-		// The human goes to the last free stop before the inn, the hot spring at 13 if it can.
+		// The human goes to the last free hot spring or farm before the inn (13 if free), whose
+		// turn ends by itself.
 		int target = 13;
-		while (MainScene.Station(target).GetComponent<StationClass>().occupants.Count > 0)
+		while (MainScene.Station(target).GetComponent<StationClass>().occupants.Count > 0
+			|| (MainScene.Station(target).GetComponent<StationClass>().type != StationClass.Stations.SourceChaude
+				&& MainScene.Station(target).GetComponent<StationClass>().type != StationClass.Stations.Ferme))
 		{
 			target--;
 		}

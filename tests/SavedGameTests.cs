@@ -188,6 +188,28 @@ public class SavedGameTests : EngineScene, IDisposable
 	}
 
 	[Fact]
+	public void AGameOnTheReversedRouteContinuesFromItsInn()
+	{
+		MainScene.SetLocalGamePrefs(2, 0, reversedRoute: true);
+		MainScene.Build();
+		EngineHost.RunFrames(1);
+		UIManager.uim.ValiderChoixPersonnage(0);
+		UIManager.uim.ValiderChoixPersonnage(0);
+		UIManager.uim.LancerPartie();
+		Assert.True(EngineHost.RunUntil(() => GameManager.gm.gameLaunched, 5f));
+		string next = Current().name;
+
+		NewScene();
+		PlayerPrefs.SetInt("isLoadingResumeGame", 1);
+		MainScene.Build();
+		EngineHost.RunFrames(1);
+
+		WaitForNextTurn();
+		Assert.Equal(next, Current().name);
+		NoErrorLogged();
+	}
+
+	[Fact]
 	public void TheContinueButtonShowsOnlyWhenAGameIsSaved()
 	{
 		Assert.False(BuildMenu().activeSelf);
