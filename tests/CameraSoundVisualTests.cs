@@ -11,22 +11,13 @@ using Object = UnityEngine.Object;
 using Xunit;
 
 // Issue 12: the camera, touch, sound and visual scripts.
-public class CameraSoundVisualTests : EngineScene, IDisposable
+public class CameraSoundVisualTests : GameScene, IDisposable
 {
-	readonly TextWriter console = Console.Out;
-	readonly StringWriter log = new StringWriter();
-
-	public CameraSoundVisualTests()
-	{
-		Console.SetOut(log);
-	}
-
+	// Nothing the scripts ran threw.
 	public new void Dispose()
 	{
-		Console.SetOut(console);
-		// nothing the scripts ran threw (the loop logs what a message method or coroutine throws)
-		Assert.DoesNotContain("Error:", log.ToString());
 		base.Dispose();
+		NoErrorLogged();
 	}
 
 	static AudioClip Clip(string name, float seconds)
@@ -541,18 +532,15 @@ public class CameraSoundVisualTests : EngineScene, IDisposable
 		return CameraNewControlsScript.ccs;
 	}
 
-	static PlayerClass Current()
-	{
-		return MainScene.CurrentPlayer();
-	}
-
 	// Human travellers only, each taking the first traveller dealt; the board camera has the
 	// inspector's zoom range and its road path; day 1 starts.
-	static void StartHumanGame(int travellers = 3, bool reversedRoute = false, System.Action sceneContent = null)
+	static new void StartHumanGame(int travellers = 3, bool reversedRoute = false, System.Action sceneContent = null)
 	{
-		MainScene.SetLocalGamePrefs(travellers, 0, reversedRoute);
-		MainScene.Build();
-		sceneContent?.Invoke();
+		GameScene.StartHumanGame(travellers, reversedRoute, () => { sceneContent?.Invoke(); BoardInspector(); });
+	}
+
+	static void BoardInspector()
+	{
 		CameraNewControlsScript board = Board();
 		board.zoomMin = -10f;
 		board.zoomMax = 10f;
@@ -565,18 +553,6 @@ public class CameraSoundVisualTests : EngineScene, IDisposable
 		}
 		board.controlPath = road.ToArray();
 		board.controlPathAlternative = Enumerable.Reverse(road).ToArray();
-		EngineHost.RunFrames(1);
-		for (int i = 0; i < travellers; i++)
-		{
-			UIManager.uim.ValiderChoixPersonnage(0);
-		}
-		UIManager.uim.LancerPartie();
-		WaitForNextTurn();
-	}
-
-	static void WaitForNextTurn()
-	{
-		Assert.True(EngineHost.RunUntil(() => Current() != null && !PlayerManager.pmscript.DeplacementFait() && !Board().isScripted, 10f));
 	}
 
 	static void Drag(EasyTouch.SwipeDirection swipe, float seconds)
@@ -769,14 +745,6 @@ public class CameraSoundVisualTests : EngineScene, IDisposable
 		Assert.Empty(Object.FindObjectsOfType<PointilletsScript>());
 		Assert.Equal(new Vector3(-1000, -1000, 0), cursor.transform.position);
 		Assert.Null(farm.transform.Find("halo"));
-	}
-
-	static PlayerClass MoveByTwoTaps(int stationId)
-	{
-		PlayerClass mover = Current();
-		MainScene.Tap(MainScene.Station(stationId));
-		MainScene.Tap(MainScene.Station(stationId));
-		return mover;
 	}
 
 	// The buildings' vertex alpha: 1 in the colours of the day, 0 white.

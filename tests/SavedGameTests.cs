@@ -7,66 +7,12 @@ using UnityEngine;
 using Xunit;
 
 // A local game kept at each turn, continued from the menu in a new scene, and deleted at its end.
-public class SavedGameTests : EngineScene, IDisposable
+public class SavedGameTests : GameScene
 {
-	readonly TextWriter console = Console.Out;
-	readonly StringWriter log = new StringWriter();
-
-	public SavedGameTests()
-	{
-		Console.SetOut(log);
-	}
-
-	public new void Dispose()
-	{
-		Console.SetOut(console);
-		base.Dispose();
-	}
-
-	void NoErrorLogged()
-	{
-		Assert.DoesNotContain("Error:", log.ToString());
-	}
-
-	static PlayerClass Current()
-	{
-		return MainScene.CurrentPlayer();
-	}
-
-	static void StartGame(int travellers, int aiTravellers)
-	{
-		MainScene.SetLocalGamePrefs(travellers, aiTravellers);
-		MainScene.Build();
-		EngineHost.RunFrames(1);
-		for (int i = aiTravellers; i < travellers; i++)
-		{
-			UIManager.uim.ValiderChoixPersonnage(0);
-		}
-		UIManager.uim.LancerPartie();
-		Assert.True(EngineHost.RunUntil(() => GameManager.gm.gameLaunched, 5f));
-	}
-
-	static void WaitForNextTurn()
-	{
-		Assert.True(EngineHost.RunUntil(() => Current() != null && !PlayerManager.pmscript.DeplacementFait() && !CameraNewControlsScript.ccs.isScripted, 10f));
-	}
-
-	static PlayerClass MoveByTwoTaps(int stationId)
-	{
-		PlayerClass mover = Current();
-		MainScene.Tap(MainScene.Station(stationId));
-		MainScene.Tap(MainScene.Station(stationId));
-		return mover;
-	}
-
 	// The traveller goes to the inn, stays at the table and leaves; the next turn comes.
 	static void StayAtInn(int stationId)
 	{
-		PlayerClass p = MoveByTwoTaps(stationId);
-		Assert.True(EngineHost.RunUntil(() => !p.isMoving, 5f));
-		EngineHost.RunSeconds(1.5f);
-		UIManager.uim.QuitRelais(null);
-		UIManager.uim.QuitRelais(null);
+		StayAtInnAndLeave(MoveByTwoTaps(stationId));
 	}
 
 	// The device leaves the game (its scene is gone, its data folder stays) and comes back.
@@ -190,13 +136,7 @@ public class SavedGameTests : EngineScene, IDisposable
 	[Fact]
 	public void AGameOnTheReversedRouteContinuesFromItsInn()
 	{
-		MainScene.SetLocalGamePrefs(2, 0, reversedRoute: true);
-		MainScene.Build();
-		EngineHost.RunFrames(1);
-		UIManager.uim.ValiderChoixPersonnage(0);
-		UIManager.uim.ValiderChoixPersonnage(0);
-		UIManager.uim.LancerPartie();
-		Assert.True(EngineHost.RunUntil(() => GameManager.gm.gameLaunched, 5f));
+		StartGame(2, 0, reversedRoute: true);
 		string next = Current().name;
 
 		NewScene();

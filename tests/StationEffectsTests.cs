@@ -8,58 +8,12 @@ using Xunit;
 
 // What the stations give and how the points are kept, in the example's main scene, through the taps
 // and handlers a player uses.
-public class StationEffectsTests : EngineScene, IDisposable
+public class StationEffectsTests : GameScene
 {
-	readonly TextWriter console = Console.Out;
-	readonly StringWriter log = new StringWriter();
-
-	public StationEffectsTests()
-	{
-		Console.SetOut(log);
-	}
-
-	public new void Dispose()
-	{
-		Console.SetOut(console);
-		base.Dispose();
-	}
-
-	// Nothing the game ran threw (the loop logs what a message method or coroutine throws).
-	void NoErrorLogged()
-	{
-		Assert.DoesNotContain("Error:", log.ToString());
-	}
-
-	static PlayerClass Current()
-	{
-		return MainScene.CurrentPlayer();
-	}
-
-	// Humans only; each picks the traveller dealt on the left, then the lineup's button starts day 1.
-	static void StartHumanGame(int travellers)
-	{
-		MainScene.SetLocalGamePrefs(travellers, 0);
-		MainScene.Build();
-		EngineHost.RunFrames(1);
-		for (int i = 0; i < travellers; i++)
-		{
-			UIManager.uim.ValiderChoixPersonnage(0);
-		}
-		UIManager.uim.LancerPartie();
-		WaitForNextTurn();
-	}
-
-	static void WaitForNextTurn()
-	{
-		Assert.True(EngineHost.RunUntil(() => Current() != null && !PlayerManager.pmscript.DeplacementFait() && !CameraNewControlsScript.ccs.isScripted, 10f));
-	}
-
 	// The current traveller walks to the station (two taps) and arrives.
 	static PlayerClass GoTo(int stationId)
 	{
-		PlayerClass mover = Current();
-		MainScene.Tap(MainScene.Station(stationId));
-		MainScene.Tap(MainScene.Station(stationId));
+		PlayerClass mover = MoveByTwoTaps(stationId);
 		Assert.Same(MainScene.Station(stationId), mover.stationActuelle);
 		Assert.True(EngineHost.RunUntil(() => !mover.isMoving, 5f));
 		return mover;
