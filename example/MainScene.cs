@@ -327,6 +327,12 @@ namespace Example
 			{
 				hidden.SetActive(false);
 			}
+			// The station scenes' cameras are off until their scene opens: only the board's renders.
+			foreach (GameObject camera in new GameObject[] { cnc.cameraRelais, cnc.cameraEchoppe, cnc.cameraTemple, cnc.cameraRencontre, cnc.cameraPanoramas,
+				cnc.cameraShopCrossroads, cnc.cameraLegendaryShop, cnc.cameraTempleCrossroads, cnc.cameraAmulets, cnc.cameraRencontreCrossroads, cnc.cameraCalligraphy })
+			{
+				camera.GetComponent<Camera>().enabled = false;
+			}
 		}
 
 		static void BuildTravellers(GameManager gm, GameObject prefab)

@@ -2927,7 +2927,7 @@ public class CameraNewControlsScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaving the temple. With the health amulet, or when the character is Miyataka, the amulet
+	/// Leaving the temple. With the health amulet, or once a turn when the character is Miyataka, the amulet
 	/// scene opens next. Otherwise the view returns to the board, the coin index resets for the
 	/// next visit and the turn ends.
 	/// </summary>
@@ -2935,9 +2935,10 @@ public class CameraNewControlsScript : MonoBehaviour
 	{
 		anim = GameObject.Find ("Black_Background").GetComponent<Animator> ();
 		anim.SetBool ("isTransition", false);
-		if (currentPlayerClass.isHealthAmuletActivated || currentPlayerClass.personnage.nom == CharacterClass.CharacterName.Miyataka) 
+		if (currentPlayerClass.isHealthAmuletActivated || (currentPlayerClass.personnage.nom == CharacterClass.CharacterName.Miyataka && !currentPlayerClass.abilityUsedThisTurn)) 
 		{
 			UIManager.uim.HealthAmuletAction (currentPlayerClass);
+			currentPlayerClass.abilityUsedThisTurn = true;
 			TransitionCameraWhite ();
 			yield return new WaitForSeconds (0.5f);
 			HideCanvasCameraTemple ();
@@ -3023,7 +3024,7 @@ public class CameraNewControlsScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaving an encounter. With the health amulet, or when the character is Kita, the calligraphy
+	/// Leaving an encounter. With the health amulet, or once a turn when the character is Kita, the calligraphy
 	/// scene opens next. In both branches the revealed panorama card (sea, mountain or rice field,
 	/// whichever exists) is renamed and its holder hidden, so the next encounter starts from a
 	/// clean slot.
@@ -3032,9 +3033,10 @@ public class CameraNewControlsScript : MonoBehaviour
 	{
 		anim = GameObject.Find("Black_Background").GetComponent<Animator>();
 		anim.SetBool("isTransition", false);
-		if (currentPlayerClass.isHealthAmuletActivated || currentPlayerClass.personnage.nom == CharacterClass.CharacterName.Kita) 
+		if (currentPlayerClass.isHealthAmuletActivated || (currentPlayerClass.personnage.nom == CharacterClass.CharacterName.Kita && !currentPlayerClass.abilityUsedThisTurn)) 
 		{
 			UIManager.uim.HealthAmuletAction (currentPlayerClass);
+			currentPlayerClass.abilityUsedThisTurn = true;
 			TransitionCameraWhite ();
 			/// Utilisation de l'amulette santé de Kita pour vider l'animation du coin détecté par une des deux méthodes
 			Transform cardtoset = sceneRencontre.transform.Find ("set_up_rencontres GFX/Annaibito/EffetRencontre/Coin1/Mer") ?? sceneRencontre.transform.Find ("set_up_rencontres GFX/Annaibito/EffetRencontre/Coin1/Montagne") ?? sceneRencontre.transform.Find ("set_up_rencontres GFX/Annaibito/EffetRencontre/Coin1/Riziere");
@@ -3084,7 +3086,7 @@ public class CameraNewControlsScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaving calligraphy. With the health amulet, or when the character is Kita, the station
+	/// Leaving calligraphy. With the health amulet, or once a turn when the character is Kita, the station
 	/// action runs again and the classic encounter opens with the new cards. Otherwise the view
 	/// returns to the board.
 	/// </summary>
@@ -3092,9 +3094,10 @@ public class CameraNewControlsScript : MonoBehaviour
 	{
 		anim = GameObject.Find("Black_Background").GetComponent<Animator>();
 		anim.SetBool("isTransition", false);
-		if (currentPlayerClass.isHealthAmuletActivated || currentPlayerClass.personnage.nom == CharacterClass.CharacterName.Kita) 
+		if (currentPlayerClass.isHealthAmuletActivated || (currentPlayerClass.personnage.nom == CharacterClass.CharacterName.Kita && !currentPlayerClass.abilityUsedThisTurn)) 
 		{
 			UIManager.uim.HealthAmuletAction (currentPlayerClass);
+			currentPlayerClass.abilityUsedThisTurn = true;
 			List<CardClass> cards = UIManager.uim.currentPlayer.GetComponent<PlayerClass> ().stationActuelle.GetComponent<StationClass> ().ExecuterActionStation (UIManager.uim.currentPlayer);
 			UIManager.uim.currentPlayer.GetComponent<PlayerClass> ().stationActuelle.GetComponent<StationClass> ().LaunchStartAudio ();
 			yield return new WaitForSeconds (0.8f);
@@ -3193,9 +3196,10 @@ public class CameraNewControlsScript : MonoBehaviour
 	{
 		anim = GameObject.Find("Black_Background").GetComponent<Animator>();
 		anim.SetBool("isTransition", false);
-		if (currentPlayerClass.isHealthAmuletActivated || currentPlayerClass.personnage.nom == CharacterClass.CharacterName.Miyataka) 
+		if (currentPlayerClass.isHealthAmuletActivated || (currentPlayerClass.personnage.nom == CharacterClass.CharacterName.Miyataka && !currentPlayerClass.abilityUsedThisTurn)) 
 		{
 			UIManager.uim.HealthAmuletAction (currentPlayerClass);
+			currentPlayerClass.abilityUsedThisTurn = true;
 			TransitionCameraWhite ();
 			yield return new WaitForSeconds (0.5f);
 			anim.SetBool ("isTransition", false);

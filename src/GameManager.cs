@@ -108,6 +108,13 @@ public class GameManager : Photon.PunBehaviour
 
 		voyageurs.Clear();
 		voyageurs.AddRange(allvoyageurs);
+		// Kita's, Miyataka's and Umegae's powers live in the Crossroads scenes (the calligraphy after
+		// an encounter, the amulets after the temple, the encounter's choice scene): without the
+		// expansion they are not dealt, else Kita and Miyataka would be left in a scene with no way out.
+		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 0)
+		{
+			voyageurs.RemoveAll(c => c.nom == CharacterClass.CharacterName.Kita || c.nom == CharacterClass.CharacterName.Miyataka || c.nom == CharacterClass.CharacterName.Umegae);
+		}
 		rencontres.Shuffle();
 		sourceschaudes.Shuffle();
 		souvenirs.Shuffle();
@@ -366,7 +373,8 @@ public class GameManager : Photon.PunBehaviour
 	/// </summary>
 	public void UpdateCardsDecks()
 	{
-		photonView.RPC("SetCardsDecks", PhotonTargets.Others, IdsDesCartes(rencontres), IdsDesCartes(sourceschaudes), IdsDesCartes(souvenirs), IdsDesCartes(repas));
+		photonView.RPC("SetCardsDecks", PhotonTargets.Others, IdsDesCartes(rencontres), IdsDesCartes(sourceschaudes), IdsDesCartes(souvenirs), IdsDesCartes(repas),
+			IdsDesCartes(calligraphies), IdsDesCartes(souvenirslegendaires), IdsDesCartes(amulets), IdsDesCartes(cerisier), IdsDesCartes(bathouses));
 	}
 
 	static int[] IdsDesCartes(List<CardClass> pioche)
@@ -380,12 +388,20 @@ public class GameManager : Photon.PunBehaviour
 	}
 
 	[PunRPC]
-	void SetCardsDecks(int[] rencontresIds, int[] sourceschaudesIds, int[] souvenirsIds, int[] repasIds)
+	void SetCardsDecks(int[] rencontresIds, int[] sourceschaudesIds, int[] souvenirsIds, int[] repasIds,
+		int[] calligraphiesIds, int[] souvenirslegendairesIds, int[] amuletsIds, int[] cerisierIds, int[] bathousesIds)
 	{
 		RemplirPioche(rencontres, CardClass.Categories.Rencontre, rencontresIds);
 		RemplirPioche(sourceschaudes, CardClass.Categories.SourceChaude, sourceschaudesIds);
 		RemplirPioche(souvenirs, CardClass.Categories.Echoppe, souvenirsIds);
 		RemplirPioche(repas, CardClass.Categories.Relais, repasIds);
+		// The Crossroads decks: calligraphies are encounters, legendary souvenirs shop cards,
+		// amulets temple cards, cherry trees panorama cards and bathhouses hot-spring cards.
+		RemplirPioche(calligraphies, CardClass.Categories.Rencontre, calligraphiesIds);
+		RemplirPioche(souvenirslegendaires, CardClass.Categories.Echoppe, souvenirslegendairesIds);
+		RemplirPioche(amulets, CardClass.Categories.Temple, amuletsIds);
+		RemplirPioche(cerisier, CardClass.Categories.Panorama, cerisierIds);
+		RemplirPioche(bathouses, CardClass.Categories.SourceChaude, bathousesIds);
 	}
 
 	// The pile becomes the cards of that category with these ids, in this order.
@@ -473,6 +489,14 @@ public class GameManager : Photon.PunBehaviour
 		sourceschaudes.Shuffle();
 		souvenirs.Shuffle();
 		repas.Shuffle();
+		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 1)
+		{
+			calligraphies.Shuffle();
+			souvenirslegendaires.Shuffle();
+			amulets.Shuffle();
+			cerisier.Shuffle();
+			bathouses.Shuffle();
+		}
 		UpdateCardsDecks();
 		photonView.RPC("NouvellePartieEnLigne", PhotonTargets.All, placement.ToArray(), distribues);
 	}
@@ -497,7 +521,7 @@ public class GameManager : Photon.PunBehaviour
 	void NouvellePartieEnLigne(int[] placement, string[] voyageursDistribues)
 	{
 		PlayerManager pm = PlayerManager.pmscript;
-		PhotonPlayer[] joueursDeLaRoom = PhotonNetwork.playerList;
+		joueursDeLaRoom = PhotonNetwork.playerList;
 		Array.Sort(joueursDeLaRoom, (a, b) => a.ID.CompareTo(b.ID));
 		pm.howManyPlayers = joueursDeLaRoom.Length;
 		pm.howManyIAPlayers = 0;
@@ -572,6 +596,42 @@ public class GameManager : Photon.PunBehaviour
 		{
 			UIManager.uim.SetVoyageurIAPanel_New();
 			UIManager.uim.LancerPartie();
+		}
+	}
+
+	// Online: the room's players as they were seated, traveller 1 first.
+	PhotonPlayer[] joueursDeLaRoom;
+
+	// Photon: another device left the room (the turn timer ran out on its traveller, or it lost
+	// the connection). Its traveller is taken over by the master's device as the neutral traveller
+	// is (it only moves from then on), and so is the neutral traveller if that device held it; a
+	// turn it was playing goes on there, or passes on if it had moved.
+	public override void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer)
+	{
+		if (!gameLaunched || isGameOver)
+		{
+			return;
+		}
+		int siege = Array.FindIndex(joueursDeLaRoom, p => p.ID == otherPlayer.ID) + 1;
+		int idMaitre = Array.FindIndex(joueursDeLaRoom, p => p.IsMasterClient) + 1;
+		bool sonTour = false;
+		foreach (GameObject g in PlayerManager.pmscript.players)
+		{
+			PlayerClass pc = g.GetComponent<PlayerClass>();
+			if (pc.id == siege || (pc.isNeutre && pc.online_id == siege))
+			{
+				pc.isNeutre = true;
+				pc.online_id = idMaitre;
+				sonTour = sonTour || g == UIManager.uim.currentPlayer;
+			}
+		}
+		if (sonTour && PlayerManager.pmscript.DeplacementFait())
+		{
+			FinDeTour();
+		}
+		else if (sonTour)
+		{
+			DebutDeTour(UIManager.uim.currentPlayer);
 		}
 	}
 

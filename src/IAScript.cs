@@ -8,7 +8,8 @@ using UnityEngine;
 /// scoring it goes for first (souvenirs, panoramas, temple, encounters, hot springs), how it
 /// spends its coins, and how it collects souvenirs. On its turn it chooses a station ahead by
 /// these profiles, moves there as a player does, makes at the station the choices a player
-/// makes by taps, and leaves, which passes the turn on.
+/// makes by taps (with Crossroads in the station's choice scene too), and leaves, which passes
+/// the turn on.
 /// </summary>
 public class IAScript : MonoBehaviour
 {
@@ -114,39 +115,159 @@ public class IAScript : MonoBehaviour
 		StationClass s = pc.stationActuelle.GetComponent<StationClass>();
 		if (s.type == StationClass.Stations.Ferme || s.type == StationClass.Stations.SourceChaude)
 		{
-			// No scene: the zoom on the building ends the turn.
+			// No scene (the bathhouse and the gaming room neither): the zoom on the building ends
+			// the turn.
 			yield break;
 		}
-		// The station's scene is open once the board camera is off.
-		Camera plateau = CameraNewControlsScript.ccs.GetComponent<Camera>();
+		// The station's scenes follow one another (with Crossroads its choice scene first, then
+		// the one chosen); each is played once its camera is on, and the turn is over when the
+		// board camera is back.
+		CameraNewControlsScript ccs = CameraNewControlsScript.ccs;
+		Camera plateau = ccs.GetComponent<Camera>();
 		while (plateau.enabled)
 		{
 			yield return null;
 		}
-		yield return Pause(pauseReflexion);
-		switch (s.type)
+		bool carrefourEssaye = false;
+		while (true)
 		{
-			case StationClass.Stations.Echoppe:
+			GameObject vue;
+			while (!(vue = SceneOuverte(ccs)))
+			{
+				if (plateau.enabled)
+				{
+					yield break;
+				}
+				yield return null;
+			}
+			yield return Pause(pauseReflexion);
+			if (vue == ccs.cameraShopCrossroads)
+			{
+				// The legendary shop once a visit, for a collector or a spender who can pay one.
+				bool legendaire = !carrefourEssaye && (economyProfil == IAEconomie.Depensier || primaryProfil == IAProfil.Souvenirs || secondaryProfil == IAProfil.Souvenirs)
+					&& GameManager.gm.souvenirslegendaires.Exists(c => c.cout <= pc.piece);
+				carrefourEssaye |= legendaire;
+				if (legendaire)
+				{
+					ccs.LaunchCrossroadsShop();
+				}
+				else
+				{
+					ccs.LaunchClassicShop();
+				}
+			}
+			else if (vue == ccs.cameraLegendaryShop)
+			{
+				yield return AcheterSouvenirLegendaire(pc);
+			}
+			else if (vue == ccs.cameraTempleCrossroads)
+			{
+				// The amulets are used from the active player's panel, which a computer player
+				// never has (UIManager.WhoIsActivePlayer): it gives to the temple.
+				ccs.LaunchClassicTemple();
+			}
+			else if (vue == ccs.cameraRencontreCrossroads)
+			{
+				// A calligraphy counts as an encounter: one for a coin, once a visit, for an
+				// encounter profile.
+				bool calligraphie = !carrefourEssaye && (primaryProfil == IAProfil.Rencontres || secondaryProfil == IAProfil.Rencontres)
+					&& pc.piece >= 1 && GameManager.gm.calligraphies.Count > 0;
+				carrefourEssaye |= calligraphie;
+				if (calligraphie)
+				{
+					ccs.LaunchCrossroadsEncounter();
+				}
+				else
+				{
+					ccs.LaunchClassicEncounter();
+				}
+			}
+			else if (vue == ccs.cameraCalligraphy)
+			{
+				if (pc.piece >= 1 && GameManager.gm.calligraphies.Count > 0)
+				{
+					UIManager.uim.SelectCalligraphy(GameManager.gm.calligraphies[0].callygraphy.ToString());
+					yield return Pause(pauseGeste);
+					UIManager.uim.BuyCalligraphy();
+				}
+				else
+				{
+					ccs.QuitCrossroadsEncounter();
+				}
+			}
+			else if (vue == ccs.cameraEchoppe)
+			{
 				yield return AcheterSouvenirs(pc);
 				UIManager.uim.QuitEchoppe(null);
-				break;
-			case StationClass.Stations.Temple:
+			}
+			else if (vue == ccs.cameraTemple)
+			{
 				yield return DonnerAuTemple(pc);
 				UIManager.uim.QuitTemple(null);
-				break;
-			case StationClass.Stations.Relais:
+			}
+			else if (vue == ccs.cameraRelais)
+			{
 				yield return PrendreUnRepas(pc);
 				UIManager.uim.QuitRelais(null);
 				yield return Pause(pauseGeste);
 				UIManager.uim.QuitRelais(null);
-				break;
-			case StationClass.Stations.Rencontre:
+			}
+			else if (vue == ccs.cameraRencontre)
+			{
 				UIManager.uim.QuitRencontre(null);
-				break;
-			case StationClass.Stations.Panorama:
-				CameraNewControlsScript.ccs.HidePanorama(CameraNewControlsScript.ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject);
-				break;
+			}
+			else if (vue == ccs.cameraPanoramas)
+			{
+				// A panorama's next part, or the cherry tree on a complete one.
+				ccs.HidePanorama(ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject);
+			}
+			// The scene is left when its camera goes off.
+			while (vue.GetComponent<Camera>().enabled)
+			{
+				yield return null;
+			}
 		}
+	}
+
+	// The camera of the station scene open now, if one is: the scene is shown and its camera on.
+	static GameObject SceneOuverte(CameraNewControlsScript ccs)
+	{
+		GameObject[] scenes = { ccs.sceneShopCrossroads, ccs.sceneLegendaryShop, ccs.sceneTempleCrossroads, ccs.sceneRencontreCrossroads, ccs.sceneCalligraphy,
+			ccs.sceneShop, ccs.sceneTemple, ccs.sceneRelais, ccs.sceneRencontre, ccs.scenePanoramas };
+		GameObject[] cameras = { ccs.cameraShopCrossroads, ccs.cameraLegendaryShop, ccs.cameraTempleCrossroads, ccs.cameraRencontreCrossroads, ccs.cameraCalligraphy,
+			ccs.cameraEchoppe, ccs.cameraTemple, ccs.cameraRelais, ccs.cameraRencontre, ccs.cameraPanoramas };
+		for (int i = 0; i < scenes.Length; i++)
+		{
+			if (scenes[i].activeSelf && cameras[i].GetComponent<Camera>().enabled)
+			{
+				return cameras[i];
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// In the legendary shop the souvenir with the most points it can pay is selected, then
+	/// bought; if there is none it goes back to the shop's choice.
+	/// </summary>
+	IEnumerator AcheterSouvenirLegendaire(PlayerClass pc)
+	{
+		CardClass choix = null;
+		foreach (CardClass c in GameManager.gm.souvenirslegendaires)
+		{
+			if (c.cout <= pc.piece && (!choix || c.pointDeVictoire > choix.pointDeVictoire))
+			{
+				choix = c;
+			}
+		}
+		if (!choix)
+		{
+			CameraNewControlsScript.ccs.QuitCrossroadsShop();
+			yield break;
+		}
+		UIManager.uim.SelectLegendaryItem(choix.nom);
+		yield return Pause(pauseGeste);
+		UIManager.uim.BuyLegendaryItem();
 	}
 
 	object Pause(float secondes)
@@ -182,12 +303,31 @@ public class IAScript : MonoBehaviour
 		});
 		foreach (StationClass s in stations)
 		{
-			if (PlayerManager.pmscript.DeplacerJoueurSurStation(s.gameObject))
+			if (PrendLeBain(pc, s))
+			{
+				// The bathhouse, as the tap on the hot spring's boat chooses it.
+				s.annexeCrossroadsChosen = true;
+				CameraNewControlsScript.ccs.ConfirmCrossroadsAnnexeChoice(pc, s);
+				if (pc.stationActuelle == s.gameObject)
+				{
+					return true;
+				}
+				s.annexeCrossroadsChosen = false;
+			}
+			else if (PlayerManager.pmscript.DeplacerJoueurSurStation(s.gameObject))
 			{
 				return true;
 			}
 		}
 		return false;
+	}
+
+	// With Crossroads, a hot-spring profile takes the bathhouse (a coin for its card) while it
+	// keeps a coin after it.
+	bool PrendLeBain(PlayerClass pc, StationClass s)
+	{
+		return s.type == StationClass.Stations.SourceChaude && PlayerPrefs.GetInt("PlayWithCrossroads") == 1 && !pc.isNeutre
+			&& (primaryProfil == IAProfil.SourcesChaudes || secondaryProfil == IAProfil.SourcesChaudes) && pc.piece >= 2 && GameManager.gm.bathouses.Count > 0;
 	}
 
 	// What a stop is worth to this traveller: what the station gives, more for its profiles and
@@ -199,6 +339,14 @@ public class IAScript : MonoBehaviour
 		if (pc.isNeutre)
 		{
 			return -passees;
+		}
+		// With Crossroads, Miyataka leaves the temple for the amulets, and the amulets, unless one is
+		// bought, for the temple's choice again (CameraNewControlsScript.HideTemple, HideAmulets),
+		// where she must give a coin more: a computer player, which has no use for an amulet, does
+		// not stop there.
+		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 1 && pc.personnage.nom == CharacterClass.CharacterName.Miyataka && s.type == StationClass.Stations.Temple)
+		{
+			return float.MinValue;
 		}
 		float valeur = 0f;
 		switch (s.type)

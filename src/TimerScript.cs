@@ -186,7 +186,7 @@ public class TimerScript : MonoBehaviour
                     UIManager.uim.QuitEchoppe(null);
                     break;
                 case StationClass.Stations.Panorama:
-                    CameraNewControlsScript.ccs.HidePanorama(null);
+                    CameraNewControlsScript.ccs.HidePanorama(CameraNewControlsScript.ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject);
                     break;
                 case StationClass.Stations.Relais:
                     if (UIManager.uim.saveRepasToggle != null) UIManager.uim.saveRepasToggle = null;

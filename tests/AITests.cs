@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using CompleteProject;
 using Example;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 // The computer travellers play their turns in the example's main scene, and the start plays a game.
@@ -108,6 +110,49 @@ public class AITests : EngineScene, IDisposable
 		}
 		Assert.False(PlayerManager.pmscript.DeplacementFait());
 		Assert.Equal(1, PlayerManager.pmscript.idJourney);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void ComputerTravellersPlayACrossroadsGameToTheEndThroughItsChoiceScenes()
+	{
+		MainScene.SetLocalGamePrefs(3, 3);
+		UnityPurchasing.MarkBoughtForTest(Purchaser.kCrossroadsExpansionNonConsumable);
+		GameObject menu = new GameObject("Menu");
+		PlayerPrefsScript settings = menu.AddComponent<PlayerPrefsScript>();
+		settings.purchaser = menu.AddComponent<Purchaser>();
+		EngineHost.RunFrames(1);
+		settings.Set_PlayWithCrossroads(1);
+		UnityEngine.Object.Destroy(menu);
+		MainScene.Build();
+		EngineHost.RunFrames(1);
+		UIManager.uim.LancerPartie();
+
+		CameraNewControlsScript ccs = CameraNewControlsScript.ccs;
+		HashSet<GameObject> seen = new HashSet<GameObject>();
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			foreach (GameObject scene in new[] { ccs.sceneShopCrossroads, ccs.sceneTempleCrossroads, ccs.sceneRencontreCrossroads, ccs.sceneLegendaryShop, ccs.sceneCalligraphy })
+			{
+				if (scene.activeSelf)
+				{
+					seen.Add(scene);
+				}
+			}
+			return GameManager.gm.isGameOver;
+		}, 3600f));
+
+		// Each choice scene led on, the legendary shop and the calligraphy were bought from, and every
+		// traveller reached the last inn.
+		Assert.Equal(5, seen.Count);
+		List<CardClass> bought = new List<CardClass>();
+		foreach (GameObject g in PlayerManager.pmscript.players)
+		{
+			PlayerClass pc = g.GetComponent<PlayerClass>();
+			Assert.Same(MainScene.Station(54), pc.stationActuelle);
+			bought.AddRange(pc.collection.FindAll(c => c.isLegendary || c.callygraphy != CardClass.Callygraphy.None));
+		}
+		Assert.NotEmpty(bought);
 		NoErrorLogged();
 	}
 

@@ -136,6 +136,39 @@ public class CrossroadsTests : EngineScene, IDisposable
 		NoErrorLogged();
 	}
 
+	// The travellers in the deal: the pool left to deal and those already dealt.
+	static List<CharacterClass.CharacterName> Dealable()
+	{
+		List<CharacterClass.CharacterName> noms = GameManager.gm.voyageurs.ConvertAll(c => c.nom);
+		foreach (GameObject g in PlayerManager.pmscript.players)
+		{
+			if (g.GetComponent<PlayerClass>().personnage)
+			{
+				noms.Add(g.GetComponent<PlayerClass>().personnage.nom);
+			}
+		}
+		return noms;
+	}
+
+	[Fact]
+	public void KitaMiyatakaAndUmegaeAreDealtOnlyWithTheExpansionOn()
+	{
+		CharacterClass.CharacterName[] expansion = { CharacterClass.CharacterName.Kita, CharacterClass.CharacterName.Miyataka, CharacterClass.CharacterName.Umegae };
+		MainScene.SetLocalGamePrefs(3, 3);
+		MainScene.Build();
+		EngineHost.RunFrames(1);
+		Assert.Equal(7, new HashSet<CharacterClass.CharacterName>(Dealable()).Count);
+		foreach (CharacterClass.CharacterName nom in expansion)
+		{
+			Assert.DoesNotContain(nom, Dealable());
+		}
+
+		EngineHost.Reset();
+		StartCrossroadsGame();
+		Assert.Equal(10, new HashSet<CharacterClass.CharacterName>(Dealable()).Count);
+		NoErrorLogged();
+	}
+
 	[Fact]
 	public void ACalligraphyIsBoughtForACoinAndIsThenShownAsOwnedAndSoldOut()
 	{
@@ -377,6 +410,27 @@ public class CrossroadsTests : EngineScene, IDisposable
 		Assert.True(Ccs.sceneRencontreCrossroads.activeSelf);
 		Assert.Equal(3, p.piece);
 		Assert.Equal(1, p.pointDeVictoire);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void KitaMeetsSomeoneAfterHerCalligraphyOnceAndHerTurnEnds()
+	{
+		StartCrossroadsGame();
+		PlayerClass p = Current();
+		PlayerManager.pmscript.ChoseCharacterPlayer(p, "Kita");
+		p.piece = 2;
+		GoTo(5);
+		WaitFor(Ccs.sceneRencontreCrossroads);
+		Ccs.LaunchCrossroadsEncounter();
+		WaitFor(Ccs.sceneCalligraphy);
+		UIManager.uim.SelectCalligraphy("Patience");
+		UIManager.uim.BuyCalligraphy();
+		WaitFor(Ccs.sceneRencontre);
+		UIManager.uim.QuitRencontre(null);
+		WaitForNextTurn();
+		Assert.NotSame(p, Current());
+		Assert.Equal(new[] { CardClass.Categories.Rencontre, CardClass.Categories.Rencontre }, p.collection.ConvertAll(c => c.categorie));
 		NoErrorLogged();
 	}
 

@@ -60,6 +60,14 @@ public class OnlineGameTests : EngineScene, IDisposable
 		return pile.ConvertAll(c => c.id).ToArray();
 	}
 
+	// The Crossroads decks, each as its cards' names and ids in order.
+	static List<string> CrossroadsDecks()
+	{
+		GameManager gm = GameManager.gm;
+		return new List<List<CardClass>> { gm.calligraphies, gm.souvenirslegendaires, gm.amulets, gm.cerisier, gm.bathouses }
+			.ConvertAll(pile => string.Join(", ", pile.ConvertAll(c => c.nom + " " + c.id)));
+	}
+
 	static PlayerClass Current()
 	{
 		return MainScene.CurrentPlayer();
@@ -229,6 +237,81 @@ public class OnlineGameTests : EngineScene, IDisposable
 		Assert.Equal(1, room.PlayerCount);
 		Assert.Same(MainScene.Station(0), aki.stationActuelle);
 		Assert.Equal("menu", SceneManager.GetActiveScene().name);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void WithCrossroadsTheMasterShufflesTheCrossroadsDecksAndTheOtherDeviceDrawsTheSame()
+	{
+		Connect("Hana");
+		PhotonNetwork.CreateRoom("Hana", new RoomOptions { MaxPlayers = 2 }, TypedLobby.Default);
+		EngineHost.RunFrames(1);
+		BuildOnlineScene();
+		PlayerPrefs.SetInt("PlayWithCrossroads", 1);
+		List<string> dealt = CrossroadsDecks();
+		PhotonNetwork.ConnectRemotePlayerForTest("Aki");
+		EngineHost.RunFrames(1);
+		List<string> shuffled = CrossroadsDecks();
+		Assert.NotEqual(dealt, shuffled);
+		object[] decks = Sent("SetCardsDecks").parameters;
+
+		// The other device, its decks as dealt, gets the master's order.
+		EngineHost.Reset();
+		iTween.Stop();
+		PhotonNetwork.ResetForTest();
+		Connect("Aki");
+		PhotonNetwork.AddRoomForTest("Hana", 1, 2);
+		PhotonNetwork.JoinRoom("Hana");
+		EngineHost.RunFrames(1);
+		BuildOnlineScene();
+		Assert.Equal(dealt, CrossroadsDecks());
+		GameManager.gm.photonView.ReceiveRpcForTest("SetCardsDecks", decks);
+		Assert.Equal(shuffled, CrossroadsDecks());
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void TheTurnTimerRunsOutAtAPanoramaWhichClosesAndTheTurnPasses()
+	{
+		StartAsSecondDevice(new[] { 3, 1, 2 });
+		PlayerClass aki = MainScene.Player(2);
+		GameObject panorama = MainScene.Station(3);
+		MainScene.Tap(panorama);
+		MainScene.Tap(panorama);
+		Assert.True(EngineHost.RunUntil(() => CameraNewControlsScript.ccs.scenePanoramas.activeSelf, 5f));
+
+		Assert.True(EngineHost.RunUntil(() => Current() != aki, 25f));
+		Assert.False(CameraNewControlsScript.ccs.scenePanoramas.activeSelf);
+		Assert.Same(MainScene.Player(1), Current());
+		Assert.False(GameManager.gm.isKicked);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void TheTravellerOfADeviceThatLeftIsPlayedFromTheNewMastersDevice()
+	{
+		// Hana, the master, has the turn and leaves the room before moving: this device becomes
+		// the master and plays her traveller, and the neutral one, as the neutral traveller.
+		StartAsSecondDevice(new[] { 3, 2, 1 });
+		PlayerClass hana = MainScene.Player(1);
+		Assert.Same(hana, Current());
+		PhotonNetwork.DisconnectRemotePlayerForTest(Array.Find(PhotonNetwork.playerList, p => p.NickName == "Hana"));
+		EngineHost.RunFrames(1);
+		Assert.True(PhotonNetwork.isMasterClient);
+		Assert.True(hana.isNeutre);
+		Assert.Equal(2, hana.online_id);
+		Assert.Equal(2, MainScene.Player(3).online_id);
+		Assert.True(GameManager.gm.isMyTurn);
+		Assert.True(TimerScript.tm.startTurnTimer);
+
+		// Her traveller only moves; its arrival passes the turn.
+		GameObject shop = MainScene.Station(1);
+		MainScene.Tap(shop);
+		MainScene.Tap(shop);
+		Assert.Same(shop, hana.stationActuelle);
+		Assert.Equal(new object[] { 1 }, Sent("DeplacerJoueurSurStation_Online").parameters);
+		Assert.True(EngineHost.RunUntil(() => Current() != hana, 5f));
+		Assert.False(CameraNewControlsScript.ccs.sceneShop.activeSelf);
 		NoErrorLogged();
 	}
 }
