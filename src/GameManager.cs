@@ -115,18 +115,7 @@ public class GameManager : Photon.PunBehaviour
 		{
 			voyageurs.RemoveAll(c => c.nom == CharacterClass.CharacterName.Kita || c.nom == CharacterClass.CharacterName.Miyataka || c.nom == CharacterClass.CharacterName.Umegae);
 		}
-		rencontres.Shuffle();
-		sourceschaudes.Shuffle();
-		souvenirs.Shuffle();
-		repas.Shuffle();
-		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 1)
-		{
-			calligraphies.Shuffle();
-			souvenirslegendaires.Shuffle();
-			amulets.Shuffle();
-			cerisier.Shuffle();
-			bathouses.Shuffle();
-		}
+		MelangerPioches();
 
 		PlateauManager.pm.SetPlateau();
 
@@ -485,6 +474,14 @@ public class GameManager : Photon.PunBehaviour
 			distribues[i] = pioche[i].nom.ToString();
 		}
 
+		MelangerPioches();
+		UpdateCardsDecks();
+		photonView.RPC("NouvellePartieEnLigne", PhotonTargets.All, placement.ToArray(), distribues);
+	}
+
+	// The decks of a new game, the Crossroads ones with the expansion.
+	void MelangerPioches()
+	{
 		rencontres.Shuffle();
 		sourceschaudes.Shuffle();
 		souvenirs.Shuffle();
@@ -497,8 +494,6 @@ public class GameManager : Photon.PunBehaviour
 			cerisier.Shuffle();
 			bathouses.Shuffle();
 		}
-		UpdateCardsDecks();
-		photonView.RPC("NouvellePartieEnLigne", PhotonTargets.All, placement.ToArray(), distribues);
 	}
 
 	// Photon: another device joined the room.

@@ -8,33 +8,8 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 // The computer travellers play their turns in the example's main scene, and the start plays a game.
-public class AITests : EngineScene, IDisposable
+public class AITests : GameScene
 {
-	readonly TextWriter console = Console.Out;
-	readonly StringWriter log = new StringWriter();
-
-	public AITests()
-	{
-		Console.SetOut(log);
-	}
-
-	public new void Dispose()
-	{
-		Console.SetOut(console);
-		base.Dispose();
-	}
-
-	// Nothing the game ran threw (the loop logs what a message method or coroutine throws).
-	void NoErrorLogged()
-	{
-		Assert.DoesNotContain("Error:", log.ToString());
-	}
-
-	static PlayerClass Current()
-	{
-		return MainScene.CurrentPlayer();
-	}
-
 	static CardClass OnTop(List<CardClass> pile, string nom)
 	{
 		CardClass card = pile.Find(c => c.nom == nom);

@@ -10,35 +10,11 @@ using Xunit;
 
 // The Crossroads expansion, bought in the app and turned on in the menu, in the example's main scene:
 // its choice scenes, shops, amulets, annexes, cherry tree, Umegae's power and collection.
-public class CrossroadsTests : EngineScene, IDisposable
+public class CrossroadsTests : GameScene
 {
-	readonly TextWriter console = Console.Out;
-	readonly StringWriter log = new StringWriter();
-
-	public CrossroadsTests()
-	{
-		Console.SetOut(log);
-	}
-
-	public new void Dispose()
-	{
-		Console.SetOut(console);
-		base.Dispose();
-	}
-
-	void NoErrorLogged()
-	{
-		Assert.DoesNotContain("Error:", log.ToString());
-	}
-
 	static CameraNewControlsScript Ccs
 	{
 		get { return CameraNewControlsScript.ccs; }
-	}
-
-	static PlayerClass Current()
-	{
-		return MainScene.CurrentPlayer();
 	}
 
 	// The menu scene: the store's purchaser beside the settings, started.
@@ -74,11 +50,6 @@ public class CrossroadsTests : EngineScene, IDisposable
 		PlayerPrefsScript menu = Menu(out _);
 		menu.Set_PlayWithCrossroads(1);
 		Play(menu);
-	}
-
-	static void WaitForNextTurn()
-	{
-		Assert.True(EngineHost.RunUntil(() => Current() != null && !PlayerManager.pmscript.DeplacementFait() && !Ccs.isScripted, 10f));
 	}
 
 	// The current traveller taps the station twice (or the station, then its annex) and arrives.

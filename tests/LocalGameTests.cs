@@ -6,72 +6,8 @@ using UnityEngine;
 using Xunit;
 
 // A local game in the example's main scene, played through the handlers and gestures a player uses.
-public class LocalGameTests : EngineScene, IDisposable
+public class LocalGameTests : GameScene
 {
-	readonly TextWriter console = Console.Out;
-	readonly StringWriter log = new StringWriter();
-
-	public LocalGameTests()
-	{
-		Console.SetOut(log);
-	}
-
-	public new void Dispose()
-	{
-		Console.SetOut(console);
-		base.Dispose();
-	}
-
-	// Nothing the game ran threw (the loop logs what a message method or coroutine throws).
-	void NoErrorLogged()
-	{
-		Assert.DoesNotContain("Error:", log.ToString());
-	}
-
-	static PlayerClass Current()
-	{
-		return MainScene.CurrentPlayer();
-	}
-
-	// Humans only; each picks the traveller dealt on the left, then the lineup's button starts day 1.
-	static void StartHumanGame(int travellers, bool reversedRoute = false)
-	{
-		MainScene.SetLocalGamePrefs(travellers, 0, reversedRoute);
-		MainScene.Build();
-		EngineHost.RunFrames(1);
-		for (int i = 0; i < travellers; i++)
-		{
-			UIManager.uim.ValiderChoixPersonnage(0);
-		}
-		UIManager.uim.LancerPartie();
-		WaitForNextTurn();
-	}
-
-	static PlayerClass MoveByTwoTaps(int stationId)
-	{
-		PlayerClass mover = Current();
-		GameObject station = MainScene.Station(stationId);
-		MainScene.Tap(station);
-		MainScene.Tap(station);
-		return mover;
-	}
-
-	// The next traveller has the turn and the camera has come back to the board (the farm and the
-	// hot spring end the turn by themselves once the zoom on the building is over).
-	static void WaitForNextTurn()
-	{
-		Assert.True(EngineHost.RunUntil(() => Current() != null && !PlayerManager.pmscript.DeplacementFait() && !CameraNewControlsScript.ccs.isScripted, 10f));
-	}
-
-	// At the inn the player leaves the table: the button asks, the second press confirms.
-	static void StayAtInnAndLeave(PlayerClass p)
-	{
-		Assert.True(EngineHost.RunUntil(() => !p.isMoving, 5f));
-		EngineHost.RunSeconds(1.5f);
-		UIManager.uim.QuitRelais(null);
-		UIManager.uim.QuitRelais(null);
-	}
-
 	[Fact]
 	public void NewGameDealsTwoTravellersToTheHumanThenTheComputerPlayersGetTheirs()
 	{

@@ -8,28 +8,8 @@ using Xunit;
 
 // The online game in the example's main scene: its start from the room, the RPCs of the other
 // devices applied on this one, and the turn timer.
-public class OnlineGameTests : EngineScene, IDisposable
+public class OnlineGameTests : GameScene
 {
-	readonly TextWriter console = Console.Out;
-	readonly StringWriter log = new StringWriter();
-
-	public OnlineGameTests()
-	{
-		Console.SetOut(log);
-	}
-
-	public new void Dispose()
-	{
-		Console.SetOut(console);
-		base.Dispose();
-	}
-
-	// Nothing the game ran threw (the loop logs what a message method or coroutine throws).
-	void NoErrorLogged()
-	{
-		Assert.DoesNotContain("Error:", log.ToString());
-	}
-
 	static void Connect(string playerName)
 	{
 		PhotonNetwork.playerName = playerName;
@@ -66,11 +46,6 @@ public class OnlineGameTests : EngineScene, IDisposable
 		GameManager gm = GameManager.gm;
 		return new List<List<CardClass>> { gm.calligraphies, gm.souvenirslegendaires, gm.amulets, gm.cerisier, gm.bathouses }
 			.ConvertAll(pile => string.Join(", ", pile.ConvertAll(c => c.nom + " " + c.id)));
-	}
-
-	static PlayerClass Current()
-	{
-		return MainScene.CurrentPlayer();
 	}
 
 	// This device joins the room of the master, Hana, as the second player. The master deals
