@@ -108,12 +108,11 @@ public class GameManager : Photon.PunBehaviour
 
 		voyageurs.Clear();
 		voyageurs.AddRange(allvoyageurs);
-		// Kita's, Miyataka's and Umegae's powers live in the Crossroads scenes (the calligraphy after
-		// an encounter, the amulets after the temple, the encounter's choice scene): without the
-		// expansion they are not dealt, else Kita and Miyataka would be left in a scene with no way out.
+		// Kita's and Miyataka's powers lead to the Crossroads scenes (the calligraphy after an
+		// encounter, the amulets after the temple): without the expansion they are not dealt.
 		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 0)
 		{
-			voyageurs.RemoveAll(c => c.nom == CharacterClass.CharacterName.Kita || c.nom == CharacterClass.CharacterName.Miyataka || c.nom == CharacterClass.CharacterName.Umegae);
+			voyageurs.RemoveAll(c => c.nom == CharacterClass.CharacterName.Kita || c.nom == CharacterClass.CharacterName.Miyataka);
 		}
 		MelangerPioches();
 

@@ -122,13 +122,13 @@ public class CrossroadsTests : GameScene
 	}
 
 	[Fact]
-	public void KitaMiyatakaAndUmegaeAreDealtOnlyWithTheExpansionOn()
+	public void KitaAndMiyatakaAreDealtOnlyWithTheExpansionOn()
 	{
-		CharacterClass.CharacterName[] expansion = { CharacterClass.CharacterName.Kita, CharacterClass.CharacterName.Miyataka, CharacterClass.CharacterName.Umegae };
+		CharacterClass.CharacterName[] expansion = { CharacterClass.CharacterName.Kita, CharacterClass.CharacterName.Miyataka };
 		MainScene.SetLocalGamePrefs(3, 3);
 		MainScene.Build();
 		EngineHost.RunFrames(1);
-		Assert.Equal(7, new HashSet<CharacterClass.CharacterName>(Dealable()).Count);
+		Assert.Equal(8, new HashSet<CharacterClass.CharacterName>(Dealable()).Count);
 		foreach (CharacterClass.CharacterName nom in expansion)
 		{
 			Assert.DoesNotContain(nom, Dealable());

@@ -412,7 +412,8 @@ public class StationEffectsTests : GameScene
 		Assert.False(content.Find("Souvenir_Panel/Carte1").GetComponent<Image>().enabled);
 
 		// The power panel of the traveller with the panoramas' power.
-		PlayerClass hiroshige = pm.players.ConvertAll(g => g.GetComponent<PlayerClass>()).Find(c => c.personnage.nom == CharacterClass.CharacterName.Hiroshige);
+		PlayerClass hiroshige = MainScene.Player(3);
+		pm.ChoseCharacterPlayer(hiroshige, "Hiroshige");
 		hiroshige.niveauPanoramaMer = 5;
 		UIManager.uim.SetHiroshigePanel();
 		Transform power = UIManager.uim.characterPouvoir_Panel.transform.Find("Panel");
