@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using CompleteProject;
 using Example;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 // The computer travellers play their turns in the example's main scene, and the start plays a game.
@@ -92,13 +90,7 @@ public class AITests : GameScene
 	public void ComputerTravellersPlayACrossroadsGameToTheEndThroughItsChoiceScenes()
 	{
 		MainScene.SetLocalGamePrefs(3, 3);
-		UnityPurchasing.MarkBoughtForTest(Purchaser.kCrossroadsExpansionNonConsumable);
-		GameObject menu = new GameObject("Menu");
-		PlayerPrefsScript settings = menu.AddComponent<PlayerPrefsScript>();
-		settings.purchaser = menu.AddComponent<Purchaser>();
-		EngineHost.RunFrames(1);
-		settings.Set_PlayWithCrossroads(1);
-		UnityEngine.Object.Destroy(menu);
+		BuyAndTurnOnCrossroads();
 		MainScene.Build();
 		EngineHost.RunFrames(1);
 		UIManager.uim.LancerPartie();

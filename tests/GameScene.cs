@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using CompleteProject;
 using Example;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 // A game in the example's main scene, played through the handlers and gestures a player uses. The
@@ -70,6 +72,19 @@ public abstract class GameScene : EngineScene, IDisposable
 		MainScene.Tap(station);
 		MainScene.Tap(station);
 		return mover;
+	}
+
+	// The account has bought the expansion (the billing stand-in's test call), then the menu's
+	// setting turns Crossroads on, as a player does.
+	protected static void BuyAndTurnOnCrossroads()
+	{
+		UnityPurchasing.MarkBoughtForTest(Purchaser.kCrossroadsExpansionNonConsumable);
+		GameObject menu = new GameObject("Menu");
+		PlayerPrefsScript settings = menu.AddComponent<PlayerPrefsScript>();
+		settings.purchaser = menu.AddComponent<Purchaser>();
+		EngineHost.RunFrames(1);
+		settings.Set_PlayWithCrossroads(1);
+		UnityEngine.Object.Destroy(menu);
 	}
 
 	// At the inn the player leaves the table: the button asks, the second press confirms.

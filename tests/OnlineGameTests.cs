@@ -222,7 +222,7 @@ public class OnlineGameTests : GameScene
 		PhotonNetwork.CreateRoom("Hana", new RoomOptions { MaxPlayers = 2 }, TypedLobby.Default);
 		EngineHost.RunFrames(1);
 		BuildOnlineScene();
-		PlayerPrefs.SetInt("PlayWithCrossroads", 1);
+		BuyAndTurnOnCrossroads();
 		List<string> dealt = CrossroadsDecks();
 		PhotonNetwork.ConnectRemotePlayerForTest("Aki");
 		EngineHost.RunFrames(1);
