@@ -53,23 +53,11 @@ namespace UnityEngine
 			float aspect = (float)Screen.width / Screen.height;
 			float x = (2f * position.x / Screen.width - 1f) * tanHalf * aspect;
 			float y = (2f * position.y / Screen.height - 1f) * tanHalf;
-			Vector3 direction = Rotate(transform.rotation, new Vector3(x, y, 1f));
+			Vector3 direction = transform.rotation * new Vector3(x, y, 1f);
 			Ray ray = new Ray();
 			ray.origin = transform.position + direction * nearClipPlane;
 			ray.direction = direction;
 			return ray;
-		}
-
-		// v rotated by q.
-		static Vector3 Rotate(Quaternion q, Vector3 v)
-		{
-			float tx = 2f * (q.y * v.z - q.z * v.y);
-			float ty = 2f * (q.z * v.x - q.x * v.z);
-			float tz = 2f * (q.x * v.y - q.y * v.x);
-			return new Vector3(
-				v.x + q.w * tx + (q.y * tz - q.z * ty),
-				v.y + q.w * ty + (q.z * tx - q.x * tz),
-				v.z + q.w * tz + (q.x * ty - q.y * tx));
 		}
 	}
 }
