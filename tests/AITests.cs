@@ -52,11 +52,7 @@ public class AITests : GameScene
 	[Fact]
 	public void AfterTheHumanMovesTheComputerTravellersPlayUntilItIsTheHumansTurnAgain()
 	{
-		MainScene.SetLocalGamePrefs(3, 2);
-		MainScene.Build();
-		EngineHost.RunFrames(1);
-		UIManager.uim.ValiderChoixPersonnage(0);
-		UIManager.uim.LancerPartie();
+		StartGame(3, 2);
 		PlayerClass human = MainScene.Player(3);
 		Assert.True(EngineHost.RunUntil(() => Current() == human && !PlayerManager.pmscript.DeplacementFait() && !CameraNewControlsScript.ccs.isScripted, 60f));
 
@@ -69,8 +65,7 @@ public class AITests : GameScene
 		{
 			target--;
 		}
-		MainScene.Tap(MainScene.Station(target));
-		MainScene.Tap(MainScene.Station(target));
+		MoveByTwoTaps(target);
 		Assert.Equal(target, human.idStationOccupied);
 
 		Assert.True(EngineHost.RunUntil(() => Current() != human, 10f));
