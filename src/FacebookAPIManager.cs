@@ -248,7 +248,7 @@ public class FacebookAPIManager : MonoBehaviour
         {
             PostFeedShare("https://play.google.com/store/apps/details?id=com.jallaveldigital.tokaido",
                           LanguageManager.Instance.GetTextValue("SmartLocalization.Z.FacebookShareProfilPart1"),
-                          LanguageManager.Instance.GetTextValue("SmartLocalization.Z.FacebookShareProfilPart3") + PlayerPrefs.GetString("AccountName") +
+                          LanguageManager.Instance.GetTextValue("SmartLocalization.Z.FacebookShareProfilPart3") + PlayerPrefs.GetString("PlayerName") +
                           LanguageManager.Instance.GetTextValue("SmartLocalization.Z.FacebookShareProfilPart4"),
                           "http://www.studio.example/apps/tkdigital/banner.png", FacebookShareCallback);
         }
@@ -299,7 +299,7 @@ public class FacebookAPIManager : MonoBehaviour
     {
         PostFeedShare("https://play.google.com/store/apps/details?id=com.jallaveldigital.tokaido",
                           LanguageManager.Instance.GetTextValue("SmartLocalization.Z.FacebookShareProfilPart1"),
-                          LanguageManager.Instance.GetTextValue("SmartLocalization.Z.FacebookShareProfilPart3") + PlayerPrefs.GetString("AccountName") +
+                          LanguageManager.Instance.GetTextValue("SmartLocalization.Z.FacebookShareProfilPart3") + PlayerPrefs.GetString("PlayerName") +
                           LanguageManager.Instance.GetTextValue("SmartLocalization.Z.FacebookShareProfilPart4"),
                           "http://www.studio.example/apps/tkdigital/banner.png", FacebookShareCallback);
     }
@@ -309,7 +309,7 @@ public class FacebookAPIManager : MonoBehaviour
     /// </summary>
     public void ShareProfilTwitter()
     {
-        string stringresult = LanguageManager.Instance.GetTextValue("SmartLocalization.Z.TwitterShareProfilAndroidPart1") + PlayerPrefs.GetString("AccountName") + LanguageManager.Instance.GetTextValue("SmartLocalization.Z.TwitterShareProfilAndroidPart2");
+        string stringresult = LanguageManager.Instance.GetTextValue("SmartLocalization.Z.TwitterShareProfilAndroidPart1") + PlayerPrefs.GetString("PlayerName") + LanguageManager.Instance.GetTextValue("SmartLocalization.Z.TwitterShareProfilAndroidPart2");
         ShareToTwitter(stringresult);
     }
 

@@ -331,6 +331,8 @@ public class GameManager : Photon.PunBehaviour
 		}
 		Debug.Log("Fin de la partie au dernier relais.");
 		PlayerManager.pmscript.AttribuerAccomplissements();
+		// The end-of-game shares carry the points of this device's player.
+		PlayerPrefs.SetInt("ScoreCurrentGame", PlayerManager.pmscript.FindPlayerWithId(yourPlayerIdOnNetwork).GetComponent<PlayerClass>().pointDeVictoire);
 		UIManager.uim.OpenLeaderboardAchievement();
 	}
 

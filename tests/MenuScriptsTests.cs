@@ -22,7 +22,7 @@ public class MenuScriptsTests : EngineScene
 	}
 
 	[Fact]
-	public void PlayerNameIsStoredShownAndKeptWhenTheEntryIsEmpty()
+	public void PlayerNameIsStoredShownKeptWhenTheEntryIsEmptyAndShared()
 	{
 		Text current = Make<Text>("CurrentName_Text", new GameObject("CurrentName_Panel").transform);
 		InputField input = Make<InputField>("InputField", new GameObject("ModifyName_Panel").transform);
@@ -49,6 +49,11 @@ public class MenuScriptsTests : EngineScene
 		profil.playerName = Make<Text>("Name_Text");
 		EngineHost.Frame();
 		Assert.Equal("Hana", profil.playerName.text);
+
+		// The profile share carries it.
+		new GameObject("GooglePlay").AddComponent<GooglePlayFonctionnalitesScript>();
+		new GameObject("FacebookAPIManager").AddComponent<FacebookAPIManager>().ShareProfilTwitter();
+		Assert.Contains("my name is Hana!", System.Uri.UnescapeDataString(Application.openedURLs[0].Replace('+', ' ')));
 	}
 
 	[Fact]

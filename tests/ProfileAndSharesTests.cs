@@ -130,8 +130,6 @@ public class ProfileAndSharesTests : EngineScene, IDisposable
 	[Fact]
 	public void ProfileAndEndOfGameSharesOnFacebookAndTwitterEachUnlockTheirAchievement()
 	{
-		PlayerPrefs.SetString("AccountName", "Hana");
-		PlayerPrefs.SetInt("ScoreCurrentGame", 57);
 		GooglePlayFonctionnalitesScript googlePlay = new GameObject("GooglePlay").AddComponent<GooglePlayFonctionnalitesScript>();
 		FacebookAPIManager facebook = new GameObject("FacebookAPIManager").AddComponent<FacebookAPIManager>();
 		EngineHost.Frame();
@@ -152,7 +150,5 @@ public class ProfileAndSharesTests : EngineScene, IDisposable
 		Assert.Equal(100.0, Social.reportedProgress[googlePlay.twitterAchievementId]);
 		Assert.Equal(2, Application.openedURLs.Count);
 		Assert.DoesNotContain(" ", Application.openedURLs[0] + Application.openedURLs[1]);
-		Assert.Contains("Hana", Uri.UnescapeDataString(Application.openedURLs[0].Replace('+', ' ')));
-		Assert.Contains("57", Uri.UnescapeDataString(Application.openedURLs[1].Replace('+', ' ')));
 	}
 }

@@ -307,7 +307,7 @@ public class StationEffectsTests : GameScene
 	}
 
 	[Fact]
-	public void TheLastInnAddsTheTempleAndAchievementPointsAndRanksTheTravellers()
+	public void TheLastInnAddsTheTempleAndAchievementPointsRanksTheTravellersAndSharesThePlayersPoints()
 	{
 		StartHumanGame(3);
 		PlayerClass a = MainScene.Player(1);
@@ -363,6 +363,11 @@ public class StationEffectsTests : GameScene
 		Assert.Equal("3", panel.Find("Content_Panel/Objectif_Temple_Panel/Player1_Classement_Panel/Score/Text").GetComponent<Text>().text);
 		Assert.Equal("3", panel.Find("Content_Panel/Objectif_Relais_Panel/Player1_Classement_Panel/Score/Text").GetComponent<Text>().text);
 		Assert.Equal("1", panel.Find("Content_Panel/Objectif_SourceChaude_Panel/Player1_Classement_Panel/Score/Text").GetComponent<Text>().text);
+
+		// The end-of-game share carries the points of the device's player (the last human seated).
+		new GameObject("GooglePlay").AddComponent<GooglePlayFonctionnalitesScript>();
+		new GameObject("FacebookAPIManager").AddComponent<FacebookAPIManager>().ShareEndGameTwitter();
+		Assert.Contains("with 16 points!", Uri.UnescapeDataString(Application.openedURLs[0].Replace('+', ' ')));
 		NoErrorLogged();
 	}
 
