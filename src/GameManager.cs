@@ -106,14 +106,7 @@ public class GameManager : Photon.PunBehaviour
 			pm.players.Add(player);
 		}
 
-		voyageurs.Clear();
-		voyageurs.AddRange(allvoyageurs);
-		// Kita's and Miyataka's powers lead to the Crossroads scenes (the calligraphy after an
-		// encounter, the amulets after the temple): without the expansion they are not dealt.
-		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 0)
-		{
-			voyageurs.RemoveAll(c => c.nom == CharacterClass.CharacterName.Kita || c.nom == CharacterClass.CharacterName.Miyataka);
-		}
+		VoyageursEnJeu();
 		MelangerPioches();
 
 		PlateauManager.pm.SetPlateau();
@@ -154,6 +147,19 @@ public class GameManager : Photon.PunBehaviour
 		UIManager.uim.SetSizeMedaillonPlayer();
 		Debug.Log("Nouvelle partie : " + pm.howManyPlayers + " voyageurs dont " + pm.howManyIAPlayers + " joués par l'ordinateur" + (isAidoToTokyo ? ", route inversée." : "."));
 		UIManager.uim.ShowVoyageurPanel_New();
+	}
+
+	// The travellers dealt in this game. Kita's and Miyataka's powers lead to the Crossroads scenes
+	// (the calligraphy after an encounter, the amulets after the temple): without the expansion
+	// they are not dealt.
+	void VoyageursEnJeu()
+	{
+		voyageurs.Clear();
+		voyageurs.AddRange(allvoyageurs);
+		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 0)
+		{
+			voyageurs.RemoveAll(c => c.nom == CharacterClass.CharacterName.Kita || c.nom == CharacterClass.CharacterName.Miyataka);
+		}
 	}
 
 	/// <summary>
@@ -467,12 +473,16 @@ public class GameManager : Photon.PunBehaviour
 		}
 		placement.Shuffle();
 
-		List<CharacterClass> pioche = new List<CharacterClass>(allvoyageurs);
+		VoyageursEnJeu();
+		List<CharacterClass> pioche = new List<CharacterClass>(voyageurs);
 		pioche.Shuffle();
+		// Each player's first traveller is his alone, and so is the second while the pile lasts:
+		// five players without the expansion find eight, and the last seats keep their first.
 		string[] distribues = new string[2 * joueurs];
-		for (int i = 0; i < distribues.Length; i++)
+		for (int i = 0; i < joueurs; i++)
 		{
-			distribues[i] = pioche[i].nom.ToString();
+			distribues[2 * i] = pioche[i].nom.ToString();
+			distribues[2 * i + 1] = pioche[joueurs + i < pioche.Count ? joueurs + i : i].nom.ToString();
 		}
 
 		MelangerPioches();
@@ -546,8 +556,7 @@ public class GameManager : Photon.PunBehaviour
 			pm.players.Add(player);
 		}
 
-		voyageurs.Clear();
-		voyageurs.AddRange(allvoyageurs);
+		VoyageursEnJeu();
 		PlateauManager.pm.SetPlateau();
 
 		relaisDepart = PlateauManager.pm.FindStationByID(0);

@@ -299,6 +299,12 @@ public class PlayerManager : Photon.PunBehaviour
 			UIManager.uim.CloseActionPanel();
 			return;
 		}
+		// Online the station's scene and the turn timer run on the device whose traveller it is;
+		// the others take its results and its end of turn from the RPCs that device sends.
+		if (GameManager.gm.onlineGame && !GameManager.gm.isMyTurn)
+		{
+			return;
+		}
 		if ((PlayerPrefs.GetInt("PlayWithCrossroads") == 1 || annexe) && ArriverCrossroads(pc, s, annexe))
 		{
 			return;

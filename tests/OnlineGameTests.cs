@@ -120,7 +120,7 @@ public class OnlineGameTests : GameScene
 	}
 
 	[Fact]
-	public void AMoveFromTheOtherDeviceIsReplayedItsCoinsForcedAndItsEndOfTurnPassesTheTurnHere()
+	public void AMoveFromTheOtherDeviceIsReplayedWithoutItsSceneItsCoinsForcedAndItsEndOfTurnPassesTheTurnHere()
 	{
 		// Hana was placed last at the inn: she moves first.
 		StartAsSecondDevice(new[] { 3, 2, 1 });
@@ -131,13 +131,18 @@ public class OnlineGameTests : GameScene
 		Assert.False(TimerScript.tm.startTurnTimer);
 
 		PhotonView players = PlayerManager.pmscript.photonView;
-		players.ReceiveRpcForTest("DeplacerJoueurSurStation_Online", 6);
-		Assert.Same(MainScene.Station(6), hana.stationActuelle);
-		Assert.Contains(hana.gameObject, MainScene.Station(6).GetComponent<StationClass>().occupants);
+		players.ReceiveRpcForTest("DeplacerJoueurSurStation_Online", 5);
+		Assert.Same(MainScene.Station(5), hana.stationActuelle);
+		Assert.Contains(hana.gameObject, MainScene.Station(5).GetComponent<StationClass>().occupants);
 		Assert.DoesNotContain(hana.gameObject, MainScene.Station(0).GetComponent<StationClass>().occupants);
 		Assert.True(EngineHost.RunUntil(() => !hana.isMoving, 5f));
-		Assert.Equal(MainScene.Station(6).transform.position, hana.transform.position);
+		Assert.Equal(MainScene.Station(5).transform.position, hana.transform.position);
 
+		// Her encounter plays on her device: this one stays on the board.
+		EngineHost.RunSeconds(2f);
+		Assert.False(CameraNewControlsScript.ccs.sceneRencontre.activeSelf);
+		Assert.True(UIManager.uim.map_Panel.GetComponent<Animator>().GetBool("isShow"));
+		Assert.False(TimerScript.tm.startTurnTimer);
 		players.ReceiveRpcForTest("ForcedSetPlayerCoins", 1, 9);
 		Assert.Equal(9, hana.piece);
 
@@ -145,6 +150,37 @@ public class OnlineGameTests : GameScene
 		Assert.Same(aki, Current());
 		Assert.True(GameManager.gm.isMyTurn);
 		Assert.True(TimerScript.tm.startTurnTimer);
+		Assert.True(EngineHost.RunUntil(() => !CameraNewControlsScript.ccs.isScripted, 5f));
+		MainScene.Tap(MainScene.Station(1));
+		MainScene.Tap(MainScene.Station(1));
+		Assert.Same(MainScene.Station(1), aki.stationActuelle);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void WithoutTheExpansionARoomOfFiveIsDealtNeitherKitaNorMiyatakaAndEachPlayerATravellerOfHisOwn()
+	{
+		Connect("Hana");
+		PhotonNetwork.CreateRoom("Hana", new RoomOptions { MaxPlayers = 5 }, TypedLobby.Default);
+		EngineHost.RunFrames(1);
+		BuildOnlineScene();
+		foreach (string name in new[] { "Aki", "Jun", "Mei", "Sora" })
+		{
+			PhotonNetwork.ConnectRemotePlayerForTest(name);
+		}
+		EngineHost.RunFrames(1);
+
+		string[] dealt = (string[])Sent("NouvellePartieEnLigne").parameters[1];
+		Assert.Equal(10, dealt.Length);
+		Assert.DoesNotContain("Kita", dealt);
+		Assert.DoesNotContain("Miyataka", dealt);
+		List<string> firsts = new List<string>();
+		for (int i = 0; i < 10; i += 2)
+		{
+			firsts.Add(dealt[i]);
+		}
+		Assert.Equal(5, new HashSet<string>(firsts).Count);
+		Assert.Equal(8, new HashSet<string>(dealt).Count);
 		NoErrorLogged();
 	}
 
