@@ -406,10 +406,6 @@ namespace Example
 					c.rencontreNom = r.rencontre;
 					c.panorama = r.panorama;
 					c.description = "SmartLocalization.Rencontre." + r.rencontre;
-					if (r.rencontre == CardClass.Rencontres.Shokunin)
-					{
-						c.shokuninItem = gm.souvenirs[id % gm.souvenirs.Count];
-					}
 					gm.rencontres.Add(c);
 				}
 			}

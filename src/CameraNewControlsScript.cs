@@ -2409,6 +2409,11 @@ public class CameraNewControlsScript : MonoBehaviour
 	/// </summary>
 	public IEnumerator LaunchCameraMainTransition ()
 	{
+		// The turn this transition ends is the one of that traveller at that station: the scenes that
+		// end the turn themselves (shop, encounter...) pass it before this ends, and a traveller back
+		// from a panorama of his collection may have moved on since.
+		GameObject joueur = UIManager.uim.currentPlayer;
+		GameObject station = joueur.GetComponent<PlayerClass> ().stationActuelle;
 		anim = GameObject.Find ("Transition_Layer").GetComponent<Animator> ();
 		anim.SetBool ("isTransition", true);
 		yield return new WaitForSeconds (0.7f);
@@ -2421,12 +2426,16 @@ public class CameraNewControlsScript : MonoBehaviour
 		anim.SetBool ("isTransition", false);
 		yield return new WaitForSeconds (1.2f);
 		UIManager.uim.currentPlayer.GetComponent<PlayerClass> ().stationActuelle.GetComponent<StationClass> ().DeselectStation ();
-		if (UIManager.uim.currentPlayer.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>().type == StationClass.Stations.Panorama) 
+		bool memeTour = UIManager.uim.currentPlayer == joueur && joueur.GetComponent<PlayerClass> ().stationActuelle == station;
+		if (memeTour && UIManager.uim.currentPlayer.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>().type == StationClass.Stations.Panorama) 
 		{
 			UIManager.uim.CloseActionPanel ();
 		}
 		BackToNormalZoom ();
-		isInStationEffect = false;
+		if (memeTour)
+		{
+			isInStationEffect = false;
+		}
 	}
 
 	/// <summary>
@@ -2832,6 +2841,8 @@ public class CameraNewControlsScript : MonoBehaviour
 		} 
 		else 
 		{
+			// The view from the collection ends here.
+			isPanoramaFromCollection = false;
 			if (isInStationEffect)
 			{
 				if (!UIManager.uim.currentPlayer.GetComponent<PlayerClass> ().isIA && UIManager.uim.currentPlayer.GetComponent<PlayerClass> ().stationActuelle.GetComponent<StationClass> ().type != StationClass.Stations.Panorama) 

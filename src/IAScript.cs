@@ -166,6 +166,12 @@ public class IAScript : MonoBehaviour
 				// never has (UIManager.WhoIsActivePlayer): it gives to the temple.
 				ccs.LaunchClassicTemple();
 			}
+			else if (vue == ccs.cameraAmulets)
+			{
+				// Miyataka's power opens the amulets after the temple: she buys none and goes
+				// back to the temple's choice.
+				ccs.QuitCrossroadsTemple();
+			}
 			else if (vue == ccs.cameraRencontreCrossroads)
 			{
 				// A calligraphy counts as an encounter: one for a coin, once a visit, for an
@@ -232,9 +238,9 @@ public class IAScript : MonoBehaviour
 	// The camera of the station scene open now, if one is: the scene is shown and its camera on.
 	static GameObject SceneOuverte(CameraNewControlsScript ccs)
 	{
-		GameObject[] scenes = { ccs.sceneShopCrossroads, ccs.sceneLegendaryShop, ccs.sceneTempleCrossroads, ccs.sceneRencontreCrossroads, ccs.sceneCalligraphy,
+		GameObject[] scenes = { ccs.sceneShopCrossroads, ccs.sceneLegendaryShop, ccs.sceneTempleCrossroads, ccs.sceneAmulets, ccs.sceneRencontreCrossroads, ccs.sceneCalligraphy,
 			ccs.sceneShop, ccs.sceneTemple, ccs.sceneRelais, ccs.sceneRencontre, ccs.scenePanoramas };
-		GameObject[] cameras = { ccs.cameraShopCrossroads, ccs.cameraLegendaryShop, ccs.cameraTempleCrossroads, ccs.cameraRencontreCrossroads, ccs.cameraCalligraphy,
+		GameObject[] cameras = { ccs.cameraShopCrossroads, ccs.cameraLegendaryShop, ccs.cameraTempleCrossroads, ccs.cameraAmulets, ccs.cameraRencontreCrossroads, ccs.cameraCalligraphy,
 			ccs.cameraEchoppe, ccs.cameraTemple, ccs.cameraRelais, ccs.cameraRencontre, ccs.cameraPanoramas };
 		for (int i = 0; i < scenes.Length; i++)
 		{
@@ -340,11 +346,9 @@ public class IAScript : MonoBehaviour
 		{
 			return -passees;
 		}
-		// With Crossroads, Miyataka leaves the temple for the amulets, and the amulets, unless one is
-		// bought, for the temple's choice again (CameraNewControlsScript.HideTemple, HideAmulets),
-		// where she must give a coin more: a computer player, which has no use for an amulet, does
-		// not stop there.
-		if (PlayerPrefs.GetInt("PlayWithCrossroads") == 1 && pc.personnage.nom == CharacterClass.CharacterName.Miyataka && s.type == StationClass.Stations.Temple)
+		// Miyataka's power opens the amulets after the temple, and she comes back to give again
+		// (CameraNewControlsScript.HideTemple, QuitCrossroadsTemple): she stops there with two coins.
+		if (pc.personnage.nom == CharacterClass.CharacterName.Miyataka && s.type == StationClass.Stations.Temple && pc.piece < 2)
 		{
 			return float.MinValue;
 		}
@@ -481,6 +485,11 @@ public class IAScript : MonoBehaviour
 	{
 		int dons = primaryProfil == IAProfil.Temple || secondaryProfil == IAProfil.Temple ? 3 : economyProfil == IAEconomie.Depensier ? 2 : 1;
 		dons = Math.Min(dons, Math.Min(pc.piece, 3));
+		if (pc.personnage.nom == CharacterClass.CharacterName.Miyataka && !pc.abilityUsedThisTurn)
+		{
+			// A coin for her second gift, after the amulets.
+			dons = Math.Min(dons, pc.piece - 1);
+		}
 		for (int i = 1; i <= dons; i++)
 		{
 			GameObject coin = GameObject.Find("CameraMenuTemple/Coffre/Pieces/Coin" + i);

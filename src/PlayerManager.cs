@@ -647,8 +647,8 @@ public class PlayerManager : Photon.PunBehaviour
 
 	/// <summary>
 	/// The encounter card joins the collection and gives its gain: Annaibito the next part of its
-	/// panorama, Shokunin its souvenir, Samurai its points (as a card), Kuge 3 coins, Miko a coin
-	/// from the bank to the temple.
+	/// panorama, Shokunin the souvenir on top of the pile (its shokuninItem), Samurai its points
+	/// (as a card), Kuge 3 coins, Miko a coin from the bank to the temple.
 	/// </summary>
 	public void AppliquerRencontre(PlayerClass p, CardClass c)
 	{
@@ -659,7 +659,8 @@ public class PlayerManager : Photon.PunBehaviour
 				AjouterPartiePanorama(p, c.panorama.ToString());
 				break;
 			case CardClass.Rencontres.Shokunin:
-				GameManager.gm.souvenirs.Remove(c.shokuninItem);
+				c.shokuninItem = GameManager.gm.souvenirs[0];
+				GameManager.gm.souvenirs.RemoveAt(0);
 				AddCardToCollection(p, c.shokuninItem);
 				break;
 			case CardClass.Rencontres.Kuge:

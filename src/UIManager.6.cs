@@ -144,7 +144,7 @@ public partial class UIManager : MonoBehaviour {
     /// TEMPORARY ZONE
     /// </summary>
     public void FortuneAmuletAction(PlayerClass player) {
-        int random = Random.Range(0, GameManager.gm.gamingRoomDice.Length - 1);
+        int random = Random.Range(0, GameManager.gm.gamingRoomDice.Length);
 
         switch (GameManager.gm.gamingRoomDice[random]) {
             case 0:

@@ -82,31 +82,37 @@ public class AITests : GameScene
 	}
 
 	[Fact]
-	public void ComputerTravellersPlayACrossroadsGameToTheEndThroughItsChoiceScenes()
+	public void ComputerTravellersPlayACrossroadsGameToTheEndThroughItsChoiceScenesMiyatakaAtATemple()
 	{
 		MainScene.SetLocalGamePrefs(3, 3);
 		BuyAndTurnOnCrossroads();
 		MainScene.Build();
 		EngineHost.RunFrames(1);
+		PlayerClass miyataka = MainScene.Player(3);
+		PlayerManager.pmscript.ChoseCharacterPlayer(miyataka, "Miyataka");
+		miyataka.GetComponent<IAScript>().DeterminerProfils("Miyataka");
 		UIManager.uim.LancerPartie();
 
 		CameraNewControlsScript ccs = CameraNewControlsScript.ccs;
 		HashSet<GameObject> seen = new HashSet<GameObject>();
+		bool atTemple = false;
 		Assert.True(EngineHost.RunUntil(() =>
 		{
-			foreach (GameObject scene in new[] { ccs.sceneShopCrossroads, ccs.sceneTempleCrossroads, ccs.sceneRencontreCrossroads, ccs.sceneLegendaryShop, ccs.sceneCalligraphy })
+			foreach (GameObject scene in new[] { ccs.sceneShopCrossroads, ccs.sceneTempleCrossroads, ccs.sceneRencontreCrossroads, ccs.sceneLegendaryShop, ccs.sceneCalligraphy, ccs.sceneAmulets })
 			{
 				if (scene.activeSelf)
 				{
 					seen.Add(scene);
 				}
 			}
+			atTemple |= miyataka.stationActuelle.GetComponent<StationClass>().type == StationClass.Stations.Temple;
 			return GameManager.gm.isGameOver;
 		}, 3600f));
 
-		// Each choice scene led on, the legendary shop and the calligraphy were bought from, and every
-		// traveller reached the last inn.
-		Assert.Equal(5, seen.Count);
+		// Each choice scene led on, the legendary shop and the calligraphy were bought from, Miyataka
+		// went from a temple to the amulets, and every traveller reached the last inn.
+		Assert.Equal(6, seen.Count);
+		Assert.True(atTemple);
 		List<CardClass> bought = new List<CardClass>();
 		foreach (GameObject g in PlayerManager.pmscript.players)
 		{

@@ -262,7 +262,7 @@ public class CrossroadsTests : GameScene
 		List<CardClass> amulets = new List<CardClass>(GameManager.gm.amulets);
 		q.collection.AddRange(amulets);
 		GameManager.gm.amulets.Clear();
-		GameManager.gm.gamingRoomDice = new[] { 2, 0 };
+		GameManager.gm.gamingRoomDice = new[] { 2 };
 
 		// Fortune throws the gaming room's die at once.
 		UseAmulet("Fortune");
@@ -326,16 +326,25 @@ public class CrossroadsTests : GameScene
 	}
 
 	[Fact]
-	public void ACompletePanoramaOrItsAnnexOpensTheCherryTreeWhileItsCardsRemain()
+	public void ACompletePanoramaOrItsAnnexOpensTheCherryTreeForTheTravellerWhoArrivedWhileItsCardsRemain()
 	{
 		StartCrossroadsGame();
 		PanoramaViewScript view = Ccs.scenePanoramas.transform.Find("Panoramas").GetComponent<PanoramaViewScript>();
 		GameObject quitter = Ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject;
+		GoTo(5);
+		WaitFor(Ccs.sceneRencontreCrossroads);
+		Ccs.LaunchClassicEncounter();
+		WaitFor(Ccs.sceneRencontre);
+		UIManager.uim.QuitRencontre(null);
+		WaitForNextTurn();
+
+		// The next traveller goes at once, while the board's camera still comes back.
 		PlayerClass p = Current();
 		p.niveauPanoramaRiziere = 3;
 		CardClass cerisier = GameManager.gm.cerisier[0];
 		GoTo(3);
 		Assert.True(EngineHost.RunUntil(() => view.panoramaShowed == "Cerisier", 3f));
+		Assert.Same(p, Current());
 		Assert.Equal(new[] { cerisier }, p.collection);
 		Assert.Equal(cerisier.pointDeVictoire, p.pointDeVictoire);
 		Assert.Equal(3, p.niveauPanoramaRiziere);
@@ -353,13 +362,40 @@ public class CrossroadsTests : GameScene
 		WaitForNextTurn();
 
 		// No cherry tree left: a complete panorama is refused.
-		PlayerClass r = Current();
-		r.niveauPanoramaMer = 5;
+		Assert.Same(p, Current());
+		p.niveauPanoramaMer = 5;
 		GameManager.gm.cerisier.Clear();
 		MainScene.Tap(MainScene.Station(12));
 		Assert.True(UIManager.uim.restrictionsPanel.transform.Find("CompleteAndNoCherryTrees_Panel").gameObject.activeSelf);
 		MainScene.Tap(MainScene.Station(12));
-		Assert.Same(MainScene.Station(0), r.stationActuelle);
+		Assert.Same(MainScene.Station(3), p.stationActuelle);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void AfterAPanoramaSeenFromTheCollectionTheHealthAmuletStillReplaysTheStationsPanorama()
+	{
+		StartCrossroadsGame();
+		PanoramaViewScript view = Ccs.scenePanoramas.transform.Find("Panoramas").GetComponent<PanoramaViewScript>();
+		GameObject quitter = Ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject;
+		PlayerClass p = Current();
+		GameObject.Find("Player" + p.id + "_Infos").GetComponent<PlayerInfosScript>().OpenCollection();
+		Ccs.LaunchPan(UIManager.uim.collection_Panel.transform.Find("Background_Image/Content_Panel/Panorama_Panel/Mer_Panel/Voir"));
+		Assert.True(EngineHost.RunUntil(() => view.panoramaShowed == "Mer", 3f));
+		Ccs.HidePanorama(quitter);
+		WaitForNextTurn();
+		Assert.Same(p, Current());
+
+		CardClass health = Card(GameManager.gm.amulets, "Health");
+		GameManager.gm.amulets.Remove(health);
+		p.collection.Add(health);
+		UseAmulet("Health");
+		GoTo(3);
+		Assert.True(EngineHost.RunUntil(() => view.panoramaShowed == "Riziere", 3f));
+		Ccs.HidePanorama(quitter);
+		Assert.Equal("Cerisier", view.panoramaShowed);
+		Assert.False(p.isHealthAmuletActivated);
+		Assert.Single(p.collection, c => c.categorie == CardClass.Categories.Panorama);
 		NoErrorLogged();
 	}
 

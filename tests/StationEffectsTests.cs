@@ -179,6 +179,31 @@ public class StationEffectsTests : GameScene
 		NoErrorLogged();
 	}
 
+	[Fact]
+	public void AShokuninGivesTheSouvenirOnTopOfThePileNeverOneAlreadyBought()
+	{
+		StartHumanGame(3);
+		PlayerClass p = Current();
+		p.piece = 5;
+		GoTo(1);
+		Assert.True(EngineHost.RunUntil(() => CameraNewControlsScript.ccs.sceneShop.activeSelf, 3f));
+		GameObject item = ShopItem(GameManager.gm.selectedCards[0]);
+		MainScene.Tap(item);
+		MainScene.Tap(item);
+		UIManager.uim.QuitEchoppe(null);
+		WaitForNextTurn();
+
+		PlayerClass q = Current();
+		CardClass shokunin = OnTop(GameManager.gm.rencontres, c => c.rencontreNom == CardClass.Rencontres.Shokunin);
+		CardClass top = OnTop(GameManager.gm.souvenirs, c => c.nom == "Kimono");
+		GoTo(5);
+		Assert.Same(top, shokunin.shokuninItem);
+		Assert.Equal(new[] { shokunin, top }, q.collection);
+		Assert.Single(p.collection);
+		Assert.DoesNotContain(p.collection[0], q.collection);
+		NoErrorLogged();
+	}
+
 	// The inn's table slot holding that meal.
 	static GameObject MealSlot(CardClass meal)
 	{
