@@ -113,6 +113,41 @@ public class SavedGameTests : GameScene
 	}
 
 	[Fact]
+	public void AGameLeftAfterAnInnMealContinuesWithIt()
+	{
+		StartHumanGame(3);
+		MoveByTwoTaps(1);
+		Assert.True(EngineHost.RunUntil(() => CameraNewControlsScript.ccs.sceneShop.activeSelf, 5f));
+		UIManager.uim.QuitEchoppe(null);
+		// The next traveller goes to the farm while the board's camera still comes back, the
+		// third to the inn, where he eats.
+		WaitForNextTurn();
+		MoveByTwoTaps(2);
+		WaitForNextTurn();
+		PlayerClass p = MoveByTwoTaps(14);
+		Assert.True(EngineHost.RunUntil(() => !p.isMoving, 5f));
+		EngineHost.RunSeconds(1.5f);
+		GameObject slot = GameObject.Find("CameraMenuRelais/Table/PositionRepas1");
+		CardClass meal = slot.GetComponent<PositionRepasScript>().cardLinked;
+		UIManager.uim.SelectRepasRelais(slot);
+		UIManager.uim.SelectRepasRelais(slot);
+		Assert.Equal(new[] { meal }, p.collection);
+		UIManager.uim.QuitRelais(null);
+		UIManager.uim.QuitRelais(null);
+		WaitForNextTurn();
+		List<string> saved = GameState();
+
+		NewScene();
+		PlayerPrefs.SetInt("isLoadingResumeGame", 1);
+		MainScene.Build();
+		EngineHost.RunFrames(1);
+
+		Assert.Equal(saved, GameState());
+		Assert.Equal(new[] { meal.nom }, MainScene.Player(p.id).collection.ConvertAll(c => c.nom));
+		NoErrorLogged();
+	}
+
+	[Fact]
 	public void AComputerTravellersProfilesComeBack()
 	{
 		StartGame(3, 1);
