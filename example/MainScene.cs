@@ -187,6 +187,15 @@ namespace Example
 			mainCamera.tag = "MainCamera";
 			mainCamera.AddComponent<Camera>();
 			CameraNewControlsScript cnc = mainCamera.AddComponent<CameraNewControlsScript>();
+			// Its settings in the scene: the zoom's range and speed, the rig's place behind the
+			// point it follows, the road's first scroll speed.
+			cnc.zoomMin = -10f;
+			cnc.zoomMax = 10f;
+			cnc.speedZoom = 2f;
+			cnc.offset = new Vector3(-12f, 0f, -5f);
+			cnc.speedStart = 0.1f;
+			// The tutorial's camera moves.
+			mainCamera.AddComponent<TutorialScriptingScript>();
 			// The point the rig follows along the road.
 			Object.Destroy(cnc.character.gameObject);
 			cnc.character = new GameObject("CameraTarget").transform;

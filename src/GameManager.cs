@@ -110,6 +110,7 @@ public class GameManager : Photon.PunBehaviour
 		MelangerPioches();
 
 		PlateauManager.pm.SetPlateau();
+		CameraNewControlsScript.ccs.InitializeCamera();
 
 		// The order at the first inn is drawn; the last placed moves first.
 		List<GameObject> placement = new List<GameObject>(pm.players);
@@ -558,6 +559,7 @@ public class GameManager : Photon.PunBehaviour
 
 		VoyageursEnJeu();
 		PlateauManager.pm.SetPlateau();
+		CameraNewControlsScript.ccs.InitializeCamera();
 
 		relaisDepart = PlateauManager.pm.FindStationByID(0);
 		StationClass depart = relaisDepart.GetComponent<StationClass>();

@@ -18,7 +18,7 @@ public class TutorialScriptingScript : MonoBehaviour {
     public void MoveCameraToPlayerByID(int id) {
         GameObject player = GetPlayerByID(id);
         Vector3 playerPosition = player.transform.position;
-        CameraNewControlsScript.ccs.pathPosition = (player.GetComponent<StationClass>().id) / 55f;
+        CameraNewControlsScript.ccs.pathPosition = (player.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>().id) / 55f;
         CameraNewControlsScript.ccs.character.position = new Vector3(playerPosition.x, CameraNewControlsScript.ccs.character.position.y, playerPosition.z);
     }
 

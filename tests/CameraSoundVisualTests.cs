@@ -532,29 +532,6 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 		return CameraNewControlsScript.ccs;
 	}
 
-	// Human travellers only, each taking the first traveller dealt; the board camera has the
-	// inspector's zoom range and its road path; day 1 starts.
-	static new void StartHumanGame(int travellers = 3, bool reversedRoute = false, System.Action sceneContent = null)
-	{
-		GameScene.StartHumanGame(travellers, reversedRoute, () => { sceneContent?.Invoke(); BoardInspector(); });
-	}
-
-	static void BoardInspector()
-	{
-		CameraNewControlsScript board = Board();
-		board.zoomMin = -10f;
-		board.zoomMax = 10f;
-		board.speedZoom = 2f;
-		board.offset = new Vector3(-12f, 0f, -5f);
-		List<Transform> road = new List<Transform>();
-		foreach (int id in MainScene.Relais)
-		{
-			road.Add(MainScene.Station(id).transform);
-		}
-		board.controlPath = road.ToArray();
-		board.controlPathAlternative = Enumerable.Reverse(road).ToArray();
-	}
-
 	static void Drag(EasyTouch.SwipeDirection swipe, float seconds)
 	{
 		Vector2 start = new Vector2(500, 500);
@@ -569,7 +546,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 	[Fact]
 	public void DragScrollsAlongTheRoadBetweenItsEnds()
 	{
-		StartHumanGame();
+		StartHumanGame(3);
 		CameraNewControlsScript board = Board();
 		Assert.Equal(0f, board.pathPosition);
 
@@ -589,7 +566,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 
 		// the reversed route walks the path the other way
 		EngineHost.Reset();
-		StartHumanGame(reversedRoute: true);
+		StartHumanGame(3, reversedRoute: true);
 		board = Board();
 		Drag(EasyTouch.SwipeDirection.Right, 0.5f);
 		Assert.InRange(board.pathPosition, 0.05f, 0.9f);
@@ -600,7 +577,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 	[Fact]
 	public void PinchZoomsBetweenTheLimits()
 	{
-		StartHumanGame();
+		StartHumanGame(3);
 		Transform cam = Board().transform;
 		Assert.Equal(new Vector3(0, 3.56f, -10f), cam.localPosition);
 
@@ -630,9 +607,31 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 	}
 
 	[Fact]
+	public void TheTutorialMovesTheCameraToATravellerByItsId()
+	{
+		StartHumanGame(3);
+		PlayerClass p = MoveByTwoTaps(2);
+		WaitForNextTurn();
+		TutorialScriptingScript.tuto.MoveCameraToPlayerByID(p.id);
+		Assert.Equal(2f / 55f, Board().pathPosition);
+		Assert.Equal(p.transform.position.x, Board().character.position.x);
+	}
+
+	[Fact]
+	public void OnTheReversedRouteTheCameraStartsAtTheRoutesStart()
+	{
+		MainScene.SetLocalGamePrefs(3, 0, true);
+		MainScene.Build();
+		EngineHost.RunFrames(1);
+		CameraNewControlsScript board = Board();
+		Assert.Equal(new Vector3(366.77f, 0f, 14.95f), board.character.position);
+		Assert.Equal(366.77f + board.offset.x, board.transform.parent.position.x, 2);
+	}
+
+	[Fact]
 	public void CameraFollowsTheChosenStationAndCentresOnThePlayers()
 	{
-		StartHumanGame();
+		StartHumanGame(3);
 		CameraNewControlsScript board = Board();
 		Transform rig = board.transform.parent;
 
@@ -665,7 +664,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 	[Fact]
 	public void FarmArrivalZoomsOnTheBuildingWithItsSoundThenBackToTheBoardAmbience()
 	{
-		StartHumanGame();
+		StartHumanGame(3);
 		CameraNewControlsScript board = Board();
 		Transform cam = board.transform;
 		GameObject farm = MainScene.Station(2);
@@ -702,7 +701,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 	[Fact]
 	public void ChoosingAStationShowsTheCursorAndTheTrailUntilTheMove()
 	{
-		StartHumanGame();
+		StartHumanGame(3);
 		PlayerClass mover = Current();
 		AudioSource select = GameManager.gm.audioManager.transform.Find("Sfx/Select_Station").GetComponent<AudioSource>();
 		AudioButtonSoundsScript selectSounds = select.GetComponent<AudioButtonSoundsScript>();
@@ -767,7 +766,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 	[Fact]
 	public void TheDaysStationsAreColouredAndThePreviousDayTurnsWhite()
 	{
-		StartHumanGame(sceneContent: WhiteBuildings);
+		StartHumanGame(3, sceneContent: WhiteBuildings);
 
 		Assert.Equal(1f, BuildingAlpha(0));
 		Assert.Equal(1f, BuildingAlpha(5));
@@ -800,7 +799,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 	[Fact]
 	public void TheTutorialsTravellingColoursTheDayStationByStation()
 	{
-		StartHumanGame(sceneContent: () =>
+		StartHumanGame(3, sceneContent: () =>
 		{
 			PlayerPrefs.SetInt("isTutorial", 1);
 			WhiteBuildings();
@@ -827,7 +826,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 	[Fact]
 	public void OffScreenPlacesAndDaysAreSwitchedOff()
 	{
-		StartHumanGame();
+		StartHumanGame(3);
 
 		GameObject place = new GameObject("Place");
 		place.AddComponent<MeshRenderer>();
@@ -880,7 +879,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 	[Fact]
 	public void OlderControllersMoveTheTravellerOnASecondTapOfTheSameStation()
 	{
-		StartHumanGame();
+		StartHumanGame(3);
 		CameraNewControlsScript board = Board();
 		board.enabled = false;
 		GameObject cam = board.gameObject;
