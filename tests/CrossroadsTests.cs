@@ -64,6 +64,23 @@ public class CrossroadsTests : GameScene
 		return mover;
 	}
 
+	// The current traveller meets someone at the encounter of station 5 and leaves; the turn passes.
+	static void MeetSomeoneAtTheEncounter()
+	{
+		GoTo(5);
+		WaitFor(Ccs.sceneRencontreCrossroads);
+		Ccs.LaunchClassicEncounter();
+		WaitFor(Ccs.sceneRencontre);
+		UIManager.uim.QuitRencontre(null);
+		WaitForNextTurn();
+	}
+
+	// The panorama scene's leave button.
+	static void LeavePanorama()
+	{
+		Ccs.HidePanorama(Ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject);
+	}
+
 	static void WaitFor(GameObject scene)
 	{
 		Assert.True(EngineHost.RunUntil(() => scene.activeSelf, 3f));
@@ -249,12 +266,7 @@ public class CrossroadsTests : GameScene
 	public void EachAmuletUsedDoesItsPartAndGoesBackToThePile()
 	{
 		StartCrossroadsGame();
-		GoTo(5);
-		WaitFor(Ccs.sceneRencontreCrossroads);
-		Ccs.LaunchClassicEncounter();
-		WaitFor(Ccs.sceneRencontre);
-		UIManager.uim.QuitRencontre(null);
-		WaitForNextTurn();
+		MeetSomeoneAtTheEncounter();
 
 		PlayerClass q = Current();
 		PlayerManager.pmscript.ChoseCharacterPlayer(q, "Satsuki");
@@ -330,13 +342,7 @@ public class CrossroadsTests : GameScene
 	{
 		StartCrossroadsGame();
 		PanoramaViewScript view = Ccs.scenePanoramas.transform.Find("Panoramas").GetComponent<PanoramaViewScript>();
-		GameObject quitter = Ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject;
-		GoTo(5);
-		WaitFor(Ccs.sceneRencontreCrossroads);
-		Ccs.LaunchClassicEncounter();
-		WaitFor(Ccs.sceneRencontre);
-		UIManager.uim.QuitRencontre(null);
-		WaitForNextTurn();
+		MeetSomeoneAtTheEncounter();
 
 		// The next traveller goes at once, while the board's camera still comes back.
 		PlayerClass p = Current();
@@ -348,7 +354,7 @@ public class CrossroadsTests : GameScene
 		Assert.Equal(new[] { cerisier }, p.collection);
 		Assert.Equal(cerisier.pointDeVictoire, p.pointDeVictoire);
 		Assert.Equal(3, p.niveauPanoramaRiziere);
-		Ccs.HidePanorama(quitter);
+		LeavePanorama();
 		WaitForNextTurn();
 
 		PlayerClass q = Current();
@@ -358,7 +364,7 @@ public class CrossroadsTests : GameScene
 		Assert.Equal("Cerisier", view.panoramaShowed);
 		Assert.Equal(new[] { cerisier }, q.collection);
 		Assert.Equal(0, q.niveauPanoramaMontagne);
-		Ccs.HidePanorama(quitter);
+		LeavePanorama();
 		WaitForNextTurn();
 
 		// No cherry tree left: a complete panorama is refused.
@@ -377,12 +383,11 @@ public class CrossroadsTests : GameScene
 	{
 		StartCrossroadsGame();
 		PanoramaViewScript view = Ccs.scenePanoramas.transform.Find("Panoramas").GetComponent<PanoramaViewScript>();
-		GameObject quitter = Ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject;
 		PlayerClass p = Current();
 		GameObject.Find("Player" + p.id + "_Infos").GetComponent<PlayerInfosScript>().OpenCollection();
 		Ccs.LaunchPan(UIManager.uim.collection_Panel.transform.Find("Background_Image/Content_Panel/Panorama_Panel/Mer_Panel/Voir"));
 		Assert.True(EngineHost.RunUntil(() => view.panoramaShowed == "Mer", 3f));
-		Ccs.HidePanorama(quitter);
+		LeavePanorama();
 		WaitForNextTurn();
 		Assert.Same(p, Current());
 
@@ -392,7 +397,7 @@ public class CrossroadsTests : GameScene
 		UseAmulet("Health");
 		GoTo(3);
 		Assert.True(EngineHost.RunUntil(() => view.panoramaShowed == "Riziere", 3f));
-		Ccs.HidePanorama(quitter);
+		LeavePanorama();
 		Assert.Equal("Cerisier", view.panoramaShowed);
 		Assert.False(p.isHealthAmuletActivated);
 		Assert.Single(p.collection, c => c.categorie == CardClass.Categories.Panorama);
