@@ -30,6 +30,32 @@ public class OnlineGameTests : GameScene
 		EngineHost.RunFrames(1);
 	}
 
+	// The master's device, Hana, made a room of that size and waits in the main scene.
+	static void BuildMasterScene(byte maxPlayers)
+	{
+		Connect("Hana");
+		PhotonNetwork.CreateRoom("Hana", new RoomOptions { MaxPlayers = maxPlayers }, TypedLobby.Default);
+		EngineHost.RunFrames(1);
+		BuildOnlineScene();
+	}
+
+	// This device, Aki, joins Hana's room for two and loads the main scene; afterDevice: the
+	// engine and the server's state of the device played before are gone first.
+	static void BuildOtherDeviceScene(bool afterDevice)
+	{
+		if (afterDevice)
+		{
+			EngineHost.Reset();
+			iTween.Stop();
+			PhotonNetwork.ResetForTest();
+		}
+		Connect("Aki");
+		PhotonNetwork.AddRoomForTest("Hana", 1, 2);
+		PhotonNetwork.JoinRoom("Hana");
+		EngineHost.RunFrames(1);
+		BuildOnlineScene();
+	}
+
 	static PhotonNetwork.SentRpc Sent(string methodName)
 	{
 		return PhotonNetwork.sentRpcs.FindLast(r => r.methodName == methodName);
@@ -53,11 +79,7 @@ public class OnlineGameTests : GameScene
 	// takes Kinko, this device's player Umegae, and the master starts the first day.
 	static void StartAsSecondDevice(int[] placement)
 	{
-		Connect("Aki");
-		PhotonNetwork.AddRoomForTest("Hana", 1, 2);
-		PhotonNetwork.JoinRoom("Hana");
-		EngineHost.RunFrames(1);
-		BuildOnlineScene();
+		BuildOtherDeviceScene(false);
 		PhotonView master = GameManager.gm.photonView;
 		master.ReceiveRpcForTest("NouvellePartieEnLigne", placement, new[] { "Kinko", "Kita", "Chuubei", "Umegae" });
 		UIManager.uim.ValiderChoixPersonnage(1);
@@ -72,11 +94,7 @@ public class OnlineGameTests : GameScene
 	[Fact]
 	public void TheMasterDealsOnceTheRoomIsFullAndTheOtherDeviceSetsUpTheSameGame()
 	{
-		// The master's device made the room for two and waits in the main scene.
-		Connect("Hana");
-		PhotonNetwork.CreateRoom("Hana", new RoomOptions { MaxPlayers = 2 }, TypedLobby.Default);
-		EngineHost.RunFrames(1);
-		BuildOnlineScene();
+		BuildMasterScene(2);
 		Assert.Empty(PlayerManager.pmscript.players);
 		PhotonNetwork.ConnectRemotePlayerForTest("Aki");
 		EngineHost.RunFrames(1);
@@ -97,14 +115,7 @@ public class OnlineGameTests : GameScene
 		object[][] messages = { decks.parameters, Sent("NouvellePartieEnLigne").parameters };
 
 		// The other device, in the same room, gets the master's messages.
-		EngineHost.Reset();
-		iTween.Stop();
-		PhotonNetwork.ResetForTest();
-		Connect("Aki");
-		PhotonNetwork.AddRoomForTest("Hana", 1, 2);
-		PhotonNetwork.JoinRoom("Hana");
-		EngineHost.RunFrames(1);
-		BuildOnlineScene();
+		BuildOtherDeviceScene(true);
 		Assert.Empty(PlayerManager.pmscript.players);
 		GameManager.gm.photonView.ReceiveRpcForTest("SetCardsDecks", messages[0]);
 		GameManager.gm.photonView.ReceiveRpcForTest("NouvellePartieEnLigne", messages[1]);
@@ -160,10 +171,7 @@ public class OnlineGameTests : GameScene
 	[Fact]
 	public void WithoutTheExpansionARoomOfFiveIsDealtNeitherKitaNorMiyatakaAndEachPlayerATravellerOfHisOwn()
 	{
-		Connect("Hana");
-		PhotonNetwork.CreateRoom("Hana", new RoomOptions { MaxPlayers = 5 }, TypedLobby.Default);
-		EngineHost.RunFrames(1);
-		BuildOnlineScene();
+		BuildMasterScene(5);
 		foreach (string name in new[] { "Aki", "Jun", "Mei", "Sora" })
 		{
 			PhotonNetwork.ConnectRemotePlayerForTest(name);
@@ -254,10 +262,7 @@ public class OnlineGameTests : GameScene
 	[Fact]
 	public void WithCrossroadsTheMasterShufflesTheCrossroadsDecksAndTheOtherDeviceDrawsTheSame()
 	{
-		Connect("Hana");
-		PhotonNetwork.CreateRoom("Hana", new RoomOptions { MaxPlayers = 2 }, TypedLobby.Default);
-		EngineHost.RunFrames(1);
-		BuildOnlineScene();
+		BuildMasterScene(2);
 		BuyAndTurnOnCrossroads();
 		List<string> dealt = CrossroadsDecks();
 		PhotonNetwork.ConnectRemotePlayerForTest("Aki");
@@ -267,14 +272,7 @@ public class OnlineGameTests : GameScene
 		object[] decks = Sent("SetCardsDecks").parameters;
 
 		// The other device, its decks as dealt, gets the master's order.
-		EngineHost.Reset();
-		iTween.Stop();
-		PhotonNetwork.ResetForTest();
-		Connect("Aki");
-		PhotonNetwork.AddRoomForTest("Hana", 1, 2);
-		PhotonNetwork.JoinRoom("Hana");
-		EngineHost.RunFrames(1);
-		BuildOnlineScene();
+		BuildOtherDeviceScene(true);
 		Assert.Equal(dealt, CrossroadsDecks());
 		GameManager.gm.photonView.ReceiveRpcForTest("SetCardsDecks", decks);
 		Assert.Equal(shuffled, CrossroadsDecks());
