@@ -2767,8 +2767,8 @@ public class CameraNewControlsScript : MonoBehaviour
 	/// <summary>
 	/// Leaving a panorama. When it was opened from a station, an active health amulet replays the
 	/// panorama (the cherry-tree view, or the station's own panorama at the current level) instead
-	/// of ending the turn. Otherwise the view returns to the board, and online the master is told
-	/// the turn ended. Panoramas opened from the collection only end the turn when reached through
+	/// of ending the turn. Otherwise the view returns to the board, and online the other devices
+	/// are told the turn ended. Panoramas opened from the collection only end the turn when reached through
 	/// a station effect.
 	/// </summary>
 	public void HidePanorama (GameObject bouton)
@@ -2824,7 +2824,7 @@ public class CameraNewControlsScript : MonoBehaviour
 					if (GameManager.gm.onlineGame) 
 					{
 						TimerScript.tm.ResetTurnTimer ();
-						GameManager.gm.photonView.RPC ("SendFinDeTourToPlayers", PhotonTargets.MasterClient);
+						GameManager.gm.photonView.RPC ("SendFinDeTourToPlayers", PhotonTargets.Others);
 					}
 				}
 			} 
@@ -2856,7 +2856,7 @@ public class CameraNewControlsScript : MonoBehaviour
 					if (GameManager.gm.onlineGame) 
 					{
 						TimerScript.tm.ResetTurnTimer ();
-						GameManager.gm.photonView.RPC ("SendFinDeTourToPlayers", PhotonTargets.MasterClient);
+						GameManager.gm.photonView.RPC ("SendFinDeTourToPlayers", PhotonTargets.Others);
 					}
 				}
 			}

@@ -279,20 +279,36 @@ public class OnlineGameTests : GameScene
 		NoErrorLogged();
 	}
 
-	[Fact]
-	public void TheTurnTimerRunsOutAtAPanoramaWhichClosesAndTheTurnPasses()
+	// This device's traveller, Aki, has the first turn and stops at the panorama; its view opens.
+	static PlayerClass StopAtThePanorama()
 	{
 		StartAsSecondDevice(new[] { 3, 1, 2 });
-		PlayerClass aki = MainScene.Player(2);
 		GameObject panorama = MainScene.Station(3);
 		MainScene.Tap(panorama);
 		MainScene.Tap(panorama);
 		Assert.True(EngineHost.RunUntil(() => CameraNewControlsScript.ccs.scenePanoramas.activeSelf, 5f));
+		return MainScene.Player(2);
+	}
 
+	[Fact]
+	public void TheTurnTimerRunsOutAtAPanoramaWhichClosesAndTheTurnPasses()
+	{
+		PlayerClass aki = StopAtThePanorama();
 		Assert.True(EngineHost.RunUntil(() => Current() != aki, 25f));
 		Assert.False(CameraNewControlsScript.ccs.scenePanoramas.activeSelf);
 		Assert.Same(MainScene.Player(1), Current());
 		Assert.False(GameManager.gm.isKicked);
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void LeavingAPanoramaTellsTheOtherDevicesThatTheTurnEnded()
+	{
+		PlayerClass aki = StopAtThePanorama();
+		CameraNewControlsScript.ccs.HidePanorama(CameraNewControlsScript.ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject);
+		Assert.True(EngineHost.RunUntil(() => Current() != aki, 5f));
+		Assert.Equal(new[] { PhotonTargets.Others },
+			PhotonNetwork.sentRpcs.FindAll(r => r.methodName == "SendFinDeTourToPlayers").ConvertAll(r => r.target));
 		NoErrorLogged();
 	}
 
