@@ -75,12 +75,6 @@ public class CrossroadsTests : GameScene
 		WaitForNextTurn();
 	}
 
-	// The panorama scene's leave button.
-	static void LeavePanorama()
-	{
-		Ccs.HidePanorama(Ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject);
-	}
-
 	static void WaitFor(GameObject scene)
 	{
 		Assert.True(EngineHost.RunUntil(() => scene.activeSelf, 3f));

@@ -35,6 +35,13 @@ public abstract class GameScene : EngineScene, IDisposable
 		return MainScene.CurrentPlayer();
 	}
 
+	// The panorama scene's leave button.
+	protected static void LeavePanorama()
+	{
+		CameraNewControlsScript ccs = CameraNewControlsScript.ccs;
+		ccs.HidePanorama(ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject);
+	}
+
 	// Each human picks the traveller dealt on the left, then the lineup's button starts day 1.
 	// sceneContent sets what the scene holds before its first frame.
 	protected static void StartGame(int travellers, int aiTravellers, bool reversedRoute = false, Action sceneContent = null)

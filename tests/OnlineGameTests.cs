@@ -305,7 +305,7 @@ public class OnlineGameTests : GameScene
 	public void LeavingAPanoramaTellsTheOtherDevicesThatTheTurnEnded()
 	{
 		PlayerClass aki = StopAtThePanorama();
-		CameraNewControlsScript.ccs.HidePanorama(CameraNewControlsScript.ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject);
+		LeavePanorama();
 		Assert.True(EngineHost.RunUntil(() => Current() != aki, 5f));
 		Assert.Equal(new[] { PhotonTargets.Others },
 			PhotonNetwork.sentRpcs.FindAll(r => r.methodName == "SendFinDeTourToPlayers").ConvertAll(r => r.target));

@@ -285,7 +285,7 @@ public class StationEffectsTests : GameScene
 		Assert.Equal(3, p.niveauPanoramaRiziere);
 		Assert.Equal(3 + 3 + 3, p.pointDeVictoire);
 
-		CameraNewControlsScript.ccs.HidePanorama(CameraNewControlsScript.ccs.scenePanoramas.transform.Find("Canvas/Panel/Boutons/Quitter").gameObject);
+		LeavePanorama();
 		WaitForNextTurn();
 		PlayerClass second = Current();
 		Assert.NotSame(p, second);
