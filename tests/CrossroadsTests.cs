@@ -75,6 +75,15 @@ public class CrossroadsTests : GameScene
 		WaitForNextTurn();
 	}
 
+	// The current traveller stops at the encounter of that station and chooses the calligraphies.
+	static void OpenCalligraphies(int station)
+	{
+		GoTo(station);
+		WaitFor(Ccs.sceneRencontreCrossroads);
+		Ccs.LaunchCrossroadsEncounter();
+		WaitFor(Ccs.sceneCalligraphy);
+	}
+
 	static void WaitFor(GameObject scene)
 	{
 		Assert.True(EngineHost.RunUntil(() => scene.activeSelf, 3f));
@@ -159,10 +168,7 @@ public class CrossroadsTests : GameScene
 		PlayerManager.pmscript.ChoseCharacterPlayer(p, "Kinko");
 		p.piece = 2;
 		CardClass patience = Card(GameManager.gm.calligraphies, "Patience");
-		GoTo(5);
-		WaitFor(Ccs.sceneRencontreCrossroads);
-		Ccs.LaunchCrossroadsEncounter();
-		WaitFor(Ccs.sceneCalligraphy);
+		OpenCalligraphies(5);
 		UIManager.uim.SelectCalligraphy("Patience");
 		Transform panneau = Ccs.sceneCalligraphy.transform.Find("CanvasSceneCalligraphy/Panneau_Image");
 		Assert.Equal("A calligraphy of patience.", panneau.Find("Description_Fond/Description_Text").GetComponent<Text>().text);
@@ -176,10 +182,7 @@ public class CrossroadsTests : GameScene
 		PlayerClass q = Current();
 		Assert.NotSame(p, q);
 		PlayerManager.pmscript.ChoseCharacterPlayer(q, "Satsuki");
-		GoTo(10);
-		WaitFor(Ccs.sceneRencontreCrossroads);
-		Ccs.LaunchCrossroadsEncounter();
-		WaitFor(Ccs.sceneCalligraphy);
+		OpenCalligraphies(10);
 		Assert.True(panneau.Find("Patience - Button/Owner_Fond").gameObject.activeSelf);
 		UIManager.uim.SelectCalligraphy("Patience");
 		Assert.False(UIManager.uim.buyCalligraphyButton.activeSelf);
@@ -426,10 +429,7 @@ public class CrossroadsTests : GameScene
 		PlayerClass p = Current();
 		PlayerManager.pmscript.ChoseCharacterPlayer(p, "Kita");
 		p.piece = 2;
-		GoTo(5);
-		WaitFor(Ccs.sceneRencontreCrossroads);
-		Ccs.LaunchCrossroadsEncounter();
-		WaitFor(Ccs.sceneCalligraphy);
+		OpenCalligraphies(5);
 		UIManager.uim.SelectCalligraphy("Patience");
 		UIManager.uim.BuyCalligraphy();
 		WaitFor(Ccs.sceneRencontre);
