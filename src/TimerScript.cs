@@ -85,9 +85,9 @@ public class TimerScript : MonoBehaviour
             yield return new WaitForSeconds(1);
 
             secondes--;
-            // Zero is reached before display: 1:01 goes to 1:00, then to 0:59. At 0:01 the turn
-            // ends instead.
-            if (secondes == 0)
+            // Zero is reached before display: 1:01 goes to 1:00, then to 0:59, and a whole minute
+            // such as 1:00 goes below zero, then to 0:59. At 0:01 the turn ends instead.
+            if (secondes <= 0)
             {
                 if (minutes == 0)
                 {
@@ -199,7 +199,8 @@ public class TimerScript : MonoBehaviour
                     }
 
                     if (GameManager.gm.onlineGame && test.Length>0) GameManager.gm.photonView.RPC("UpdateRepasCards", PhotonTargets.Others, test);
-                    StartCoroutine(CameraNewControlsScript.ccs.HideRelais());
+                    // Run by the camera script, so that ResetTurnTimer's StopAllCoroutines leaves it.
+                    CameraNewControlsScript.ccs.StartCoroutine(CameraNewControlsScript.ccs.HideRelais());
 
                     if (GameManager.gm.onlineGame)
                     {
@@ -207,7 +208,8 @@ public class TimerScript : MonoBehaviour
                         UIManager.uim.CloseActionPanel();
                         GameManager.gm.photonView.RPC("SendFinDeTourToPlayers", PhotonTargets.Others);
                     }
-                    break;
+                    // The others, the master among them, have been told: the master is not told twice.
+                    return;
                 case StationClass.Stations.Rencontre:
                     UIManager.uim.QuitRencontre(null);
                     break;
@@ -216,7 +218,7 @@ public class TimerScript : MonoBehaviour
                     break;
             }
             // The timer is reset and the master client told of the turn end for every station
-            // type, even after the Relais case has already notified the others.
+            // type but the Relais, whose case has already notified the others.
             ResetTurnTimer();
             GameManager.gm.photonView.RPC("SendFinDeTourToPlayers", PhotonTargets.MasterClient);
         }

@@ -157,10 +157,14 @@ public class OnlineGameTests : GameScene
 		players.ReceiveRpcForTest("ForcedSetPlayerCoins", 1, 9);
 		Assert.Equal(9, hana.piece);
 
+		// A turn of a whole minute, as the Inspector may set it, counts down from 0:59.
+		GameManager.gm.minuteTimer = 1;
+		GameManager.gm.secondeTimer = 0;
 		GameManager.gm.photonView.ReceiveRpcForTest("SendFinDeTourToPlayers");
 		Assert.Same(aki, Current());
 		Assert.True(GameManager.gm.isMyTurn);
 		Assert.True(TimerScript.tm.startTurnTimer);
+		Assert.True(EngineHost.RunUntil(() => TimerScript.tm.timerText.text == "0:59", 1.5f));
 		Assert.True(EngineHost.RunUntil(() => !CameraNewControlsScript.ccs.isScripted, 5f));
 		MainScene.Tap(MainScene.Station(1));
 		MainScene.Tap(MainScene.Station(1));
@@ -276,6 +280,23 @@ public class OnlineGameTests : GameScene
 		Assert.Equal(dealt, CrossroadsDecks());
 		GameManager.gm.photonView.ReceiveRpcForTest("SetCardsDecks", decks);
 		Assert.Equal(shuffled, CrossroadsDecks());
+		NoErrorLogged();
+	}
+
+	[Fact]
+	public void TheTurnTimerRunsOutAtTheInnWhichClosesAndTheOtherDevicesAreToldOnce()
+	{
+		StartAsSecondDevice(new[] { 3, 1, 2 });
+		PlayerClass aki = MoveByTwoTaps(14);
+		CameraNewControlsScript ccs = CameraNewControlsScript.ccs;
+		Assert.True(EngineHost.RunUntil(() => ccs.cameraRelais.GetComponent<Camera>().enabled, 5f));
+		Assert.True(EngineHost.RunUntil(() => Current() != aki, 25f));
+		// The inn's camera hands back to the board's.
+		EngineHost.RunSeconds(2f);
+		Assert.False(ccs.cameraRelais.GetComponent<Camera>().enabled);
+		Assert.True(ccs.GetComponent<Camera>().enabled);
+		Assert.Equal(new[] { PhotonTargets.Others },
+			PhotonNetwork.sentRpcs.FindAll(r => r.methodName == "SendFinDeTourToPlayers").ConvertAll(r => r.target));
 		NoErrorLogged();
 	}
 
