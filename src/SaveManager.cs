@@ -46,8 +46,7 @@ public class SaveManager : MonoBehaviour {
     public void SaveGame()
     {
         // Card ownership is read back by key existence alone, so old keys have to be wiped first.
-        // Without this, cards from an earlier save would reappear in a collection, and an
-        // _isLastArrived value that this save leaves unwritten would stay behind.
+        // Without this, cards from an earlier save would reappear in a collection.
         DeleteSave();
  
         SavePlayersInfos();
@@ -143,7 +142,7 @@ public class SaveManager : MonoBehaviour {
                                  .GetComponent<StationClass>().emplacements == 2)
                     {
                         if (GameObject.Find("Station_" + player.idPreviousStationOccupied).GetComponent<StationClass>()
-                            .occupants.Count == 1)
+                            .occupants.Count >= 1)
                         {
                             ES2.Save(true, playerName + "_isLastArrived");
                         }else if (GameObject.Find("Station_" + player.idPreviousStationOccupied)
@@ -186,10 +185,10 @@ public class SaveManager : MonoBehaviour {
                     }
                     else if (player.stationActuelle.GetComponent<StationClass>().emplacements == 2)
                     {
-                        if (player.stationActuelle.GetComponent<StationClass>().occupants.Count == 2)
+                        if (player.stationActuelle.GetComponent<StationClass>().occupants.Count >= 2)
                         {
                             ES2.Save(true, playerName + "_isLastArrived");
-                        }else if (player.stationActuelle.GetComponent<StationClass>().occupants.Count == 1)
+                        }else if (player.stationActuelle.GetComponent<StationClass>().occupants.Count <= 1)
                         {
                             ES2.Save(false, playerName + "_isLastArrived");
                         }
