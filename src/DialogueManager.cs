@@ -125,6 +125,7 @@ public class DialogueManager : MonoBehaviour {
     //Réinitialise les composantes de la bulle de dialogue.
     private void Init()
     {
+        dialogues.Clear();
         dialogueBulle.transform.Find("Next_Button").gameObject.SetActive(false);
         dialogueBulle.transform.Find("End_Button").gameObject.SetActive(false);
         dialogueBulle.transform.Find("Dialogue_Text").GetComponent<Text>().text = string.Empty;

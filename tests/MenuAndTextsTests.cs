@@ -173,6 +173,8 @@ public class MenuAndTextsTests : EngineScene
 		Transform bubble = dialogue.dialogueBulle.transform;
 		Text said = bubble.Find("Dialogue_Text").GetComponent<Text>();
 
+		// A dialogue left before its end is replaced whole by the next.
+		dialogue.SetDialogueBulle("Guide", 0, new List<string> { "Good morning.", "Left unread." }, null);
 		dialogue.SetDialogueBulle("Guide", 0, new List<string> { "Welcome, traveller.", "Choose who walks to Kyoto." }, "LaunchTravelerChoice");
 		dialogue.ShowDialogueBulle();
 		Assert.Equal("Welcome, traveller.", said.text);
