@@ -537,10 +537,9 @@ public partial class UIManager : MonoBehaviour
                         {
                             emP.GetComponent<RectTransform>().anchoredPosition -= new Vector2(0, 10);
                             // With four or more players, the last token to leave lowers the logo
-                            // by 30 and the slot by 10. This matches the first-arrival case in
-                            // MoveMedaillonOnMap only partly, because that case raised the logo by
-                            // 10, not 30.
-                            st.transform.Find("logo").GetComponent<RectTransform>().anchoredPosition -= new Vector2(0, 30);
+                            // and the slot by 10, as the first arrival in MoveMedaillonOnMap
+                            // raised them.
+                            st.transform.Find("logo").GetComponent<RectTransform>().anchoredPosition -= new Vector2(0, 10);
                             onFind = true;
                         }
                     }
@@ -565,7 +564,8 @@ public partial class UIManager : MonoBehaviour
                         else
                         {
                             emP.GetComponent<RectTransform>().anchoredPosition -= new Vector2(0, 10);
-                            st.transform.Find("logo").GetComponent<RectTransform>().anchoredPosition -= new Vector2(0, 10);
+                            // The second occupant's arrival raised the logo by 30.
+                            st.transform.Find("logo").GetComponent<RectTransform>().anchoredPosition -= new Vector2(0, 30);
                             onFind = true;
                         }
                     }

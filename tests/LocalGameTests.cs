@@ -144,6 +144,27 @@ public class LocalGameTests : GameScene
 	}
 
 	[Fact]
+	public void ATravellerAloneAtADoubleStationLeavesItsLogoOnTheMapWhereItWas()
+	{
+		// The map's point of the double hot spring, with its second slot as the scene holds it.
+		Transform point = null;
+		StartHumanGame(4, sceneContent: () => point = UIManager.uim.map_Panel.transform.Find("Points_Panel/Journee1_Panel/Station_13_Point/Emplacement2_Point").parent);
+		RectTransform logo = point.Find("logo").GetComponent<RectTransform>();
+		Vector2 before = logo.anchoredPosition;
+		PlayerClass alone = MoveByTwoTaps(13);
+		WaitForNextTurn();
+		Assert.NotEqual(before, logo.anchoredPosition);
+		for (int i = 0; i < 3; i++)
+		{
+			StayAtInnAndLeave(MoveByTwoTaps(14));
+			WaitForNextTurn();
+		}
+		Assert.Same(alone, MoveByTwoTaps(14));
+		Assert.Equal(before, logo.anchoredPosition);
+		NoErrorLogged();
+	}
+
+	[Fact]
 	public void ADayEndsWhenEveryTravellerIsAtTheInnAndTheNextDayStarts()
 	{
 		StartHumanGame(3);
