@@ -107,9 +107,9 @@ public partial class UIManager : MonoBehaviour {
 		// nothing.
 		if (!GameManager.gm.onlineGame){
 			if (askName_Panel.transform.Find("Bulle_Panel/Fond_Image/Titre_Text/InputField").GetComponent<InputField>().text != string.Empty){
-				// The text is read from the field's display Text child, and the field is then
+				// The text is read from the field itself, not its display, and the field is then
 				// emptied for the next player.
-				PlayerManager.pmscript.pseudosplayers[id] = askName_Panel.transform.Find("Bulle_Panel/Fond_Image/Titre_Text/InputField/Text").GetComponent<Text>().text;
+				PlayerManager.pmscript.pseudosplayers[id] = askName_Panel.transform.Find("Bulle_Panel/Fond_Image/Titre_Text/InputField").GetComponent<InputField>().text;
 				askName_Panel.transform.Find("Bulle_Panel/Fond_Image/Titre_Text/InputField").GetComponent<InputField>().text = string.Empty;
 				CloseAskNamePanel();
 			}
@@ -200,10 +200,10 @@ public partial class UIManager : MonoBehaviour {
 			for (int i = 1; i < 4; i++){
 
 				GameObject notif = GameObject.Find("Notifications_Panel/Notification"+i);
-				// Coin notifications never show the panorama badge. It is cleared on each slot as
-				// the loop visits it.
-				notif.transform.Find("MoreInfos/Panorama_Image").gameObject.SetActive(false);
 				if (!notif.GetComponent<NotificationScript>().isShowed){
+					// Coin notifications never show the panorama badge. It is cleared on the free
+					// slot they take, not on a card notification still shown.
+					notif.transform.Find("MoreInfos/Panorama_Image").gameObject.SetActive(false);
 					notif.transform.Find("Portrait").GetComponent<Image>().sprite = pclass.personnage.portrait;
 					notif.transform.Find("Carte").GetComponent<Image>().sprite = pclass.coinSprite;
 					notif.transform.Find("Image").GetComponent<Image>().color = pclass.couleur;
@@ -219,10 +219,10 @@ public partial class UIManager : MonoBehaviour {
 			for (int i = 1; i < 4; i++){
 
 				GameObject notif = GameObject.Find("Notifications_Panel/Notification"+i);
-				// Temple notifications never show the panorama badge. It is cleared on each slot
-				// as the loop visits it.
-				notif.transform.Find("MoreInfos/Panorama_Image").gameObject.SetActive(false);
 				if (!notif.GetComponent<NotificationScript>().isShowed){
+					// Temple notifications never show the panorama badge. It is cleared on the free
+					// slot they take, not on a card notification still shown.
+					notif.transform.Find("MoreInfos/Panorama_Image").gameObject.SetActive(false);
 					notif.transform.Find("Portrait").GetComponent<Image>().sprite = pclass.personnage.portrait;
 					notif.transform.Find("Carte").GetComponent<Image>().sprite = pclass.templeSprite;
 					notif.transform.Find("Image").GetComponent<Image>().color = pclass.couleur;
