@@ -1178,9 +1178,9 @@ public class CameraNewControlsScript : MonoBehaviour
 					{
 						for (int i = 0; i < PlateauManager.pm.stations.Count; i++) 
 						{
-							// Unlike the map tap, this path allows no selection of a full station,
-							// even with the friendship amulet.
-							if (PlateauManager.pm.stations [i] == stationClass.gameObject && stationClass.occupants.Count < stationClass.emplacements)
+							// As on the map tap, a full station is selected with the friendship
+							// amulet.
+							if (PlateauManager.pm.stations [i] == stationClass.gameObject && (stationClass.occupants.Count < stationClass.emplacements || playerClass.isFriendshipAmuletActivated))
 							{
 								stationClass.isSelected = true;
 							}
