@@ -382,8 +382,9 @@ public class PlateauManager : MonoBehaviour
     public void ColorAllJourneyWithoutTime()
     {
         // Cancels a running SetColorsJourneyWithTime, which then never clears cameraTravelling
-        // itself; this method does not reset that flag.
+        // itself, so the flag is cleared here.
         StopAllCoroutines();
+        CameraNewControlsScript.ccs.cameraTravelling = false;
 
         if (PlayerManager.pmscript.idJourney <= 4)
         {
@@ -431,8 +432,8 @@ public class PlateauManager : MonoBehaviour
                     childStationClass2.isPopped = false;
                     childStationClass2.needToSetColor = true;
                     // Each ordinary station of the previous day runs its own 2-second colour
-                    // change, started on this manager, so StopAllCoroutines here also stops them.
-                    StartCoroutine(childStationClass2.ToSetColor(2.0f));
+                    // change, started on the station, so this manager's StopAllCoroutines leaves it.
+                    childStationClass2.StartCoroutine(childStationClass2.ToSetColor(2.0f));
                 }
             }
         }
