@@ -729,8 +729,7 @@ public partial class UIManager : MonoBehaviour
         characterPouvoir_Panel.transform.Find("Panel/Hiroshige_Panel").gameObject.SetActive(true);
         foreach (GameObject playerGO in PlayerManager.pmscript.players) {
             if (playerGO.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Hiroshige) {
-                // The Hiroshige panel sets only the power icon. The portrait and name text stay as
-                // the previously opened panel left them.
+                // The power icon is set here; SetCharacterPanel below sets the portrait and name.
                 characterPouvoir_Panel.transform.Find("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = playerGO.GetComponent<PlayerClass>().personnage.pouvoirIcon;
                 characterPouvoir_Panel.transform.Find("Panel/Hiroshige_Panel/Text/Mer_Image/Background/NiveauText").GetComponent<Text>().text = "" + playerGO.GetComponent<PlayerClass>().niveauPanoramaMer;
                 // The three panoramas count as complete at different levels: sea at 5, mountain at
