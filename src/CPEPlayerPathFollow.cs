@@ -78,8 +78,10 @@ public class CPEPlayerPathFollow : MonoBehaviour
 			
 		case OrientationModes.lookAtTarget:
 			Quaternion cameraRotation = Quaternion.Lerp(cam.rotation,Quaternion.LookRotation(player.position-cam.position),Time.deltaTime*2);
-			// Only the x and w parts are kept, so the camera pitches but does not yaw or roll.
-			cam.rotation = new Quaternion(cam.rotation.x, 0, 0, cameraRotation.w);
+			// Only the eased x and w parts are kept, scaled back to unit length, so the camera
+			// pitches but does not yaw or roll.
+			float pitchLength = new Vector2(cameraRotation.x, cameraRotation.w).magnitude;
+			cam.rotation = new Quaternion(cameraRotation.x / pitchLength, 0, 0, cameraRotation.w / pitchLength);
 			break;
 			
 			case OrientationModes.lookAtPathDirection:

@@ -523,6 +523,12 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 		EngineHost.RunSeconds(5f);
 		Assert.Equal(76f, cam.position.x, 1);
 		Assert.Equal(0f, cam.position.y, 1);
+
+		// the camera only pitches: level with the player, then up at him as he climbs
+		Assert.Equal(Quaternion.identity, cam.rotation);
+		player.position = new Vector3(80, 5, 3);
+		EngineHost.RunSeconds(5f);
+		Assert.Equal(Quaternion.Euler(-45, 0, 0), cam.rotation);
 	}
 
 	// ---- the main scene ----
