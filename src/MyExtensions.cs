@@ -20,7 +20,7 @@ static class MyExtensions
 
 	public static void ShakeIt (this GameObject g,Vector3 force, float time)
 	{
-		// Duration is time scaled by this frame's delta, so it varies with frame rate.
-		iTween.ShakePosition(g, force, time*Time.deltaTime);
+		// The shake lasts time seconds, whatever the frame rate.
+		iTween.ShakePosition(g, force, time);
 	}
 }

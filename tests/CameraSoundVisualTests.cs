@@ -256,6 +256,19 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 		Assert.Equal(puff.transform.rotation, popped.transform.rotation);
 	}
 
+	[Fact]
+	public void AShakeLastsTheSecondsAskedFor()
+	{
+		GameObject lantern = new GameObject("Lanterne");
+		lantern.transform.position = new Vector3(1, 2, 3);
+
+		lantern.ShakeIt(new Vector3(1, 1, 1), 1f);
+		EngineHost.RunSeconds(0.5f);
+		Assert.NotEqual(new Vector3(1, 2, 3), lantern.transform.position);
+		EngineHost.RunSeconds(0.6f);
+		Assert.Equal(new Vector3(1, 2, 3), lantern.transform.position);
+	}
+
 	// ---- counters, pictures and test scenes ----
 
 	[Fact]
