@@ -39,7 +39,7 @@ public class CPEPlayerPathFollow : MonoBehaviour
 			break;
 			
 		case OrientationModes.lookAtTarget:
-			cam.rotation = Quaternion.Lerp(cam.rotation,Quaternion.LookRotation(player.position-cam.position),Time.deltaTime*2);
+			cam.rotation = Quaternion.LookRotation(player.position-cam.position);
 			break;
 			
 			case OrientationModes.lookAtPathDirection:
