@@ -58,8 +58,7 @@ public class InteractiveChildrenItemScript : MonoBehaviour
 		if (paintColor && !paintWhite) {
 			if (myMesh && verticesLength > 0 && vertexcolors.Length > 0) {
 				for (int i = 0; i < verticesLength; i++) {
-					// Both branches use fadeWhiteSpeed; fadeColorSpeed is not read here.
-					vertexcolors [i] = Color.Lerp (vertexcolors [i], new Color (vertexcolors [i].r, vertexcolors [i].g, vertexcolors [i].b, 0f), fadeWhiteSpeed * Time.deltaTime);
+					vertexcolors [i] = Color.Lerp (vertexcolors [i], new Color (vertexcolors [i].r, vertexcolors [i].g, vertexcolors [i].b, 0f), fadeColorSpeed * Time.deltaTime);
 				}
 				myMesh.colors = vertexcolors;
 			}

@@ -144,6 +144,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 		mesh.vertices = new Vector3[3];
 		mesh.colors = new[] { new Color(1, 0, 0, 1), new Color(0, 1, 0, 1), new Color(0, 0, 1, 1) };
 		InteractiveChildrenItemScript item = house.AddComponent<InteractiveChildrenItemScript>();
+		item.fadeColorSpeed = 2f;
 		item.fadeWhiteSpeed = 2f;
 
 		// a traveller comes near: the parent flags the colour fade for 4 seconds
