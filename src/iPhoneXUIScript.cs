@@ -45,7 +45,7 @@ public class iPhoneXUIScript : MonoBehaviour
         if ((float)Screen.width / (float)Screen.height > 1.77777777f)
         {
             //scale local change de valeur par rapport à facteur modifiable
-            gameObject.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1) * scaleFactor;
+            gameObject.GetComponent<RectTransform>().localScale = saveOldScale * scaleFactor;
 
             if (offsetPosition)
             {

@@ -388,7 +388,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 		Assert.Equal(50f, NewCamera(2960, 1280).GetComponent<Camera>().fieldOfView);
 
 		RectTransform wide = NewPanel(2436, 1125);
-		Assert.Equal(new Vector3(0.9f, 0.9f, 0.9f), wide.localScale);
+		Assert.Equal(new Vector3(1.8f, 1.8f, 0.9f), wide.localScale);
 		Assert.Equal(new Vector2(40, 15), wide.anchoredPosition);
 		RectTransform usual = NewPanel(1920, 1080);
 		Assert.Equal(new Vector3(2, 2, 1), usual.localScale);
