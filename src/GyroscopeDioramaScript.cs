@@ -34,11 +34,11 @@ public class GyroscopeDioramaScript : MonoBehaviour {
 		}
 		else
 		{
-			// In panorama mode the object moves only when isLocal is set, and then it writes world
-			// rotation, not local rotation.
+			// In panorama mode the object moves only when isLocal is set, and then it writes its
+			// local rotation.
 			if (Input.gyro.enabled && isLocal)
 			{
-				transform.rotation = Quaternion.Euler(new Vector3((correction.x + offsetX * Input.gyro.gravity.y),(correction.y + offsetY * Input.gyro.gravity.x),correction.z));
+				transform.localRotation = Quaternion.Euler(new Vector3((correction.x + offsetX * Input.gyro.gravity.y),(correction.y + offsetY * Input.gyro.gravity.x),correction.z));
 			}
 		}
 	}

@@ -429,7 +429,7 @@ public class CameraSoundVisualTests : GameScene, IDisposable
 		Assert.Equal(tilt, world.transform.rotation);
 		Assert.Equal(tilt, local.transform.localRotation);
 		Assert.Equal(Quaternion.identity, panorama.transform.rotation);
-		Assert.Equal(tilt, panoramaLocal.transform.rotation);
+		Assert.Equal(tilt, panoramaLocal.transform.localRotation);
 	}
 
 	[Fact]
