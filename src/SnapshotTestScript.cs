@@ -22,6 +22,12 @@ public class SnapshotTestScript : MonoBehaviour
 		snap.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 		snap.Apply();
 
+		// The previous shot and the sprite made of it are released before this one replaces them.
+		if(snapshot)
+		{
+			Destroy(GameObject.Find("Snapshot_Image").GetComponent<Image>().sprite);
+			Destroy(snapshot);
+		}
 		snapshot = snap;
 
 		if(snapshot)
