@@ -18,7 +18,7 @@ public class ScreenResolutionManager : MonoBehaviour {
 		if(nativeWidth > 1080)
 		{
 			// Keeps the aspect ratio with width capped at 1080, e.g. 1440x2560 becomes 1080x1920.
-			nativeHeight = Mathf.CeilToInt( (nativeHeight*1080)/nativeWidth );
+			nativeHeight = Mathf.CeilToInt( (nativeHeight*1080)/(float)nativeWidth );
 			nativeWidth = 1080;
 		}
 
