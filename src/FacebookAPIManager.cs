@@ -183,7 +183,7 @@ public class FacebookAPIManager : MonoBehaviour
         }
         else
         {
-            _fbuseremail = result.ResultDictionary["email"].ToString();
+            _fbuseremail = result.ResultDictionary.ContainsKey("email") ? result.ResultDictionary["email"].ToString() : string.Empty;
             ShowUserInfos();
         }
     }

@@ -128,6 +128,18 @@ public class ProfileAndSharesTests : EngineScene, IDisposable
 	}
 
 	[Fact]
+	public void AFacebookUserWhoDeclinesTheEmailIsShownWithoutIt()
+	{
+		FacebookAPIManager facebook = new GameObject("FacebookAPIManager").AddComponent<FacebookAPIManager>();
+		facebook.userinfosLog = new GameObject("UserInfos_Text").AddComponent<Text>();
+		EngineHost.Frame();
+
+		FB.SignInForTest("1001", "Hana", null);
+		facebook.AskLoginFB();
+		Assert.Equal("User: Hana | 1001 | ", facebook.userinfosLog.text);
+	}
+
+	[Fact]
 	public void ProfileAndEndOfGameSharesOnFacebookAndTwitterEachUnlockTheirAchievement()
 	{
 		GooglePlayFonctionnalitesScript googlePlay = new GameObject("GooglePlay").AddComponent<GooglePlayFonctionnalitesScript>();

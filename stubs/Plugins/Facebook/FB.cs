@@ -90,7 +90,7 @@ namespace Facebook.Unity
 				{
 					if (field == "id") fields["id"] = userId;
 					else if (field == "first_name") fields["first_name"] = userFirstName;
-					else if (field == "email") fields["email"] = userEmail;
+					else if (field == "email") { if (userEmail != null) fields["email"] = userEmail; }
 					else result.Error = "(#100) Tried accessing nonexisting field (" + field + ")";
 				}
 				fields["id"] = userId;
@@ -120,7 +120,8 @@ namespace Facebook.Unity
 
 		// --- The test's side.
 
-		// This user accepts the login dialogs from now on (id, first name and e-mail answer FB.API).
+		// This user accepts the login dialogs from now on (id, first name and e-mail answer FB.API; a null e-mail:
+		// the user declined its permission, and FB.API answers no e-mail field).
 		public static void SignInForTest(string id, string firstName, string email)
 		{
 			userId = id;
