@@ -225,6 +225,7 @@ public class FacebookAPIManager : MonoBehaviour
         {
             // Print post identifier of the shared content
             Debug.Log(result.PostId);
+            GooglePlayFonctionnalitesScript.gpf.UpdateFacebookAchievement();
         }
         else
         {

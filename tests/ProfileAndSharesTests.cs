@@ -163,4 +163,16 @@ public class ProfileAndSharesTests : EngineScene, IDisposable
 		Assert.Equal(2, Application.openedURLs.Count);
 		Assert.DoesNotContain(" ", Application.openedURLs[0] + Application.openedURLs[1]);
 	}
+
+	[Fact]
+	public void AFacebookShareThatAnswersAPostIdUnlocksTheAchievement()
+	{
+		GooglePlayFonctionnalitesScript googlePlay = new GameObject("GooglePlay").AddComponent<GooglePlayFonctionnalitesScript>();
+		FacebookAPIManager facebook = new GameObject("FacebookAPIManager").AddComponent<FacebookAPIManager>();
+		EngineHost.Frame();
+
+		FB.AcceptSharesForTest("1001_2002");
+		facebook.ShareProfilFacebook();
+		Assert.Equal(100.0, Social.reportedProgress[googlePlay.facebookAchievementId]);
+	}
 }
