@@ -147,7 +147,7 @@ public class UnityToPhpAPI : MonoBehaviour
     {
         WWWForm form = new WWWForm();
         form.AddField(dataName, dataValue);
-        WWW target = new WWW(_PostProfilURL, form);
+        WWW target = new WWW(_PostProfilURL + url, form);
 
         SetSetDataImageColor(Color.yellow);
         yield return target;

@@ -108,6 +108,25 @@ public class ProfileAndSharesTests : EngineScene, IDisposable
 	}
 
 	[Fact]
+	public void DataIsPostedToTheAddressInTheSetDataField()
+	{
+		using (ProfileServer server = new ProfileServer())
+		{
+			UnityToPhpAPI api = ProfileUI(server.BaseUrl);
+			api.setDataURL.text = "7";
+			api.nameDataToSet.text = "score";
+			api.valueDataToSet.text = "12";
+			api.PostDataFromUrl();
+			Assert.True(Until(() => api.setDataImage.color == Color.green));
+
+			api.getDataURL.text = "7/score";
+			api.GetDataFromUrl();
+			Assert.True(Until(() => api.getDataImage.color != Color.yellow));
+			Assert.Equal("12", api.getDataResultValue.text);
+		}
+	}
+
+	[Fact]
 	public void FacebookLoginShowsTheUsersInfosACancelledOneNoneAndLogoutClearsThem()
 	{
 		FacebookAPIManager facebook = new GameObject("FacebookAPIManager").AddComponent<FacebookAPIManager>();
