@@ -191,7 +191,9 @@ public class FriendListManager : Photon.PunBehaviour {
                 transform.Find("Fleche_Image").GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
             } else {
                 transform.Find("Cache_Image").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
-                transform.Find("Fleche_Image").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
+                if (transform.Find("Fleche_Image")) {
+                    transform.Find("Fleche_Image").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
+                }
             }
 
             // The loading image stays visible until at least one open friend room is listed. Slots

@@ -174,6 +174,27 @@ public class OnlineMenuTests : EngineScene
 		Assert.Equal("main", SceneManager.GetActiveScene().name);
 	}
 
+	// A rooms panel whose scene holds no arrow image: its refresh goes on past the scroll hint.
+	[Fact]
+	public void ARoomsPanelWithoutTheArrowImageHidesItsLoadingImageOnceAFriendsRoomIsListed()
+	{
+		MakeMenu();
+		ConnectMenu();
+		PhotonNetwork.AddRoomForTest("Hana", 1, 4);
+		PhotonNetwork.SetFriendStateForTest("Hana", true, "Hana");
+		GameObject panel = new GameObject("FriendRooms_Panel");
+		Make<RectTransform>("FriendList_Content", Make<Transform>("FriendList_Mask", panel.transform));
+		Make<Image>("Cache_Image", panel.transform);
+		GameObject loading = Make<Image>("Loading_Image", panel.transform).gameObject;
+		GameObject roomSlot = MakeSlot(new[] { "NameRoom_Text" }, new[] { "AvatarRoom_Image" });
+		roomSlot.AddComponent<FriendClass>();
+		panel.AddComponent<FriendListManager>().friendSlot = roomSlot;
+
+		DatabaseServerAPI.api.AddFriend("Hana");
+		EngineHost.RunFrames(2);
+		Assert.False(loading.activeSelf);
+	}
+
 	[Fact]
 	public void ALocalNetworkServerIsHostedJoinedAndAPlayerKicked()
 	{
