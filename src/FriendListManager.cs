@@ -180,6 +180,7 @@ public class FriendListManager : Photon.PunBehaviour {
                 } else {
                     nbFriendsToShow++;
                     inst_friendSlot.SetActive(true);
+                    refreshLoadingImage = true;
                 }
             }
 
@@ -196,8 +197,8 @@ public class FriendListManager : Photon.PunBehaviour {
                 }
             }
 
-            // The loading image stays visible until at least one open friend room is listed. Slots
-            // without NameRoom_Text never set this flag.
+            // The loading image stays visible until at least one slot is listed: an open friend room,
+            // or any friend on a list whose slots have no NameRoom_Text.
             if (refreshLoadingImage) {
                 if (transform.Find("Loading_Image").gameObject.activeSelf) {
                     transform.Find("Loading_Image").gameObject.SetActive(false);

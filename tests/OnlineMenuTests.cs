@@ -196,6 +196,20 @@ public class OnlineMenuTests : EngineScene
 	}
 
 	[Fact]
+	public void ThePlainFriendListHidesItsLoadingImageOnceAFriendIsListed()
+	{
+		MakeMenu();
+		ConnectMenu();
+		GameObject friendSlot = MakeSlot(new[] { "Name_Text" }, new[] { "Avatar_Image" });
+		friendSlot.AddComponent<FriendClass>();
+		FriendListManager friends = MakePanel<FriendListManager>("FriendList_Panel", f => f.friendSlot = friendSlot);
+		friends.newfriendname.text = "Hana";
+		friends.AddFriend();
+		EngineHost.RunFrames(2);
+		Assert.False(friends.transform.Find("Loading_Image").gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void ALocalNetworkServerIsHostedJoinedAndAPlayerKicked()
 	{
 		GameManagerMenuScript menu = MakeMenu();
