@@ -31,8 +31,10 @@ public class FriendListManager : Photon.PunBehaviour {
     // --- Ajoute un nouvel Amis à partir d'un nom dans l'inputfield ---
     public void AddFriend() {
         DatabaseServerAPI.api.AddFriend(newfriendname.text);
-        // Any pending 15-second timer is stopped before the list is rebuilt right away.
+        // Any pending 15-second timer is stopped before the list is rebuilt right away; the flag
+        // starts a new one at the next Update, so the refresh loop goes on.
         StopAllCoroutines();
+        checkfriends = true;
         RefreshFriendList();
     }
 

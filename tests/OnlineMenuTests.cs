@@ -174,6 +174,26 @@ public class OnlineMenuTests : EngineScene
 		Assert.Equal("main", SceneManager.GetActiveScene().name);
 	}
 
+	[Fact]
+	public void AFriendAddedWhileTheRoomsPanelWaitsToRefreshStillGetsItsRoomListed()
+	{
+		MakeMenu();
+		ConnectMenu();
+		GameObject roomSlot = MakeSlot(new[] { "NameRoom_Text" }, new[] { "AvatarRoom_Image" });
+		roomSlot.AddComponent<FriendClass>();
+		FriendListManager friendRooms = MakePanel<FriendListManager>("FriendRooms_Panel", f => f.friendSlot = roomSlot);
+		friendRooms.FindFriends();
+		EngineHost.RunSeconds(5f);
+		friendRooms.newfriendname.text = "Hana";
+		friendRooms.AddFriend();
+		EngineHost.RunFrames(2);
+
+		PhotonNetwork.AddRoomForTest("Hana", 1, 4);
+		PhotonNetwork.SetFriendStateForTest("Hana", true, "Hana");
+		EngineHost.RunSeconds(16f);
+		Assert.Contains("Hana's room - 1/4", Slots(friendRooms, "FriendList_Mask/FriendList_Content", "Friend", "NameRoom_Text").Keys);
+	}
+
 	// A rooms panel whose scene holds no arrow image: its refresh goes on past the scroll hint.
 	[Fact]
 	public void ARoomsPanelWithoutTheArrowImageHidesItsLoadingImageOnceAFriendsRoomIsListed()
