@@ -155,13 +155,13 @@ public class UnityToPhpAPI : MonoBehaviour
         if (string.IsNullOrEmpty(target.error))
         {
             SetSetDataImageColor(Color.green);
-            Debug.LogFormat("Upload data: " + dataName + " == " + dataValue + ", succeed!");
+            Debug.Log("Upload data: " + dataName + " == " + dataValue + ", succeed!");
             yield return target.text;
         }
         else
         {
             SetSetDataImageColor(Color.red);
-            Debug.LogFormat("Upload data: " + dataName + " == " + dataValue + ", failed!");
+            Debug.Log("Upload data: " + dataName + " == " + dataValue + ", failed!");
             yield return "fail";
         }
     }
