@@ -174,7 +174,7 @@ public class UnityToPhpAPI : MonoBehaviour
 
             yield return request.Send();
 
-            if (request.isNetworkError)
+            if (request.isNetworkError || request.isHttpError)
             {
                 Debug.Log(request.error);
                 yield return "fail";

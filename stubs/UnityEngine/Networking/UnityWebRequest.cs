@@ -77,6 +77,12 @@ namespace UnityEngine.Networking
 			get { return transfer != null && transfer.isDone && transfer.networkError != null; }
 		}
 
+		// True when the server answered with an error status (400 or more).
+		public bool isHttpError
+		{
+			get { return transfer != null && transfer.isDone && transfer.networkError == null && transfer.responseCode >= 400; }
+		}
+
 		// Null while in progress and on success; else why it failed ("HTTP/1.1 404 Not Found", "Cannot connect to destination host").
 		public string error
 		{
