@@ -31,7 +31,7 @@ public class UnityToPhpAPI : MonoBehaviour
 
     public string apiKey = "YOUR_API_KEY";
 
-    public string _DatabaseURL = "http://dev.api.example/";  // default
+    public string _DatabaseURL = "https://dev.api.example/";  // default
 
     public string _PostProfilURL = "tokaido/api/profil/";  // default
 
