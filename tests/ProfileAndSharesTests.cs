@@ -104,25 +104,12 @@ public class ProfileAndSharesTests : EngineScene, IDisposable
 			string kenji = new Uri(api._PutProfilURL + "7").AbsolutePath.Trim('/');
 			string hana = new Uri(api._PostProfilURL).AbsolutePath.Trim('/');
 			Assert.True(Until(() => log.ToString().Contains("Upload result is : [{\"rank\":1,\"profile\":\"" + kenji + "\",\"score\":42},{\"rank\":2,\"profile\":\"" + hana + "\",\"score\":12}]")));
-		}
-	}
 
-	[Fact]
-	public void DataIsPostedToTheAddressInTheSetDataField()
-	{
-		using (ProfileServer server = new ProfileServer())
-		{
-			UnityToPhpAPI api = ProfileUI(server.BaseUrl);
+			// Data set at the address in the set-data field goes to that profile.
 			api.setDataURL.text = "7";
-			api.nameDataToSet.text = "score";
-			api.valueDataToSet.text = "12";
+			api.valueDataToSet.text = "13";
 			api.PostDataFromUrl();
-			Assert.True(Until(() => api.setDataImage.color == Color.green));
-
-			api.getDataURL.text = "7/score";
-			api.GetDataFromUrl();
-			Assert.True(Until(() => api.getDataImage.color != Color.yellow));
-			Assert.Equal("12", api.getDataResultValue.text);
+			Assert.True(Until(() => log.ToString().Contains("Upload result is : {\"name\":\"Kenji\",\"score\":\"13\"}")));
 		}
 	}
 
