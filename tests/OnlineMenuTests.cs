@@ -157,6 +157,7 @@ public class OnlineMenuTests : EngineScene
 		Assert.Equal(new[] { "Hana", "Ken" }, shown.Keys);
 		Assert.Same(online, shown["Hana"].transform.Find("Connect_Image").GetComponent<Image>().sprite);
 		Assert.Same(offline, shown["Ken"].transform.Find("Connect_Image").GetComponent<Image>().sprite);
+		Assert.False(friends.transform.Find("Loading_Image").gameObject.activeSelf);
 		Dictionary<string, GameObject> rooms = Slots(friendRooms, content, "Friend", "NameRoom_Text");
 		Assert.True(rooms["Hana's room - 1/4"].activeSelf);
 		Assert.False(rooms["Ken's room"].activeSelf);
@@ -213,20 +214,6 @@ public class OnlineMenuTests : EngineScene
 		DatabaseServerAPI.api.AddFriend("Hana");
 		EngineHost.RunFrames(2);
 		Assert.False(loading.activeSelf);
-	}
-
-	[Fact]
-	public void ThePlainFriendListHidesItsLoadingImageOnceAFriendIsListed()
-	{
-		MakeMenu();
-		ConnectMenu();
-		GameObject friendSlot = MakeSlot(new[] { "Name_Text" }, new[] { "Avatar_Image" });
-		friendSlot.AddComponent<FriendClass>();
-		FriendListManager friends = MakePanel<FriendListManager>("FriendList_Panel", f => f.friendSlot = friendSlot);
-		friends.newfriendname.text = "Hana";
-		friends.AddFriend();
-		EngineHost.RunFrames(2);
-		Assert.False(friends.transform.Find("Loading_Image").gameObject.activeSelf);
 	}
 
 	[Fact]
