@@ -5,7 +5,6 @@ using SmartLocalization;
 
 public partial class UIManager : MonoBehaviour
 {
-	/////////////////////////////////////// Main part //////////////////////////////////////
 	public static UIManager uim;
 
 	// The traveller whose turn it is.
@@ -386,7 +385,6 @@ public partial class UIManager : MonoBehaviour
 		image.sprite = c.iconCollection ? c.iconCollection : c.sprite;
 		image.enabled = true;
 	}
-	/////////////////////////////////////// End of the main part //////////////////////////////////////
 
     /////////////////////////////////////// OnlineGame //////////////////////////////////////
     public void SetVoyageurPanel_Online(string charac1, string charac2)

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using Xunit;
 
-// Issue 12: the camera, touch, sound and visual scripts.
+// The camera, touch, sound and visual scripts.
 public class CameraSoundVisualTests : GameScene, IDisposable
 {
 	// Nothing the scripts ran threw.
