@@ -93,8 +93,7 @@ namespace UnityEngine
 					MethodInfo start = Messages(mb.GetType()).Start;
 					if (start != null)
 					{
-						object result = Invoke(mb, start, null);
-						IEnumerator routine = result as IEnumerator;
+						IEnumerator routine = Invoke(mb, start, null) as IEnumerator;
 						if (routine != null)
 							StartCoroutine(mb, routine, null);
 					}
