@@ -886,7 +886,7 @@ namespace UnityEngine
 				return;
 			foreach (Coroutine waiter in s_Coroutines.ToArray())
 			{
-				if (!waiter.m_Done && waiter.m_Wait == (object)c)
+				if (!waiter.m_Done && waiter.m_Wait == c)
 					Advance(waiter);
 			}
 		}
