@@ -292,7 +292,7 @@ public class CameraNewControlsScript : MonoBehaviour
 						// The cloud spawns at the sphere collider centre in world space, lifted
 						// 0.25 so it sits above the marker.
 						Vector3 posStation = stationClass.gameObject.transform.TransformPoint (stationClass.gameObject.GetComponent<SphereCollider> ().center) + new Vector3 (0, 0.25f, 0);
-						GameObject cloudEffect = Instantiate (stationClass.touchParticlesEffect, posStation, taptapCloudsEffect.transform.rotation) as GameObject;
+						GameObject cloudEffect = Instantiate (stationClass.touchParticlesEffect, posStation, taptapCloudsEffect.transform.rotation);
 						if (PlayerPrefs.GetInt ("isTutorial") == 0 || (PlayerPrefs.GetInt ("isTutorial") == 1 && tutoShopDone)) 
 						{
 							MoveCameraToStation (stationClass.gameObject);
@@ -525,7 +525,7 @@ public class CameraNewControlsScript : MonoBehaviour
 								// follow them.
 								ObjectsPoolScript.op.curseur.transform.position = stationClass.gameObject.transform.position;
 										
-								dottedTrail = Instantiate (dottedTrail_Prefab, UIManager.uim.currentPlayer.transform.position, dottedTrail_Prefab.transform.rotation) as GameObject;
+								dottedTrail = Instantiate (dottedTrail_Prefab, UIManager.uim.currentPlayer.transform.position, dottedTrail_Prefab.transform.rotation);
 								dottedTrail.GetComponent<PointilletsScript> ().startPlayer = UIManager.uim.currentPlayer.transform;
 								dottedTrail.GetComponent<PointilletsScript> ().stationPlayer = stationClass.gameObject.transform;
 								if (PlayerPrefs.GetInt ("isTutorial") == 0 && stationClass.helpbox != null) 
@@ -1075,7 +1075,7 @@ public class CameraNewControlsScript : MonoBehaviour
 			if (!stationClass.isSelected) 
 			{
 				Vector3 posStation = stationRelais.transform.TransformPoint(stationRelais.GetComponent<SphereCollider>().center) + new Vector3(0,0.25f,0);
-				GameObject cloudEffect = Instantiate (stationClass.touchParticlesEffect, posStation, taptapCloudsEffect.transform.rotation) as GameObject; 
+				GameObject cloudEffect = Instantiate (stationClass.touchParticlesEffect, posStation, taptapCloudsEffect.transform.rotation); 
 				if (PlayerPrefs.GetInt ("isTutorial") == 0 || (PlayerPrefs.GetInt ("isTutorial") == 1 && tutoShopDone)) 
 				{
 					MoveCameraToStation (stationRelais);
@@ -1278,7 +1278,7 @@ public class CameraNewControlsScript : MonoBehaviour
 						}
 						ObjectsPoolScript.op.curseur.transform.position = stationClass.gameObject.transform.position;
 								
-						dottedTrail = Instantiate (dottedTrail_Prefab, UIManager.uim.currentPlayer.transform.position, dottedTrail_Prefab.transform.rotation) as GameObject;
+						dottedTrail = Instantiate (dottedTrail_Prefab, UIManager.uim.currentPlayer.transform.position, dottedTrail_Prefab.transform.rotation);
 						dottedTrail.GetComponent<PointilletsScript> ().startPlayer = UIManager.uim.currentPlayer.transform;
 						dottedTrail.GetComponent<PointilletsScript> ().stationPlayer = stationClass.gameObject.transform;
 						if (PlayerPrefs.GetInt ("isTutorial") == 0 && stationClass.helpbox != null) 
