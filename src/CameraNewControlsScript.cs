@@ -891,9 +891,9 @@ public class CameraNewControlsScript : MonoBehaviour
 			if (gesture.pickedObject.CompareTag("PositionRepasRelais") && !gesture.isOverGui)
 			{
 				int compteur = 0;
-				foreach (Transform obj in gesture.pickedObject.transform)
+				foreach (Transform child in gesture.pickedObject.transform)
 				{
-					if (obj)
+					if (child)
 					{
 						compteur++;
 					}
@@ -1716,7 +1716,7 @@ public class CameraNewControlsScript : MonoBehaviour
 		{
 			// Remembers the previous direction so a reversal can be detected after the switch
 			// below reassigns it.
-			EasyTouch.SwipeDirection tempSwipe = directionSwipe;
+			EasyTouch.SwipeDirection previousSwipe = directionSwipe;
 			// Screen swipes are inverted into path directions: dragging left scrolls the path
 			// right, as when dragging a map. Diagonal up-swipes are used to flick a held temple
 			// coin when one was picked at drag start; otherwise they fall back to a scroll
@@ -1796,7 +1796,7 @@ public class CameraNewControlsScript : MonoBehaviour
 			// When the swipe reverses direction mid-drag, the anchor, timer and speed are reset.
 			// Without this, the distance accumulated in the old direction would launch the path in
 			// the new direction at full speed.
-			if (tempSwipe != EasyTouch.SwipeDirection.None && tempSwipe != directionSwipe)
+			if (previousSwipe != EasyTouch.SwipeDirection.None && previousSwipe != directionSwipe)
 			{
 				startDragPosition = gesture.position;
 				gesture.actionTime = 0.01f;
@@ -2253,11 +2253,11 @@ public class CameraNewControlsScript : MonoBehaviour
 	/// Waits 1.5 s so the encounter card sound can play before the white transition into the
 	/// panorama. The level is read before the transition starts.
 	/// </summary>
-	IEnumerator LaunchPanFromRencontre (GameObject gb)
+	IEnumerator LaunchPanFromRencontre (GameObject card)
 	{
 		yield return new WaitForSeconds (1.5f);
 		int indice = 0;
-		switch (gb.name) 
+		switch (card.name) 
 		{
 		case "Mer":
 			indice = UIManager.uim.currentPlayer.GetComponent<PlayerClass> ().niveauPanoramaMer;
@@ -2278,7 +2278,7 @@ public class CameraNewControlsScript : MonoBehaviour
 		anim.SetBool ("isTransition", false);
 		if (scenePanoramas.transform.Find ("Panoramas")) 
 		{
-			scenePanoramas.transform.Find ("Panoramas").GetComponent<PanoramaViewScript> ().LaunchAnimationWithoutRewards (gb.name, indice);
+			scenePanoramas.transform.Find ("Panoramas").GetComponent<PanoramaViewScript> ().LaunchAnimationWithoutRewards (card.name, indice);
 		}
 	}
 
