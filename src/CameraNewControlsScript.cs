@@ -2092,8 +2092,8 @@ public class CameraNewControlsScript : MonoBehaviour
 	{
 		if (PlayerManager.pmscript.players.Count > 0)
 		{
-			Vector3 meanPosition = player.transform.position;
-			character.position = new Vector3(meanPosition.x, character.position.y, meanPosition.z);
+			Vector3 playerPosition = player.transform.position;
+			character.position = new Vector3(playerPosition.x, character.position.y, playerPosition.z);
 		}
 	}
 
@@ -2312,11 +2312,11 @@ public class CameraNewControlsScript : MonoBehaviour
 	/// are running totals 1, 1+2, 1+2+3 …). Any other value, or text that does not parse, gives
 	/// level 0.
 	/// </summary>
-	public void LaunchPan (Transform pGameObject)
+	public void LaunchPan (Transform viewButton)
 	{
 		GameObject player = null;
 		int pano = 0;
-		int.TryParse(pGameObject.parent.Find("Icon/Image/Text").GetComponent<Text>().text, out pano);
+		int.TryParse(viewButton.parent.Find("Icon/Image/Text").GetComponent<Text>().text, out pano);
 		int indice = 0;
 		if (pano == 1)
 		{
@@ -2372,7 +2372,7 @@ public class CameraNewControlsScript : MonoBehaviour
 			}
 		}
 		string type = string.Empty;
-		switch (pGameObject.parent.name) 
+		switch (viewButton.parent.name) 
 		{
 		case "Riziere_Panel":
 			type = "Riziere";
