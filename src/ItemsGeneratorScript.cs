@@ -86,12 +86,12 @@ public class ItemsGeneratorScript : MonoBehaviour {
 	/// </summary>
 	public bool CheckIfRecolte ()
 	{
-		bool boolieund = false;
+		bool anyActive = false;
 		for (int i = 0; i < items.Length; i++) {
 			if (items[i].activeSelf) {
-				boolieund = true;
+				anyActive = true;
 			}
 		}
-		return boolieund;
+		return anyActive;
 	} 
 }
