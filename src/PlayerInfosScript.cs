@@ -76,28 +76,28 @@ public class PlayerInfosScript : MonoBehaviour {
 
     public void ZoomOnPlayer(string nom)
     {
-        GameObject obj = null;
-        // Only Player1 to Player5 are mapped; any other name leaves obj null and the camera call
+        GameObject player = null;
+        // Only Player1 to Player5 are mapped; any other name leaves player null and the camera call
         // throws.
         switch (nom)
         {
             case "Player1_Infos":
-                obj = GameObject.Find("Player1");
+                player = GameObject.Find("Player1");
                 break;
             case "Player2_Infos":
-                obj = GameObject.Find("Player2");
+                player = GameObject.Find("Player2");
                 break;
             case "Player3_Infos":
-                obj = GameObject.Find("Player3");
+                player = GameObject.Find("Player3");
                 break;
             case "Player4_Infos":
-                obj = GameObject.Find("Player4");
+                player = GameObject.Find("Player4");
                 break;
             case "Player5_Infos":
-                obj = GameObject.Find("Player5");
+                player = GameObject.Find("Player5");
                 break;
         }
-        CameraNewControlsScript.ccs.MoveCameraToStation(obj.GetComponent<PlayerClass>().stationActuelle);
+        CameraNewControlsScript.ccs.MoveCameraToStation(player.GetComponent<PlayerClass>().stationActuelle);
     }
 
     /// <summary>
@@ -106,27 +106,27 @@ public class PlayerInfosScript : MonoBehaviour {
     /// </summary>
     public GameObject WhichStation(string nom)
     {
-        GameObject obj = null;
+        GameObject player = null;
         switch (nom)
         {
             case "Player1_Infos":
-                obj = GameObject.Find("Player1");
+                player = GameObject.Find("Player1");
                 break;
             case "Player2_Infos":
-                obj = GameObject.Find("Player2");
+                player = GameObject.Find("Player2");
                 break;
             case "Player3_Infos":
-                obj = GameObject.Find("Player3");
+                player = GameObject.Find("Player3");
                 break;
             case "Player4_Infos":
-                obj = GameObject.Find("Player4");
+                player = GameObject.Find("Player4");
                 break;
             case "Player5_Infos":
-                obj = GameObject.Find("Player5");
+                player = GameObject.Find("Player5");
                 break;
         }
 
-        return obj.GetComponent<PlayerClass>().stationActuelle;
+        return player.GetComponent<PlayerClass>().stationActuelle;
     }
 
     /// <summary>
