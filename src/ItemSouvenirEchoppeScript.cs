@@ -45,7 +45,7 @@ public class ItemSouvenirEchoppeScript : MonoBehaviour {
 		}
 
 
-		itemprefab = Instantiate (c.prefab, souvenirObjet.transform.position, souvenirObjet.transform.rotation) as GameObject;
+		itemprefab = Instantiate (c.prefab, souvenirObjet.transform.position, souvenirObjet.transform.rotation);
 		// Named "item" so the Find above can locate it the next time.
 		itemprefab.name = "item";
 		itemprefab.transform.SetParent (souvenirObjet.transform);

@@ -76,7 +76,7 @@ public class RoomListManager : MonoBehaviour
                     if (rooms[i].IsOpen)
                     {
                         nbRoomUsed += 1;
-                        GameObject currentRoom = Object.Instantiate(roomSlot, transform.position, transform.rotation) as GameObject;
+                        GameObject currentRoom = Object.Instantiate(roomSlot, transform.position, transform.rotation);
                         // The name "Room" is what CleanRoomList uses to find and remove slots on
                         // the next refresh.
                         currentRoom.name = "Room";
@@ -116,7 +116,7 @@ public class RoomListManager : MonoBehaviour
                             if (rooms[i].Name == PhotonNetwork.Friends[a].Name && rooms[i].IsOpen)
                             {
                                 nbRoomUsed += 1;
-                                GameObject currentRoom = Object.Instantiate(roomSlot, transform.position, transform.rotation) as GameObject;
+                                GameObject currentRoom = Object.Instantiate(roomSlot, transform.position, transform.rotation);
                                 currentRoom.name = "Room";
                                 currentRoom.transform.SetParent(transform.Find("RoomList_Mask/RoomList_Content"));
                                 currentRoom.transform.localScale = new Vector3(1, 1, 1);
