@@ -24,11 +24,11 @@ public class iPhoneXCameraScript : MonoBehaviour
 
     private void RefreshCameraWithResolution()
     {
-        if ((float)Screen.width / (float)Screen.height >= 1.77777777f && (float)Screen.width / (float)Screen.height < 2.18f)
+        if ((float)Screen.width / Screen.height >= 1.77777777f && (float)Screen.width / Screen.height < 2.18f)
         {
             gameObject.GetComponent<Camera>().fieldOfView = fovFactor;
         }
-        else if ((float)Screen.width / (float)Screen.height >= 2.18f)
+        else if ((float)Screen.width / Screen.height >= 2.18f)
         {
             gameObject.GetComponent<Camera>().fieldOfView = fovFactorReallyWide;
         }

@@ -42,7 +42,7 @@ public class iPhoneXUIScript : MonoBehaviour
     //permet le changement de scale local en fonction de la résolution de l'écran
     private void RefreshInterfaceWithResolution()
     {
-        if ((float)Screen.width / (float)Screen.height > 1.77777777f)
+        if ((float)Screen.width / Screen.height > 1.77777777f)
         {
             //scale local change de valeur par rapport à facteur modifiable
             gameObject.GetComponent<RectTransform>().localScale = saveOldScale * scaleFactor;
