@@ -10,6 +10,6 @@ public class DecorationScript : MonoBehaviour
     /// </summary>
     public void PopPuff()
     {
-        var tmpPuff = Instantiate(puff, transform.Find("ad_ferme").transform.position, puff.transform.rotation);
+        Instantiate(puff, transform.Find("ad_ferme").transform.position, puff.transform.rotation);
     }
 }
