@@ -24,7 +24,7 @@ public class CPEPlayerPathFollow : MonoBehaviour
 
 	void Start () 
 	{
-        // Start uses accuracy 5 for a one-off precise placement; LaunchNextText frames use 3 to
+        // Start uses accuracy 5 for a one-off precise placement; LateUpdate frames use 3 to
         // save cost.
         float playerPercent = path.GetNearestPoint(player.position, ignoreNormalise, 5);
         lastPercent = playerPercent;
