@@ -32,7 +32,7 @@ public partial class UIManager : MonoBehaviour {
             foreach (CardClass card in player.collection) {
                 if (card.amulet != CardClass.Amulet.None) {
                     numberAmulets++;
-                    GameObject button = (GameObject)Instantiate(this.amuletButton, Vector3.zero, Quaternion.identity);
+                    GameObject button = Instantiate(this.amuletButton, Vector3.zero, Quaternion.identity);
                     button.transform.SetParent(myAmulets_Panel.transform.Find("Background_Image/Panel"));
                     button.transform.localPosition = Vector3.zero;
                     button.name = card.nom;
@@ -252,19 +252,19 @@ public partial class UIManager : MonoBehaviour {
         if(player.personnage) {
             foreach(CardClass card in player.collection) {
                 if (card.isLegendary) {
-                    GameObject item = (GameObject)Instantiate(itemLegendaryShop, itemLegendaryShop.transform.position, Quaternion.identity);
+                    GameObject item = Instantiate(itemLegendaryShop, itemLegendaryShop.transform.position, Quaternion.identity);
                     item.transform.SetParent(crossroadsCollectionPanel.transform.Find("Panel_LegendaryShop/Content_Panel").transform);
                     item.transform.Find("Image").GetComponent<Image>().sprite = card.sprite;
                     item.transform.Find("Image/Text").GetComponent<Text>().text = card.nom;
                     item.SetActive(true);
                 }else if(card.amulet != CardClass.Amulet.None) {
-                    GameObject item = (GameObject)Instantiate(itemAmulet, itemAmulet.transform.position, Quaternion.identity);
+                    GameObject item = Instantiate(itemAmulet, itemAmulet.transform.position, Quaternion.identity);
                     item.transform.SetParent(crossroadsCollectionPanel.transform.Find("Panel_Amulet/Content_Panel").transform);
                     item.transform.Find("Image").GetComponent<Image>().sprite = card.sprite;
                     item.transform.Find("Image/Text").GetComponent<Text>().text = card.nom;
                     item.SetActive(true);
                 } else if(card.callygraphy != CardClass.Callygraphy.None) {
-                    GameObject item = (GameObject)Instantiate(itemCalligraphy, itemCalligraphy.transform.position, Quaternion.identity);
+                    GameObject item = Instantiate(itemCalligraphy, itemCalligraphy.transform.position, Quaternion.identity);
                     item.transform.SetParent(crossroadsCollectionPanel.transform.Find("Panel_Calligraphy/Content_Panel").transform);
                     item.transform.Find("Image").GetComponent<Image>().sprite = card.sprite;
                     item.transform.Find("Image/Text").GetComponent<Text>().text = card.nom;

@@ -168,7 +168,7 @@ public partial class UIManager : MonoBehaviour
 				Destroy(child.gameObject);
 			}
 		}
-		GameObject mesh = Instantiate(pc.personnage.prefab, player.transform.position, player.transform.rotation) as GameObject;
+		GameObject mesh = Instantiate(pc.personnage.prefab, player.transform.position, player.transform.rotation);
 		mesh.name = "Mesh_Personnage";
 		mesh.transform.SetParent(player.transform);
 		mesh.transform.localPosition = Vector3.zero;
@@ -531,7 +531,7 @@ public partial class UIManager : MonoBehaviour
 					Destroy(duplicateMesh1);
 				}
 
-				GameObject personnage1 = Instantiate(characterClassSetVoyageurPanel.prefab, transform.position, transform.rotation) as GameObject;
+				GameObject personnage1 = Instantiate(characterClassSetVoyageurPanel.prefab, transform.position, transform.rotation);
 				personnage1.transform.SetParent(charChoice_L.Find("Personnage_Mesh"));
 				personnage1.name = "MeshChoix1";
 				personnage1.transform.localPosition = Vector3.zero;
@@ -564,7 +564,7 @@ public partial class UIManager : MonoBehaviour
 					Destroy(duplicateMesh2);
 				}
 
-				GameObject personnage2 = Instantiate(characterClassSetVoyageurPanel.prefab, transform.position, transform.rotation) as GameObject;
+				GameObject personnage2 = Instantiate(characterClassSetVoyageurPanel.prefab, transform.position, transform.rotation);
                 personnage2.transform.SetParent(charChoice_R.Find("Personnage_Mesh").transform);
 				personnage2.name = "MeshChoix2";
 				personnage2.transform.localPosition = Vector3.zero;
@@ -647,7 +647,7 @@ public partial class UIManager : MonoBehaviour
             if (!pl.isIA) {
                 x++;
                 waitingSet.Find("Personnage_Images/Personnage_Image" + x).GetComponent<SpriteRenderer>().sprite = pl.personnage.image;
-                GameObject personnage1 = Instantiate(pl.personnage.prefab, transform.position, transform.rotation) as GameObject;
+                GameObject personnage1 = Instantiate(pl.personnage.prefab, transform.position, transform.rotation);
                 personnage1.transform.SetParent(waitingSet.Find("Personnage_Meshs/Personnage_Mesh" + x));
                 personnage1.name = "MeshJoueur";
                 personnage1.transform.localPosition = Vector3.zero;
@@ -693,7 +693,7 @@ public partial class UIManager : MonoBehaviour
                     if (waitingSet.Find("Personnage_Images/Personnage_Image" + v).GetComponent<SpriteRenderer>().sprite == null) {
 
                         waitingSet.Find("Personnage_Images/Personnage_Image" + v).GetComponent<SpriteRenderer>().sprite = pc.personnage.image;
-                        GameObject personnage1 = Instantiate(pc.personnage.prefab, transform.position, transform.rotation) as GameObject;
+                        GameObject personnage1 = Instantiate(pc.personnage.prefab, transform.position, transform.rotation);
                         personnage1.transform.SetParent(waitingSet.Find("Personnage_Meshs/Personnage_Mesh" + v));
                         personnage1.name = "MeshJoueur";
                         personnage1.transform.localPosition = Vector3.zero;
