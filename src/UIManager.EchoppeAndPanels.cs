@@ -54,33 +54,33 @@ public partial class UIManager : MonoBehaviour {
             }
 
             //je prends le plus grand total de pv selon le nombre de cartes par liste chez ce joueur
-            int temporary = 0;
+            int bestPoints = 0;
             for(int i = 0; i < bonusSets.Count; i++)
             {
-                int lastTemporary = 0;
+                int setPoints = 0;
                 switch(bonusSets[i].Count)
                 {
                     case 3:
-                        lastTemporary = 7;
+                        setPoints = 7;
                         break;
                     case 2:
-                        lastTemporary = 5;
+                        setPoints = 5;
                         break;
                     case 1:
-                        lastTemporary = 3;
+                        setPoints = 3;
                         break;
                     case 0:
-                        lastTemporary = 1;
+                        setPoints = 1;
                         break;
                 }
-                if (lastTemporary > temporary)
+                if (setPoints > bestPoints)
                 {
-                    temporary = lastTemporary;
+                    bestPoints = setPoints;
                 }
 
             }
             // With no candidate set at all, the preview stays at "+0".
-            item.transform.parent.Find("Panneauprix/Souvenir_Canvas/Souvenir_Name/cartouche_PV_img/PV_Text").GetComponent<Text>().text = "+" + temporary;
+            item.transform.parent.Find("Panneauprix/Souvenir_Canvas/Souvenir_Name/cartouche_PV_img/PV_Text").GetComponent<Text>().text = "+" + bestPoints;
         }
         else
         {
@@ -356,22 +356,22 @@ public partial class UIManager : MonoBehaviour {
             return 0;
         }
 
-        int temporary = 0;
+        int prixLeMoinsCher = 0;
         foreach (CardClass c in pannier)
         {
-            if (temporary == 0)
+            if (prixLeMoinsCher == 0)
             {
-                temporary = c.cout;
+                prixLeMoinsCher = c.cout;
             }
             else
             {
-                if (c.cout <= temporary)
+                if (c.cout <= prixLeMoinsCher)
                 {
-                    temporary = c.cout;
+                    prixLeMoinsCher = c.cout;
                 }
             }
         }
-        return temporary;
+        return prixLeMoinsCher;
     }
 
     //solde en pièce du joueur selon le système de remboursement de Sasayakko
@@ -393,11 +393,11 @@ public partial class UIManager : MonoBehaviour {
     //return le prix du panier si Sasayakko a choisi une carte
     int CalculerCoutPanierSasayakkoPouvoir(CardClass c)
     {
-        int temporary = 0;
+        int prixDuPanier = 0;
         GameObject.Find("SceneEchoppe/Etablit").GetComponent<EtablitEchoppeScript>().shoppingList.Add(c);
-        temporary = SoldePieceSasayakkoPouvoir();
+        prixDuPanier = SoldePieceSasayakkoPouvoir();
         GameObject.Find("SceneEchoppe/Etablit").GetComponent<EtablitEchoppeScript>().shoppingList.Remove(c);
-        return temporary;
+        return prixDuPanier;
     }
 
 
