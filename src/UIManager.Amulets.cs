@@ -61,11 +61,11 @@ public partial class UIManager : MonoBehaviour {
         }
 
 
-        foreach (Transform child3 in myAmulets_Panel.transform.Find("Background_Image/Panel")) {
-            if (child3.name != button.name) {
-                child3.transform.Find("Image").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
+        foreach (Transform child in myAmulets_Panel.transform.Find("Background_Image/Panel")) {
+            if (child.name != button.name) {
+                child.transform.Find("Image").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
             } else {
-                child3.transform.Find("Image").GetComponent<Image>().color = Color.white;
+                child.transform.Find("Image").GetComponent<Image>().color = Color.white;
 
                 myAmulets_Panel.transform.Find("Background_Image/Fond_Description/Text").GetComponent<Text>().text = amulet.description;
                 amuletSelected = amulet.nom;

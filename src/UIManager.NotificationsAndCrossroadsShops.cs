@@ -28,8 +28,8 @@ public partial class UIManager : MonoBehaviour {
 			// Only the last player to arrive returns the saved meals to the bottom of the meal
 			// deck. Every other player leaves them in place for the players who arrive after.
 			if (currentPlayer.GetComponent<PlayerClass>().isLastArrived){
-				foreach (CardClass tmpriscuit in GameManager.gm.savedRepas){
-					GameManager.gm.RemettreCarteEnDessousDeLaPioche(tmpriscuit, GameManager.gm.repas);
+				foreach (CardClass repas in GameManager.gm.savedRepas){
+					GameManager.gm.RemettreCarteEnDessousDeLaPioche(repas, GameManager.gm.repas);
 				}
 				GameManager.gm.savedRepas.Clear();
 				GameManager.gm.savedRepas.TrimExcess();
