@@ -661,8 +661,7 @@ public partial class UIManager : MonoBehaviour
 
         foreach (GameObject playerGO in PlayerManager.pmscript.players) {
             if (playerGO.GetComponent<PlayerClass>().isIA && playerGO.GetComponent<PlayerClass>().personnage == null) {
-                PlayerClass pc = null;
-                pc = playerGO.GetComponent<PlayerClass>();
+                PlayerClass pc = playerGO.GetComponent<PlayerClass>();
                 currentPlayerVoyageurSelection = playerGO;
                 CharacterClass characterChosen = PlayerManager.pmscript.RandomCharacter();
                 saveCharacter.Add(characterChosen);
