@@ -293,13 +293,13 @@ public class PlateauManager : MonoBehaviour
 
             foreach (GameObject p in places2)
             {
-                InteractiveItemScript script = p.GetComponent<InteractiveItemScript>();
-                PlaceOptimizationScript script2 = p.GetComponent<PlaceOptimizationScript>();
+                InteractiveItemScript interactiveItem = p.GetComponent<InteractiveItemScript>();
+                PlaceOptimizationScript placeOptimization = p.GetComponent<PlaceOptimizationScript>();
                 // Both scripts must be present; a place with only one of them is left unchanged.
-                if (script && script2)
+                if (interactiveItem && placeOptimization)
                 {
-                    script.enabled = false;
-                    script2.enabled = false;
+                    interactiveItem.enabled = false;
+                    placeOptimization.enabled = false;
                 }
             }
         }
@@ -642,13 +642,13 @@ public class PlateauManager : MonoBehaviour
     /// </summary>
     public GameObject FindStationByID(int id)
     {
-        GameObject scrpt_stat = null;
+        GameObject found = null;
         foreach (GameObject s in stations)
         {
             if (s.GetComponent<StationClass>().id == id)
-                scrpt_stat = s;
+                found = s;
         }
 
-        return scrpt_stat;
+        return found;
     }
 }
