@@ -600,10 +600,9 @@ public class PlateauManager : MonoBehaviour
             foreach (Transform s in transform.Find("Stations/Journee4_TokyoAido"))
             {
                 StationClass scrpt = s.GetComponent<StationClass>();
-                int id = scrpt.id;
                 // Calling this a second time would mirror the ids back and swap the names again;
                 // it relies on being called once per setup.
-                int result = 54 - id;
+                int result = 54 - scrpt.id;
                 s.name = "Station_" + result;
                 scrpt.id = result;
             }
@@ -611,8 +610,7 @@ public class PlateauManager : MonoBehaviour
             foreach (Transform s in transform.Find("Stations/Journee3_TokyoAido"))
             {
                 StationClass scrpt = s.GetComponent<StationClass>();
-                int id = scrpt.id;
-                int result = 54 - id;
+                int result = 54 - scrpt.id;
                 s.name = "Station_" + result;
                 scrpt.id = result;
             }
@@ -620,8 +618,7 @@ public class PlateauManager : MonoBehaviour
             foreach (Transform s in transform.Find("Stations/Journee2_TokyoAido"))
             {
                 StationClass scrpt = s.GetComponent<StationClass>();
-                int id = scrpt.id;
-                int result = 54 - id;
+                int result = 54 - scrpt.id;
                 s.name = "Station_" + result;
                 scrpt.id = result;
             }
@@ -629,8 +626,7 @@ public class PlateauManager : MonoBehaviour
             foreach (Transform s in transform.Find("Stations/Journee1_TokyoAido"))
             {
                 StationClass scrpt = s.GetComponent<StationClass>();
-                int id = scrpt.id;
-                int result = 54 - id;
+                int result = 54 - scrpt.id;
                 s.name = "Station_" + result;
                 scrpt.id = result;
             }
