@@ -65,10 +65,10 @@ public class SaveManager : MonoBehaviour {
         IAScript ia;
         string playerName;
 
-        foreach (GameObject player1 in PlayerManager.pmscript.players)
+        foreach (GameObject playerObject in PlayerManager.pmscript.players)
         {
-            player = player1.GetComponent<PlayerClass>();
-            ia = player1.GetComponent<IAScript>();
+            player = playerObject.GetComponent<PlayerClass>();
+            ia = playerObject.GetComponent<IAScript>();
             playerName = "PlayerID" + player.id;
 
             ES2.Save(player.id, playerName + "_id");
