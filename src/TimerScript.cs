@@ -151,17 +151,17 @@ public class TimerScript : MonoBehaviour
     /// </summary>
     public void EndOfTurnTimer()
     {
-        bool mightKick = false;
+        bool someoneBehind = false;
         PlayerClass pc = null;
         foreach (GameObject go in PlayerManager.pmscript.players)
         {
             pc = go.GetComponent<PlayerClass>();
             if (UIManager.uim.currentPlayer.GetComponent<PlayerClass>().idStationOccupied > pc.idStationOccupied)
             {
-                mightKick = true;
+                someoneBehind = true;
             }
         }
-        if (!mightKick)
+        if (!someoneBehind)
         {
             GameManager.gm.isKicked = true;
 
@@ -192,13 +192,13 @@ public class TimerScript : MonoBehaviour
                     if (UIManager.uim.saveRepasToggle != null) UIManager.uim.saveRepasToggle = null;
                     
                     // Saved meal card ids are sent to the others only when at least one exists.
-                    int[] test = new int[GameManager.gm.savedRepas.Count];
+                    int[] repasIds = new int[GameManager.gm.savedRepas.Count];
                     for (int i = 0; i < GameManager.gm.savedRepas.Count; i++) 
                     {
-                        test[i] = GameManager.gm.savedRepas[i].id;
+                        repasIds[i] = GameManager.gm.savedRepas[i].id;
                     }
 
-                    if (GameManager.gm.onlineGame && test.Length>0) GameManager.gm.photonView.RPC("UpdateRepasCards", PhotonTargets.Others, test);
+                    if (GameManager.gm.onlineGame && repasIds.Length>0) GameManager.gm.photonView.RPC("UpdateRepasCards", PhotonTargets.Others, repasIds);
                     // Run by the camera script, so that ResetTurnTimer's StopAllCoroutines leaves it.
                     CameraNewControlsScript.ccs.StartCoroutine(CameraNewControlsScript.ccs.HideRelais());
 
