@@ -56,7 +56,7 @@ public class StationClass : MonoBehaviour
 	{
 		if (!transform.Find("halo"))
 		{
-			GameObject halo = Instantiate(CameraNewControlsScript.ccs.haloPrefab, transform.position, transform.rotation) as GameObject;
+			GameObject halo = Instantiate(CameraNewControlsScript.ccs.haloPrefab, transform.position, transform.rotation);
 			halo.name = "halo";
 			halo.transform.SetParent(transform);
 		}

@@ -179,7 +179,7 @@ public class TimerScript : MonoBehaviour
         }
         else
         {
-            StationClass sc = (StationClass)UIManager.uim.currentPlayer.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>();
+            StationClass sc = UIManager.uim.currentPlayer.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>();
             switch (sc.type)
             {
                 case StationClass.Stations.Echoppe:
