@@ -29,7 +29,7 @@ public class CharacterClass : MonoBehaviour
 	public string pouvoirDescription;
 
 	/// <summary>
-	/// Runs the traveller's power; src calls it only for Umegae, on entering the Crossroads
+	/// Runs the traveller's power; the game calls it only for Umegae, on entering the Crossroads
 	/// encounter hub, once a turn: at every encounter she also gains one coin and one point.
 	/// </summary>
 	public void PouvoirCallMethod(PlayerClass p)
